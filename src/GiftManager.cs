@@ -1,0 +1,74 @@
+using UnityEngine;
+
+[System.Serializable]
+public class GiftLevel
+{
+    public int level;
+    public ProductDetail[] products;   
+}
+public class GiftManager : MonoBehaviour{
+    public GiftLevel[] arrayGift;
+    public GameObject[] iconGift;
+
+    public MapMaker mapLevel;
+    public Vector3 delta;
+
+    public GUI_Successful successful;
+
+    float levelOpenGift;
+    void Awake()
+    {
+    }
+
+    public void GetGift(int start,int end)
+    {
+        int total = GameManager.Instance.player.openLevel;
+        int count = 0;
+        for (int i = 0; i < arrayGift.Length; i++)
+        {
+            int _level = arrayGift[i].level;
+            // Only gifts on the shown map page at or above the open level get icons, up to the
+            // number of icons.
+            if (_level >= start && _level <= end && _level >= total)
+            {
+                // Map markers are indexed relative to start, so level start uses levels[0].
+                iconGift[count].transform.position = mapLevel.levels[_level - start].transform.position + delta;
+                iconGift[count].SetActive(true);
+                count++;
+                if (count >= iconGift.Length)
+                {
+                    break;
+                }
+            }
+        }
+
+        for (int i = count; i < iconGift.Length; i++)
+        {
+            iconGift[i].SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// Grants at most one gift per call: the first one above the last opened gift and below the
+    /// open level.
+    /// </summary>
+    public bool BonusGift()
+    {
+        int total = GameManager.Instance.player.openLevel;
+        for (int i = 0; i < arrayGift.Length; i++)
+        {
+            int _level = arrayGift[i].level;
+            // levelOpenGift starts at 0 in every instance because the saved LastGiftOpen is never
+            // read back here.
+            if (levelOpenGift < _level && _level < total)
+            {
+                GameManager.Instance.AddProduct(arrayGift[i].products);
+                PlayerPrefs.SetInt("LastGiftOpen", _level);
+                levelOpenGift = _level;
+                successful.ShowSuccessful(arrayGift[i].products);
+                return true;
+            }
+        }
+        return false;
+    }
+}

@@ -1,0 +1,11 @@
+namespace RENNOTIA
+{
+    /// <summary>
+    /// INCREMENT is 0 and the inflation an unset field gets.
+    /// </summary>
+    public enum PoolInflationType
+    {
+        INCREMENT,
+        DOUBLE
+    }
+}

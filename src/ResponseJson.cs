@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class ResponseJson
+{
+	public int status;
+	public string message;
+}

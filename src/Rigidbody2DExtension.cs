@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public static class Rigidbody2DExtension
+{
+    public static void AddExplosionForce(this Rigidbody2D body, float explosionForce, Vector3 explosionPosition, float explosionRadius)
+    {
+        // Points from the body toward the explosion centre; bodies beyond the radius get no force.
+        Vector3 vector2 = -(body.transform.position - explosionPosition);
+        if (vector2.magnitude > explosionRadius)
+        {
+            return;
+        }
+        
+        // Falloff uses raw distance, not distance over radius; e.g. distance 0.3 gives factor 0.7,
+        // and distances above 1 give a negative factor.
+        float wearoff = 1f - vector2.magnitude;
+        body.AddForce(vector2.normalized * explosionForce * wearoff);
+    }
+
+    /// <summary>
+    /// Applies the force to every rigidbody with a collider inside the circle; upwardsModifier is
+    /// never read.
+    /// </summary>
+    public static void CastAddExplosionForce(float explosionForce, Vector2 explosionPosition, float explosionRadius, float upwardsModifier = 0f, int layerMask = -5)
+    {
+        Collider2D[] overlappedColliders = Physics2D.OverlapCircleAll(explosionPosition, explosionRadius, layerMask);
+        for (int i = 0; i < overlappedColliders.Length; i++)
+        {
+            Collider2D col = overlappedColliders[i];
+            Rigidbody2D target = col.attachedRigidbody;
+            if (target != null)
+            {
+                AddExplosionForce(target, explosionForce, explosionPosition, explosionRadius);
+            }
+        }
+    }
+}

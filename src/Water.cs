@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class Water : MonoBehaviour
+{
+    public float time;
+    private bool isMove;
+    private float countTime;
+    private Vector3 origin;
+    private Vector3 target;
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (isMove)
+        {
+            // Progress runs 0 to 1 over "time" seconds; the last step can stop short of the target
+            // because reaching 1 ends without snapping.
+            countTime += Time.deltaTime / time;
+            if (countTime < 1)
+            {
+                transform.position = Vector3.Lerp(origin, target, countTime);
+            }
+            else
+            {
+                isMove = false;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Calls during a move stack: the new target is added to the pending target, and the move
+    /// restarts from the current position.
+    /// </summary>
+    public void MoveUp(float delta)
+    {
+        origin = transform.position;
+        if (!isMove)
+        {
+            target = origin;
+        }
+        target.y += delta;
+        countTime = 0;
+        isMove = true;
+    }
+}
