@@ -1,5 +1,4 @@
 using UnityEngine;
-using LanvaTix.Pool;
 
 /// <summary>
 /// Lookup hub for block, ball, booster and shop data; every lookup is a linear scan of the

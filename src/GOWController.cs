@@ -83,7 +83,7 @@ public class GOWController : TSingleton<GOWController>
     public void Acquire(PriceProduct product)
     {
         for(int i = 0; i < product.products.Length; i++){
-            if(product.products[i].type == ProductType.Coin){
+            if(product.products[i].type == ProductIAPType.Coin){
                 Acquire(product.products[i].value, IAPUnity.Instance.GetIdByType(product.type));
             }
         }

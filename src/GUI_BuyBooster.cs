@@ -57,7 +57,7 @@ public class GUI_BuyBooster : Popup {
         // When AddCoin returns false, the coin offer opens for this price instead of a booster
         // being granted.
         if(GameManager.Instance.AddCoin(-price)){
-            AnalyticController.Instance.LogEvent_Buy(IAPType.None, Container.Instance.level.levelNumber.ToString(), this.type.ToString());
+            AnalyticController.Instance.LogEvent_Buy(IAPType.NONE, Container.Instance.level.levelNumber.ToString(), this.type.ToString());
             GameManager.Instance.UpdateBooster(this.type, number);
             GOWController.Instance.Consume(price, type, number);
             // Refreshes the bar counts, then closes through Btn_Exit, which also returns to the

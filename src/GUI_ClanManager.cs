@@ -4,14 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
-public enum TabClanType
-{
-    ListTeams, CreateTeam, SearchTeam, 
-    LB_Player, LB_Friend, LB_Team,
-    Chat, MyTeam, MyGift
-}
-public enum ScreenClanType { Teams, Player, Leaderboard }
-
 public class GUI_ClanManager : TSingleton<GUI_ClanManager>
 {
     public ScreenClanType typeScreen;
@@ -581,7 +573,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             gui_FB.gameObject.SetActive(false);
             LoadHeader(true);
             scrollItems.gameObject.SetActive(false);
-            gui_CreateUser.Show();
+            gui_CreateUser.Show(true);
         }
         else
         {
@@ -602,7 +594,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             gui_FB.gameObject.SetActive(false);
             LoadHeader(true);
             scrollItems.gameObject.SetActive(false);
-            gui_CreateUser.Show();
+            gui_CreateUser.Show(true);
         }
         else
         {

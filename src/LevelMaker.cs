@@ -239,7 +239,7 @@ public class LevelMaker : MonoBehaviour
         for (int i = 0; i < this.data.targets.Length; i++)
         {
             target = this.data.targets[i];
-            if (target.type != TargetType.Dench && !IsBlockDrop(target.type))
+            if (target.type != TargetType.Ball && !IsBlockDrop(target.type))
             {
                 if (target.amount > this.CountBlock(target.type))
                     this.DebugLog(target.type + " Not Enough!", true, "red");

@@ -113,7 +113,7 @@ public class SmartLevel : TSingleton<SmartLevel>
                 }
                 return levelInfo;
             }
-            else if (type == UserType.None)
+            else if (type == UserType.Starter)
             {
                 if (this.result.coin >= 150)
                 {

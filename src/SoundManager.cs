@@ -2,49 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 
 
-public enum SoundType
-{
-    Be_Hit = 0,
-    Explosion,
-    Fire_Bubble,
-    Job_Completed,
-    Monster_Die,
-    Stage_Cleared,
-    UI_Click,
-    UI_Popup,
-    Win_Expl_SE,
-    Win_Expl_Success,
-    Win_FireworksSound,
-    Win_HappyIdentity
-}
-
-[System.Serializable]
-public class Sound
-{
-    public SoundType type;
-    public AudioClip clip;
-}
-
-public enum TypeAudio
-{
-	BGM = 0,
-	Effect = 1,
-}
-
 public enum ModeSound
 {
     On = 0,
     Off = 1,
-}
-
-/// <summary>
-/// Per-clip throttle record: the type that played and the Time.time at which it stops counting
-/// toward the limit.
-/// </summary>
-public class SoundPlayed
-{
-    public SoundType type;
-    public float time;
 }
 
 public class SoundManager : TSingleton<SoundManager>

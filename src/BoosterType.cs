@@ -1,0 +1,4 @@
+public enum BoosterType
+{
+    Bomb, Row, Column, Color
+}

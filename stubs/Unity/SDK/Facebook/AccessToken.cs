@@ -1,0 +1,21 @@
+// Stand-in for Facebook.Unity.AccessToken: the token of the local account signed in by the FB stand-in.
+using System.Collections.Generic;
+
+namespace Facebook.Unity
+{
+    public class AccessToken
+    {
+        public static AccessToken CurrentAccessToken { get; internal set; }
+
+        public string TokenString { get; private set; }
+        public string UserId { get; private set; }
+        public IEnumerable<string> Permissions { get; private set; }
+
+        internal AccessToken(string tokenString, string userId, IEnumerable<string> permissions)
+        {
+            TokenString = tokenString;
+            UserId = userId;
+            Permissions = permissions;
+        }
+    }
+}

@@ -1,0 +1,86 @@
+// Stand-in for Unity IAP's product types (UnityEngine.Purchasing): products, their definitions and store metadata.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Purchasing
+{
+    public enum ProductType
+    {
+        Consumable,
+        NonConsumable,
+        Subscription
+    }
+
+    public class ProductDefinition
+    {
+        public string id { get; private set; }
+        public string storeSpecificId { get; private set; }
+        public ProductType type { get; private set; }
+
+        public ProductDefinition(string id, string storeSpecificId, ProductType type)
+        {
+            this.id = id;
+            this.storeSpecificId = storeSpecificId;
+            this.type = type;
+        }
+
+        public ProductDefinition(string id, ProductType type) : this(id, id, type) { }
+    }
+
+    public class ProductMetadata
+    {
+        public string localizedPriceString { get; internal set; }
+        public string localizedTitle { get; internal set; }
+        public string localizedDescription { get; internal set; }
+        public string isoCurrencyCode { get; internal set; }
+        public decimal localizedPrice { get; internal set; }
+
+        public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice)
+        {
+            localizedPriceString = priceString;
+            localizedTitle = title;
+            localizedDescription = description;
+            isoCurrencyCode = currencyCode;
+            this.localizedPrice = localizedPrice;
+        }
+
+        public ProductMetadata() : this("", "", "", "", 0m) { }
+    }
+
+    public class Product
+    {
+        public ProductDefinition definition { get; private set; }
+        public ProductMetadata metadata { get; internal set; }
+        public bool availableToPurchase { get; internal set; }
+        public string transactionID { get; internal set; }
+        public string receipt { get; internal set; }
+        public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
+
+        internal Product(ProductDefinition definition, ProductMetadata metadata)
+        {
+            this.definition = definition;
+            this.metadata = metadata;
+            availableToPurchase = true;
+        }
+    }
+
+    public class ProductCollection
+    {
+        readonly List<Product> m_Products;
+
+        internal ProductCollection(IEnumerable<Product> products) { m_Products = products.ToList(); }
+
+        public Product[] all { get { return m_Products.ToArray(); } }
+        public HashSet<Product> set { get { return new HashSet<Product>(m_Products); } }
+
+        public Product WithID(string id) { return m_Products.FirstOrDefault(p => p.definition.id == id); }
+        public Product WithStoreSpecificID(string id) { return m_Products.FirstOrDefault(p => p.definition.storeSpecificId == id); }
+    }
+
+    public class PurchaseEventArgs
+    {
+        public Product purchasedProduct { get; private set; }
+
+        internal PurchaseEventArgs(Product purchasedProduct) { this.purchasedProduct = purchasedProduct; }
+    }
+}

@@ -1,0 +1,73 @@
+// Stand-in for UnityEngine.Canvas, CanvasGroup and UnityEngine.UI.CanvasScaler: hold their values; the scaler sizes its canvas from the screen as Unity does.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    [RequireComponent(typeof(RectTransform))]
+    public sealed class Canvas : Behaviour
+    {
+        public float scaleFactor { get; set; } = 1f;
+    }
+
+    public sealed class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1f;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+        public bool ignoreParentGroups { get; set; }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(Canvas))]
+    [ExecuteAlways]
+    [DisallowMultipleComponent]
+    public class CanvasScaler : UIBehaviour
+    {
+        public enum ScaleMode { ConstantPixelSize = 0, ScaleWithScreenSize = 1 }
+        public enum ScreenMatchMode { MatchWidthOrHeight = 0, Expand = 1, Shrink = 2 }
+
+        [SerializeField] ScaleMode m_UiScaleMode = ScaleMode.ConstantPixelSize;
+        [SerializeField] float m_ScaleFactor = 1f;
+        [SerializeField] Vector2 m_ReferenceResolution = new Vector2(800f, 600f);
+        [SerializeField] ScreenMatchMode m_ScreenMatchMode = ScreenMatchMode.MatchWidthOrHeight;
+        [SerializeField] float m_MatchWidthOrHeight;
+
+        public ScaleMode uiScaleMode { get { return m_UiScaleMode; } set { m_UiScaleMode = value; } }
+        public float scaleFactor { get { return m_ScaleFactor; } set { m_ScaleFactor = Mathf.Max(0.01f, value); } }
+        public Vector2 referenceResolution { get { return m_ReferenceResolution; } set { m_ReferenceResolution = value; } }
+        public ScreenMatchMode screenMatchMode { get { return m_ScreenMatchMode; } set { m_ScreenMatchMode = value; } }
+        public float matchWidthOrHeight { get { return m_MatchWidthOrHeight; } set { m_MatchWidthOrHeight = value; } }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            Handle();
+        }
+
+        protected virtual void Update() { Handle(); }
+
+        // A screen-space canvas is as large as the screen divided by its scale factor.
+        protected virtual void Handle()
+        {
+            Canvas canvas = GetComponent<Canvas>();
+            float width = Screen.width, height = Screen.height;
+            if (canvas == null || width <= 0f || height <= 0f) return;
+            float scale = m_ScaleFactor;
+            if (m_UiScaleMode == ScaleMode.ScaleWithScreenSize && m_ReferenceResolution.x > 0f && m_ReferenceResolution.y > 0f)
+            {
+                float w = width / m_ReferenceResolution.x, h = height / m_ReferenceResolution.y;
+                switch (m_ScreenMatchMode)
+                {
+                    case ScreenMatchMode.Expand: scale = Mathf.Min(w, h); break;
+                    case ScreenMatchMode.Shrink: scale = Mathf.Max(w, h); break;
+                    default: scale = Mathf.Pow(2f, Mathf.Lerp(Mathf.Log(w, 2f), Mathf.Log(h, 2f), m_MatchWidthOrHeight)); break;
+                }
+            }
+            canvas.scaleFactor = scale;
+            RectTransform rt = transform as RectTransform;
+            if (rt != null) rt.sizeDelta = new Vector2(width / scale, height / scale);
+        }
+    }
+}

@@ -1,0 +1,99 @@
+// Stand-in for Unity UI layout (RectOffset, LayoutGroup, Horizontal/Vertical/GridLayoutGroup, LayoutElement, LayoutUtility): hold their settings; children are not arranged.
+using System;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public class RectOffset
+    {
+        [SerializeField] int m_Left, m_Right, m_Top, m_Bottom;
+
+        public RectOffset() { }
+        public RectOffset(int left, int right, int top, int bottom) { m_Left = left; m_Right = right; m_Top = top; m_Bottom = bottom; }
+
+        public int left { get { return m_Left; } set { m_Left = value; } }
+        public int right { get { return m_Right; } set { m_Right = value; } }
+        public int top { get { return m_Top; } set { m_Top = value; } }
+        public int bottom { get { return m_Bottom; } set { m_Bottom = value; } }
+        public int horizontal { get { return m_Left + m_Right; } }
+        public int vertical { get { return m_Top + m_Bottom; } }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(RectTransform))]
+    [DisallowMultipleComponent]
+    [ExecuteAlways]
+    public abstract class LayoutGroup : UIBehaviour
+    {
+        [SerializeField] protected RectOffset m_Padding = new RectOffset();
+
+        public RectOffset padding { get { return m_Padding; } set { m_Padding = value; } }
+    }
+
+    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
+    {
+        [SerializeField] protected float m_Spacing;
+
+        public float spacing { get { return m_Spacing; } set { m_Spacing = value; } }
+    }
+
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    {
+        protected HorizontalLayoutGroup() { }
+    }
+
+    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    {
+        protected VerticalLayoutGroup() { }
+    }
+
+    public class GridLayoutGroup : LayoutGroup
+    {
+        public enum Constraint { Flexible = 0, FixedColumnCount = 1, FixedRowCount = 2 }
+
+        [SerializeField] protected Vector2 m_CellSize = new Vector2(100f, 100f);
+        [SerializeField] protected Vector2 m_Spacing = Vector2.zero;
+        [SerializeField] protected Constraint m_Constraint = Constraint.Flexible;
+        [SerializeField] protected int m_ConstraintCount = 2;
+
+        protected GridLayoutGroup() { }
+
+        public Vector2 cellSize { get { return m_CellSize; } set { m_CellSize = value; } }
+        public Vector2 spacing { get { return m_Spacing; } set { m_Spacing = value; } }
+        public Constraint constraint { get { return m_Constraint; } set { m_Constraint = value; } }
+        public int constraintCount { get { return m_ConstraintCount; } set { m_ConstraintCount = Math.Max(1, value); } }
+    }
+
+    [RequireComponent(typeof(RectTransform))]
+    [ExecuteAlways]
+    public class LayoutElement : UIBehaviour
+    {
+        [SerializeField] float m_PreferredWidth = -1f;
+        [SerializeField] float m_PreferredHeight = -1f;
+
+        protected LayoutElement() { }
+
+        public virtual float preferredWidth { get { return m_PreferredWidth; } set { m_PreferredWidth = value; } }
+        public virtual float preferredHeight { get { return m_PreferredHeight; } set { m_PreferredHeight = value; } }
+    }
+
+    // Preferred sizes: an enabled LayoutElement's preferred value when set, else the RectTransform's own size.
+    public static class LayoutUtility
+    {
+        public static float GetPreferredSize(RectTransform rect, int axis)
+        {
+            LayoutElement element = rect.GetComponent<LayoutElement>();
+            if (element != null && element.isActiveAndEnabled)
+            {
+                float preferred = axis == 0 ? element.preferredWidth : element.preferredHeight;
+                if (preferred >= 0f) return preferred;
+            }
+            return axis == 0 ? rect.rect.width : rect.rect.height;
+        }
+        public static float GetPreferredWidth(RectTransform rect) { return GetPreferredSize(rect, 0); }
+        public static float GetPreferredHeight(RectTransform rect) { return GetPreferredSize(rect, 1); }
+    }
+}
