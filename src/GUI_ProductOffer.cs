@@ -28,7 +28,7 @@ public class GUI_ProductOffer : MonoBehaviour {
 		int count = 0;
 		var listItems = buyProduct.GetItems();
 		for (int i = 0; i < listItems.Length; i++) {
-			if (listItems[i].type == DataType.Coin) {
+			if (listItems[i].type == ProductIAPType.Coin) {
 				txt_Number.text = listItems[i].value.ToString();
 			} else {
 				items[count++].SetProduct(listItems[i]);

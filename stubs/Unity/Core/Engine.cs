@@ -304,7 +304,7 @@ namespace UnityEngine
             {
                 if (mb.m_Started || mb.m_Destroyed || !mb.enabled || !mb.gameObject.activeInHierarchy || !mb.m_Awoken) continue;
                 mb.m_Started = true;
-                Messages.Invoke(mb, "Start");
+                if (Messages.Invoke(mb, "Start") is IEnumerator routine) mb.StartCoroutine(routine);
             }
         }
 

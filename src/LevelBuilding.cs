@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class LevelBuilding
+{
+    public Sprite img;
+    public int price;
+}
