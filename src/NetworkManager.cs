@@ -21,6 +21,7 @@ public class RequestRobotTeam : JsonBody{
 }
 
 public class NetworkManager : TSingleton<NetworkManager> {
+	public string serverUrl = "http://profiles.example";
 	
 	void Start () {
 		
@@ -65,7 +66,7 @@ public class NetworkManager : TSingleton<NetworkManager> {
 		requestUser.fullname=name;
 		requestUser.onesignal_user_id=OneSignalController.onesignal_id;
 		requestUser.icon=icon;
-		StartCoroutine(PostRequest("http://profiles.example/clans/teamuser/create/", JsonUtility.ToJson (requestUser),responseHandle));
+		StartCoroutine(PostRequest(serverUrl+"/clans/teamuser/create/", JsonUtility.ToJson (requestUser),responseHandle));
 	}
 	private string GetVersion(){
 	
@@ -75,25 +76,25 @@ public class NetworkManager : TSingleton<NetworkManager> {
 		RequestGetUser 		requestUser=new RequestGetUser();
 		requestUser.teamuser_id=user_id;
 		requestUser.device_id=device_id;
-		StartCoroutine(PostRequest("http://profiles.example/clans/teamuser/get/", JsonUtility.ToJson (requestUser),responseHandle));
+		StartCoroutine(PostRequest(serverUrl+"/clans/teamuser/get/", JsonUtility.ToJson (requestUser),responseHandle));
 	}
 	public void GetListTeam(bool isWorld,string search_key,System.Action<string> responseHandle){
 		RequestListTeam 		requestUser=new RequestListTeam();
 		requestUser.is_global=isWorld?1:0;
 		requestUser.search_key=search_key;
-		StartCoroutine(PostRequest("http://profiles.example/clans/team/list/", JsonUtility.ToJson (requestUser),responseHandle));
+		StartCoroutine(PostRequest(serverUrl+"/clans/team/list/", JsonUtility.ToJson (requestUser),responseHandle));
 	}
 	public void JoinTeam(string user_id,string team_id,System.Action<string> responseHandle){
 		RequestJoinTeam requestUser=new RequestJoinTeam();
 		requestUser.teamuser_id=user_id;
 		requestUser.team_id=team_id;
-		StartCoroutine(PostRequest("http://profiles.example/clans/team/join/", JsonUtility.ToJson (requestUser),responseHandle));
+		StartCoroutine(PostRequest(serverUrl+"/clans/team/join/", JsonUtility.ToJson (requestUser),responseHandle));
 	}
 	public void LeaveTeam(string user_id,string team_id,System.Action<string> responseHandle){
 		RequestJoinTeam requestUser=new RequestJoinTeam();
 		requestUser.teamuser_id=user_id;
 		requestUser.team_id=team_id;
-		StartCoroutine(PostRequest("http://profiles.example/clans/team/leave/", JsonUtility.ToJson (requestUser),responseHandle));
+		StartCoroutine(PostRequest(serverUrl+"/clans/team/leave/", JsonUtility.ToJson (requestUser),responseHandle));
 	}
 	public void CreateTeam(string user_id,string name,int level,string icon,System.Action<string> responseHandle){
 		RequestTeam requestUser=new RequestTeam();
@@ -101,7 +102,7 @@ public class NetworkManager : TSingleton<NetworkManager> {
 		requestUser.team_name=name;
 		requestUser.required_level=level;
 		requestUser.icon=icon;
-		StartCoroutine(PostRequest("http://profiles.example/clans/team/create/", JsonUtility.ToJson (requestUser),responseHandle));
+		StartCoroutine(PostRequest(serverUrl+"/clans/team/create/", JsonUtility.ToJson (requestUser),responseHandle));
 	}
 
 	public void GetListPlayer(bool isWorld,System.Action<string> responseHandle){
@@ -110,7 +111,7 @@ public class NetworkManager : TSingleton<NetworkManager> {
 	public void DeleteTeam(string team_id,System.Action<string> responseHandle){
 		RequestFromUserID requestUser=new RequestFromUserID();
 		requestUser.teamuser_id=team_id;
-		StartCoroutine(PostRequest("http://profiles.example/clans/team/delete/", JsonUtility.ToJson (requestUser),responseHandle));
+		StartCoroutine(PostRequest(serverUrl+"/clans/team/delete/", JsonUtility.ToJson (requestUser),responseHandle));
 	}
 	public void ConnectFacebook(string user_id,string fb_token, LevelScoreObject[] level_scores,System.Action<string> responseHandle){
 		RequestFacebook requestUser=new RequestFacebook();
@@ -118,52 +119,52 @@ public class NetworkManager : TSingleton<NetworkManager> {
 		requestUser.fb_token=fb_token;
 		requestUser.device_id=SystemInfo.deviceUniqueIdentifier;
 		requestUser.highscores= level_scores;
-		StartCoroutine(PostRequest("http://profiles.example/clans/facebook/connect/", JsonUtility.ToJson (requestUser),responseHandle));
+		StartCoroutine(PostRequest(serverUrl+"/clans/facebook/connect/", JsonUtility.ToJson (requestUser),responseHandle));
 	}
 	public void LB_Players(int is_global,System.Action<string> responseHandle){
 		RequestLearderboard learder = new RequestLearderboard ();
 		learder.is_global = is_global;
-		StartCoroutine(PostRequest ("http://profiles.example/clans/leaderboard/topuser/", JsonUtility.ToJson (learder), responseHandle));
+		StartCoroutine(PostRequest (serverUrl+"/clans/leaderboard/topuser/", JsonUtility.ToJson (learder), responseHandle));
 	}
 	public void LB_Teams(int is_global,System.Action<string> responseHandle){
 		RequestLearderboard learder = new RequestLearderboard ();
 		learder.is_global = is_global;
-		StartCoroutine(PostRequest ("http://profiles.example/clans/leaderboard/topteam/", JsonUtility.ToJson (learder), responseHandle));
+		StartCoroutine(PostRequest (serverUrl+"/clans/leaderboard/topteam/", JsonUtility.ToJson (learder), responseHandle));
 	}
 	public void LB_Friends(string device_id,string user_id,System.Action<string> responseHandle){
 		RequestGetUser getFriends= new RequestGetUser();
 		getFriends.device_id=device_id;
 		getFriends.teamuser_id=user_id;
-		StartCoroutine(PostRequest ("http://profiles.example/clans/leaderboard/myfriends/", JsonUtility.ToJson (getFriends), responseHandle));	
+		StartCoroutine(PostRequest (serverUrl+"/clans/leaderboard/myfriends/", JsonUtility.ToJson (getFriends), responseHandle));	
 	}
 	public void Ask_Gift(string user_id,System.Action<string> responseHandle){
 		RequestFromUserID requestUser=new RequestFromUserID();
 		requestUser.teamuser_id=user_id;
-		StartCoroutine(PostRequest("http://profiles.example/clans/activity/ask_gift/", JsonUtility.ToJson (requestUser),responseHandle));
+		StartCoroutine(PostRequest(serverUrl+"/clans/activity/ask_gift/", JsonUtility.ToJson (requestUser),responseHandle));
 	}
 
 	public void ListTeamGift(string user_id,System.Action<string> responseHandle){
 		RequestFromUserID getFriends= new RequestFromUserID();
 		getFriends.teamuser_id=user_id;
-		StartCoroutine(PostRequest ("http://profiles.example/clans/activity/my_team_gift_list/", JsonUtility.ToJson (getFriends), responseHandle));	
+		StartCoroutine(PostRequest (serverUrl+"/clans/activity/my_team_gift_list/", JsonUtility.ToJson (getFriends), responseHandle));	
 	}
 	public void HelpGift(string user_id,string gift_id,System.Action<string> responseHandle){
 		RequestHelp getFriends= new RequestHelp();
 		getFriends.teamuser_id=user_id;
 		getFriends.gift_request_id=gift_id;
-		StartCoroutine(PostRequest ("http://profiles.example/clans/activity/help_gift/", JsonUtility.ToJson (getFriends), responseHandle));	
+		StartCoroutine(PostRequest (serverUrl+"/clans/activity/help_gift/", JsonUtility.ToJson (getFriends), responseHandle));	
 	}
 	public void ListYourGifts(string user_id,System.Action<string> responseHandle){
 		RequestFromUserID getFriends= new RequestFromUserID();
 		getFriends.teamuser_id=user_id;
-		StartCoroutine(PostRequest ("http://profiles.example/clans/activity/my_help_gift_list/", JsonUtility.ToJson (getFriends), responseHandle));	
+		StartCoroutine(PostRequest (serverUrl+"/clans/activity/my_help_gift_list/", JsonUtility.ToJson (getFriends), responseHandle));	
 	}
 	public void ReceiveGift(string user_id,string gift_id,string helper_id,System.Action<string> responseHandle){
 		RequestReceive getFriends= new RequestReceive();
 		getFriends.teamuser_id=user_id;
 		getFriends.gift_request_id=gift_id;
 		getFriends.help_user_id=helper_id;
-		StartCoroutine(PostRequest ("http://profiles.example/clans/activity/mark_received_gift/", JsonUtility.ToJson (getFriends), responseHandle));	
+		StartCoroutine(PostRequest (serverUrl+"/clans/activity/mark_received_gift/", JsonUtility.ToJson (getFriends), responseHandle));	
 	}
 	public void LogOutFacebook(string user_id,System.Action<string> responseHandle){
 		RequestLogOut getFriends= new RequestLogOut();
@@ -171,7 +172,7 @@ public class NetworkManager : TSingleton<NetworkManager> {
 		getFriends.device_id=SystemInfo.deviceUniqueIdentifier;
 		getFriends.device_os="android";
 		getFriends.onesignal_user_id=OneSignalController.onesignal_id;
-		StartCoroutine(PostRequest ("http://profiles.example/clans/facebook/logout/", JsonUtility.ToJson (getFriends),responseHandle));
+		StartCoroutine(PostRequest (serverUrl+"/clans/facebook/logout/", JsonUtility.ToJson (getFriends),responseHandle));
 	}
 	public void SyncData(string user_id,string fb_token, LevelScoreObject[] level_scores,System.Action<string> responseHandle){
 		RequestFacebook sync= new RequestFacebook();
@@ -179,32 +180,32 @@ public class NetworkManager : TSingleton<NetworkManager> {
 		sync.fb_token=fb_token;
 		sync.device_id=SystemInfo.deviceUniqueIdentifier;
 		sync.highscores= level_scores;
-		StartCoroutine(PostRequest ("http://profiles.example/clans/user/sync/", JsonUtility.ToJson (sync), responseHandle,false));	
+		StartCoroutine(PostRequest (serverUrl+"/clans/user/sync/", JsonUtility.ToJson (sync), responseHandle,false));	
 	}
 	public void GetTeamMembers(string user_id,System.Action<string> responseHandle){
 		RequestFromUserID 		requestUser=new RequestFromUserID();
 		requestUser.teamuser_id=user_id;
-		StartCoroutine(PostRequest("http://profiles.example/clans/team/members/", JsonUtility.ToJson (requestUser),responseHandle));
+		StartCoroutine(PostRequest(serverUrl+"/clans/team/members/", JsonUtility.ToJson (requestUser),responseHandle));
 	}
 	public void GetFriendsInvite(string user_id,System.Action<string> responseHandle){
 		RequestGetUser getFriends= new RequestGetUser();
 		getFriends.teamuser_id=user_id;
 		getFriends.device_id=SystemInfo.deviceUniqueIdentifier;
-		StartCoroutine(PostRequest ("http://profiles.example/clans/facebook/invite_list/", JsonUtility.ToJson (getFriends), responseHandle));	
+		StartCoroutine(PostRequest (serverUrl+"/clans/facebook/invite_list/", JsonUtility.ToJson (getFriends), responseHandle));	
 	}
 	public void GetFriendsByLevel(string user_id,int level,System.Action<string> responseHandle){
 		RequestFriendLevel getFriends= new RequestFriendLevel();
 		getFriends.teamuser_id=user_id;
 		getFriends.device_id=SystemInfo.deviceUniqueIdentifier;
 		getFriends.level_id=level;
-		StartCoroutine(PostRequest ("http://profiles.example/clans/highscore/level_friends/", JsonUtility.ToJson (getFriends), responseHandle));	
+		StartCoroutine(PostRequest (serverUrl+"/clans/highscore/level_friends/", JsonUtility.ToJson (getFriends), responseHandle));	
 	}
 	public void SendFeedback(string email,string content){
 		RequestFeedback getFriends= new RequestFeedback();
 		getFriends.device_id=SystemInfo.deviceUniqueIdentifier;
 		getFriends.email=email;
 		getFriends.content=content+GetVersion();
-		StartCoroutine(PostRequest ("http://profiles.example/users/feedback/", JsonUtility.ToJson (getFriends),LogResult));	
+		StartCoroutine(PostRequest (serverUrl+"/users/feedback/", JsonUtility.ToJson (getFriends),LogResult));	
 	}
 	#endregion
 
@@ -218,14 +219,14 @@ public class NetworkManager : TSingleton<NetworkManager> {
 		requestUser.icon=icon;
 		requestUser.country_code=country_code;
 		requestUser.country_name=country_name;
-		StartCoroutine(PostRequest("http://profiles.example/clans/teamuser/create/", JsonUtility.ToJson (requestUser),responseHandle));
+		StartCoroutine(PostRequest(serverUrl+"/clans/teamuser/create/", JsonUtility.ToJson (requestUser),responseHandle));
 	}
 	public void UpdateRobotUser(string user_id,int help,int max_level,System.Action<string> responseHandle){
 		RequestUpdateRobotUser requestUser=new RequestUpdateRobotUser();
 		requestUser.teamuser_id = user_id;
 		requestUser.helped = help;
 		requestUser.max_level = max_level;
-		StartCoroutine(PostRequest("http://profiles.example/clans/teamuser/update/", JsonUtility.ToJson (requestUser),responseHandle));
+		StartCoroutine(PostRequest(serverUrl+"/clans/teamuser/update/", JsonUtility.ToJson (requestUser),responseHandle));
 	}
 	public void CreateRobotTeam(string user_id,string name,int level,string icon,string country_code,string country_name,System.Action<string> responseHandle){
 		RequestRobotTeam requestUser=new RequestRobotTeam();
@@ -235,7 +236,7 @@ public class NetworkManager : TSingleton<NetworkManager> {
 		requestUser.icon=icon;
 		requestUser.country_code=country_code;
 		requestUser.country_name=country_name;
-		StartCoroutine(PostRequest("http://profiles.example/clans/team/create/", JsonUtility.ToJson (requestUser),responseHandle));
+		StartCoroutine(PostRequest(serverUrl+"/clans/team/create/", JsonUtility.ToJson (requestUser),responseHandle));
 	}
 	#endregion
 	#region Analytic
@@ -247,7 +248,7 @@ public class NetworkManager : TSingleton<NetworkManager> {
 		analytic.ads_id = TSingleton<GameManager>.Instance.advertisingId;
 		analytic.device_os = "android";
 		analytic.device_os_version = SystemInfo.operatingSystem;
-		StartCoroutine(PostRequest("http://profiles.example/detect/analytics/", JsonUtility.ToJson (analytic),LogResult,false));
+		StartCoroutine(PostRequest(serverUrl+"/detect/analytics/", JsonUtility.ToJson (analytic),LogResult,false));
 	}
 	public void SendAnalytic(string name,int value){
 		AnalyticEvent analytic = new AnalyticEvent ();
@@ -255,7 +256,7 @@ public class NetworkManager : TSingleton<NetworkManager> {
 		analytic.event_name = name;
 		analytic.event_value = value;
 		analytic.event_params = new AnalyticParam[0];
-		StartCoroutine(PostRequest("http://profiles.example/detect/event/", JsonUtility.ToJson (analytic),LogResult,false));		
+		StartCoroutine(PostRequest(serverUrl+"/detect/event/", JsonUtility.ToJson (analytic),LogResult,false));		
 	}
 	public void SendAnalytic(string name,AnalyticParam[] event_params,int value){
 		AnalyticEvent analytic = new AnalyticEvent ();
@@ -263,7 +264,7 @@ public class NetworkManager : TSingleton<NetworkManager> {
 		analytic.event_name = name;
 		analytic.event_value = value;
 		analytic.event_params = event_params;
-		StartCoroutine(PostRequest("http://profiles.example/detect/event/", JsonUtility.ToJson (analytic),LogResult,false));		
+		StartCoroutine(PostRequest(serverUrl+"/detect/event/", JsonUtility.ToJson (analytic),LogResult,false));		
 	}
 
 	#endregion

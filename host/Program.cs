@@ -1,0 +1,134 @@
+// The start: does Unity's part. Builds the game's scene, runs the player loop and reads commands,
+// one a line, from standard input: tap X Y, click Type.Method [args], wait SECONDS, screen, quit.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Networking;
+
+public static class Program
+{
+    public const float FrameTime = 1f / 30f;
+
+    public static int Main(string[] args)
+    {
+        Settings.Apply(args);
+        var host = new GameHost();
+        host.Start();
+        Console.WriteLine("started: " + host.Describe().Split('\n')[0]);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            if (line == "quit") break;
+            Console.WriteLine("> " + line);
+            Console.WriteLine(host.Command(line));
+        }
+        return 0;
+    }
+}
+
+/// <summary>Settings, by environment variable or --name value argument.</summary>
+public static class Settings
+{
+    public static string ServerUrl;
+
+    public static void Apply(string[] args)
+    {
+        for (int i = 0; i + 1 < args.Length; i += 2)
+            Environment.SetEnvironmentVariable(args[i].TrimStart('-').Replace('-', '_').ToUpperInvariant(), args[i + 1]);
+        string data = Environment.GetEnvironmentVariable("UNITY_DATA_PATH");
+        if (!string.IsNullOrEmpty(data)) Application.dataPath = Path.GetFullPath(data);
+        string prefs = Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS");
+        if (!string.IsNullOrEmpty(prefs)) PlayerPrefs.filePath = prefs;
+        string seed = Environment.GetEnvironmentVariable("SEED");
+        if (!string.IsNullOrEmpty(seed)) UnityEngine.Random.InitState(int.Parse(seed));
+        ServerUrl = Environment.GetEnvironmentVariable("CLAN_SERVER_URL");
+    }
+}
+
+/// <summary>The running game: its scene and the commands a player's hand would give.</summary>
+public class GameHost
+{
+    public GameScene scene;
+
+    public void Start()
+    {
+        scene = GameScene.Build();
+        if (!string.IsNullOrEmpty(Settings.ServerUrl)) scene.Get<NetworkManager>().serverUrl = Settings.ServerUrl;
+        Run(0.5f);
+    }
+
+    /// <summary>Runs frames for that long; a frame waits for the web replies still on their way.</summary>
+    public void Run(float seconds)
+    {
+        int frames = Math.Max(1, (int)Math.Ceiling(seconds / Program.FrameTime - 1e-4));
+        for (int i = 0; i < frames; i++)
+        {
+            PendingRequests.Wait(10f);
+            Engine.Step(Program.FrameTime);
+        }
+    }
+
+    public string Command(string line)
+    {
+        string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        try
+        {
+            switch (parts[0])
+            {
+                case "tap": return Tap(F(parts[1]), F(parts[2]));
+                case "click": return Click(parts[1], parts.Skip(2).ToArray());
+                case "wait": Run(F(parts[1])); return "waited " + parts[1] + " s";
+                case "screen": return Describe();
+                default: return "unknown command: " + parts[0];
+            }
+        }
+        catch (Exception e) when (!(e is TargetInvocationException))
+        {
+            return "error: " + e.Message;
+        }
+    }
+
+    static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+    public string Tap(float x, float y)
+    {
+        Vector3 screen = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0f));
+        Input.mousePosition = screen;
+        Collider2D under = Physics2D.OverlapPoint(new Vector2(x, y));
+        Input.PressMouse(0);
+        Input.ReleaseMouse(0);
+        Engine.Step(Program.FrameTime);
+        return "tapped (" + x.ToString(CultureInfo.InvariantCulture) + ", " + y.ToString(CultureInfo.InvariantCulture) + ")" + (under != null ? " on " + under.name : "");
+    }
+
+    public string Click(string target, string[] args)
+    {
+        int dot = target.LastIndexOf('.');
+        string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
+        Type type = typeof(GameManager).Assembly.GetType(typeName) ?? typeof(UnityEngine.Object).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName);
+        if (type == null) return "no type " + typeName;
+        Component c = UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().LastOrDefault(x => !(x is Behaviour b) || b.enabled);
+        if (c == null) return "no active " + typeName;
+        MethodInfo m = type.GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+        if (m == null) return "no method " + target + " with " + args.Length + " argument(s)";
+        object[] values = m.GetParameters().Select((p, i) => Parse(p.ParameterType, args[i])).ToArray();
+        m.Invoke(c, values);
+        Engine.Step(Program.FrameTime);
+        return "clicked " + target + (args.Length > 0 ? " " + string.Join(" ", args) : "");
+    }
+
+    object Parse(Type t, string s)
+    {
+        if (t.IsEnum) return Enum.Parse(t, s, true);
+        if (typeof(Component).IsAssignableFrom(t))
+            return UnityEngine.Object.FindObjectsOfType(t).Cast<Component>().FirstOrDefault(c => c.name == s);
+        return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+    }
+
+    public string Describe() { return ScreenText.Describe(); }
+}
