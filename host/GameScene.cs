@@ -17,7 +17,7 @@ public class GameScene
     const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
     // Objects of the scene that are not a manager any field leads to.
-    static readonly Type[] ExtraRoots = { typeof(TouchBall), typeof(DragBoosters) };
+    static readonly Type[] ExtraRoots = { typeof(TouchBall), typeof(DragBoosters), typeof(UnityInAppsIntegration) };
 
     // Screens the scene holds hidden until the game shows them.
     static readonly Type[] Hidden = { typeof(Popup), typeof(GUI_Play), typeof(GUI_Daily), typeof(GUI_SpinWheel), typeof(GUI_ChatClan), typeof(GUI_InviteController), typeof(GUI_Feedback), typeof(GUI_CreateUserClan) };
@@ -34,22 +34,40 @@ public class GameScene
         ["CollectItem"] = (new[] { typeof(CollectItemAnimation) }, 0),
         ["Explosion"] = (new[] { typeof(ParticleColor), typeof(Effect_Boom) }, 0),
         ["GlowColor"] = (new[] { typeof(ParticleColor), typeof(Effect_Boom) }, 0),
-        ["ColorBlock"] = (new[] { typeof(ColorBlock) }, 9),
-        ["SolidBlock"] = (new[] { typeof(SolidBlock) }, 9),
-        ["BrickBlock"] = (new[] { typeof(BrickBlock) }, 9),
-        ["BottleBlock"] = (new[] { typeof(BottleBlock) }, 9),
-        ["PizzaBlock"] = (new[] { typeof(PizzaBlock) }, 9),
-        ["FishBlock"] = (new[] { typeof(FishBlock) }, 9),
+        ["EggColor"] = (new[] { typeof(ColorBlock) }, 9),
+        ["Block"] = (new[] { typeof(SolidBlock) }, 9),
+        ["Brick"] = (new[] { typeof(BrickBlock) }, 9),
+        ["Bottle"] = (new[] { typeof(BottleBlock) }, 9),
+        ["Pizza"] = (new[] { typeof(PizzaBlock) }, 9),
+        ["Fish"] = (new[] { typeof(FishBlock) }, 9),
         ["CollectBlock"] = (new[] { typeof(CollectBlock) }, 9),
         ["CameraPoint"] = (new[] { typeof(CameraPoint) }, 0),
         ["CircleFan"] = (new[] { typeof(CircleFan) }, 9),
-        ["Block"] = (new[] { typeof(Block) }, 9),
-        ["Water"] = (new[] { typeof(Water) }, 0),
+        ["InitBall"] = (new[] { typeof(Block) }, 0),
+        ["Water"] = (new[] { typeof(Water), typeof(Block) }, 0),
+        ["CrossExplosion"] = (new[] { typeof(LineEffect) }, 0),
+        ["ReadyExplosion"] = (new Type[0], 0),
+        ["RandomStar"] = (new Type[0], 0),
+        ["GlowItem"] = (new Type[0], 0),
+        ["ColorReadyBoom"] = (new Type[0], 0),
         ["Building"] = (new[] { typeof(MapBuilding) }, 0),
         ["Stage"] = (new[] { typeof(GUI_Stage) }, 5),
-        ["ClanUser"] = (new[] { typeof(GUI_ClanUser) }, 5),
-        ["ClanGift"] = (new[] { typeof(GUI_ClanGift) }, 5),
+        ["ClanItem"] = (new[] { typeof(GUI_ClanUser), typeof(GUI_ClanGift) }, 5),
         ["Effect"] = (new[] { typeof(Effect_Boom) }, 0),
+    };
+
+    // Screens whose parts sit under the object of one of their fields, a canvas that starts hidden
+    // until the screen shows it.
+    static readonly Dictionary<string, string> Canvases = new Dictionary<string, string>
+    {
+        ["GUI_ClanManager"] = "canvasClan",
+    };
+
+    // Shared screens that sit under another manager or screen than the first field leading to them.
+    static readonly Dictionary<Type, Type> Parents = new Dictionary<Type, Type>
+    {
+        [typeof(GUI_Shop)] = typeof(GUIManager),
+        [typeof(GUI_Daily)] = typeof(GUI_Map),
     };
 
     // GameObject fields that hold a prefab, and which.
@@ -57,7 +75,6 @@ public class GameScene
     {
         ["GUI_StageControler.prefab"] = "Stage",
         ["LevelMaker.prefabBall"] = "Ball",
-        ["LevelMaker.prefabBlock"] = "Block",
     };
 
     readonly Dictionary<Type, Component> m_Shared = new Dictionary<Type, Component>();
@@ -106,6 +123,7 @@ public class GameScene
             roots.Add(go);
         }
         foreach (Type t in types) Fill(m_Shared[t]);
+        foreach (string key in Prefabs.Keys) MakePrefab(key);
         foreach (GameObject go in roots.ToArray()) go.SetActive(true);
     }
 
@@ -188,8 +206,8 @@ public class GameScene
         if (t.Assembly == Game && t.IsDefined(typeof(SerializableAttribute), false) && !t.IsEnum && !typeof(Object).IsAssignableFrom(t))
         {
             object record = v ?? Activator.CreateInstance(t);
-            FillFields(record, owner, depth + 1);
             Prefab(record);
+            FillFields(record, owner, depth + 1);
             return record;
         }
         return v;
@@ -211,7 +229,7 @@ public class GameScene
             if (!many && (m_Shared.ContainsKey(t) || Get(t) != null)) return Get(t);
             Type concrete = Concrete(t);
             if (concrete == null) return null;
-            GameObject go = Child(owner, name).gameObject;
+            GameObject go = Child(Parents.TryGetValue(concrete, out Type parent) ? Get(parent) ?? owner : owner, name).gameObject;
             Component c = go.AddComponent(concrete);
             if (!many) m_Shared[t] = c;
             if (IsHidden(concrete)) go.SetActive(false);
@@ -243,11 +261,19 @@ public class GameScene
         return MakePrefab(key).GetComponent(t);
     }
 
-    static Transform Child(Component owner, string name)
+    Transform Child(Component owner, string name)
     {
+        Transform parent = owner.transform;
+        if (Canvases.TryGetValue(owner.GetType().Name, out string canvas) && name != canvas)
+        {
+            FieldInfo f = owner.GetType().GetField(canvas);
+            if (!(f.GetValue(owner) is Component c) || c == null) f.SetValue(owner, c = (Component)Value(f.FieldType, null, owner, canvas, false, 0, false));
+            parent = c.transform;
+        }
         var go = new GameObject(name);
         go.layer = owner.gameObject.layer;
-        go.transform.SetParent(owner.transform, false);
+        go.transform.SetParent(parent, false);
+        if (name == canvas) go.SetActive(false);
         return go.transform;
     }
 

@@ -87,9 +87,9 @@ public class GameHost
                 default: return "unknown command: " + parts[0];
             }
         }
-        catch (Exception e) when (!(e is TargetInvocationException))
+        catch (Exception e)
         {
-            return "error: " + e.Message;
+            return "error: " + (e is TargetInvocationException ? e.InnerException : e).Message;
         }
     }
 
