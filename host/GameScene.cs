@@ -68,7 +68,15 @@ public class GameScene
     {
         [typeof(GUI_Shop)] = typeof(GUIManager),
         [typeof(GUI_Daily)] = typeof(GUI_Map),
+        [typeof(GUI_StageControler)] = typeof(GUI_Map),
     };
+
+    /// <summary>Whether a screen shows: one with a canvas of its own shows while that canvas does.</summary>
+    public static bool Showing(MonoBehaviour screen)
+    {
+        if (!Canvases.TryGetValue(screen.GetType().Name, out string canvas)) return true;
+        return screen.GetType().GetField(canvas).GetValue(screen) is Component c && c.gameObject.activeInHierarchy;
+    }
 
     // GameObject fields that hold a prefab, and which.
     static readonly Dictionary<string, string> FieldPrefabs = new Dictionary<string, string>

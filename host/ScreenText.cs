@@ -22,7 +22,7 @@ public static class ScreenText
         sb.Append("state ").Append(gm.gameState).Append(" | coins ").Append(p.coins).Append(" | lives ").Append(p.life)
           .Append(p.isUnlimitLife ? " (unlimited)" : "").Append(" | stars ").Append(p.stars).Append(" | open level ").Append(p.openLevel)
           .Append(" | boosters bomb ").Append(p.boosterBomb).Append(" row ").Append(p.boosterRow).Append(" column ").Append(p.boosterColumn).Append(" color ").Append(p.boosterColor).Append('\n');
-        foreach (MonoBehaviour screen in Object.FindObjectsOfType<MonoBehaviour>().Where(IsScreen))
+        foreach (MonoBehaviour screen in Object.FindObjectsOfType<MonoBehaviour>().Where(s => IsScreen(s) && GameScene.Showing(s)))
         {
             string texts = string.Join(" | ", screen.GetComponentsInChildren<Text>()
                 .Where(t => t.text.Length > 0 && OwnScreen(t) == screen).Select(t => t.name + ": " + t.text.Replace("\n", " ")));
