@@ -17,7 +17,10 @@ public class GameScene
     const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
     // Objects of the scene that are not a manager any field leads to.
-    static readonly Type[] ExtraRoots = { typeof(TouchBall), typeof(DragBoosters), typeof(UnityInAppsIntegration) };
+    static readonly Type[] ExtraRoots = { typeof(TouchBall), typeof(DragBoosters), typeof(UnityInAppsIntegration), typeof(RemoteController), typeof(GUI_Promotion) };
+
+    // Parts a card or screen carries on its own object, one each rather than shared.
+    static readonly Type[] OwnParts = { typeof(BuyProduct) };
 
     // Screens the scene holds hidden until the game shows them.
     static readonly Type[] Hidden = { typeof(Popup), typeof(GUI_Play), typeof(GUI_Daily), typeof(GUI_SpinWheel), typeof(GUI_ChatClan), typeof(GUI_InviteController), typeof(GUI_Feedback), typeof(GUI_CreateUserClan) };
@@ -69,6 +72,8 @@ public class GameScene
         [typeof(GUI_Shop)] = typeof(GUIManager),
         [typeof(GUI_Daily)] = typeof(GUI_Map),
         [typeof(GUI_StageControler)] = typeof(GUI_Map),
+        [typeof(EventSale)] = typeof(GUI_Map),
+        [typeof(GUI_OfferPackage)] = typeof(GUIManager),
     };
 
     /// <summary>Whether a screen shows: one with a canvas of its own shows while that canvas does.</summary>
@@ -132,7 +137,7 @@ public class GameScene
         }
         foreach (Type t in types) Fill(m_Shared[t]);
         foreach (string key in Prefabs.Keys) MakePrefab(key);
-        foreach (GameObject go in roots.ToArray()) go.SetActive(true);
+        foreach (Type t in types) m_Shared[t].gameObject.SetActive(!IsHidden(t));
     }
 
     static bool IsSingleton(Type t)
@@ -231,6 +236,12 @@ public class GameScene
     Component Reference(Type t, Component owner, string name, bool many)
     {
         if ((name == "cacheTransform" || name == "myTransform") && t == typeof(Transform)) return owner.transform;
+        if (OwnParts.Contains(t))
+        {
+            Component part = owner.GetComponent(t);
+            if (part == null) Fill(part = owner.gameObject.AddComponent(t));
+            return part;
+        }
         if (t.Assembly == Game)
         {
             if (m_PrefabTypes.Contains(t)) return PrefabComponent(t);

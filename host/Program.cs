@@ -109,10 +109,14 @@ public class GameHost
     public string Click(string target, string[] args)
     {
         int dot = target.LastIndexOf('.');
-        string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
+        string typeName = target.Substring(0, dot), method = target.Substring(dot + 1), objectName = null;
+        int at = typeName.IndexOf('@');
+        if (at >= 0) { objectName = typeName.Substring(at + 1); typeName = typeName.Substring(0, at); }
         Type type = typeof(GameManager).Assembly.GetType(typeName) ?? typeof(UnityEngine.Object).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName);
         if (type == null) return "no type " + typeName;
-        Component c = UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().LastOrDefault(x => !(x is Behaviour b) || b.enabled);
+        Component c = UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().LastOrDefault(x => (!(x is Behaviour b) || b.enabled) && (objectName == null || x.name == objectName));
+        // A scene's button may call a hidden screen of the scene (a popup's Show).
+        if (c == null && objectName == null) c = scene.Get(type);
         if (c == null) return "no active " + typeName;
         MethodInfo m = type.GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
         if (m == null) return "no method " + target + " with " + args.Length + " argument(s)";
