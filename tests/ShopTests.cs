@@ -1,0 +1,123 @@
+// The shop, purchases and the sale event: the store answers unpaid unless a test arms one success.
+using System;
+using System.IO;
+using System.Linq;
+using Ads;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+public class ShopTests
+{
+    [Fact]
+    public void ShopShowsItsPacksAndARefusedPurchaseGrantsNothing()
+    {
+        GameHost host = Play.NewGame();
+        GUI_Shop shop = GUIManager.Instance.shop;
+        Assert.StartsWith("clicked", host.Click("GUI_MapHeader.BtnClick_Shop", new string[0]));
+        Assert.Equal(GameState.Shop, GameManager.Instance.gameState);
+        Assert.Equal(new[] { "200", "550", "1200" }, shop.coinPacks.Where(c => c.gameObject.activeSelf).Select(c => c.txt_Number.text));
+        Assert.Equal("$1.99", shop.coinPacks[0].txt_Price.text);
+        Assert.Equal("Starter Pack", shop.offerPacks[0].txt_Name.text);
+        Assert.Equal("500", shop.offerPacks[0].txt_Number.text);
+        host.Click("GUI_Shop.ClickBtn_More", new string[0]);
+        Assert.All(shop.coinPacks.Concat<MonoBehaviour>(shop.offerPacks), p => Assert.True(p.gameObject.activeSelf));
+        Assert.Equal("14000", shop.coinPacks[5].txt_Number.text);
+        // No offer from Game of Whales: no sale tag, no offer button.
+        Assert.False(GUIManager.Instance.header.saleTag.activeSelf);
+        Assert.False(GOWController.Instance.btn_Offer.gameObject.activeSelf);
+
+        // Refused by the store: a coin pack, an offer, the remove-ads popup and the event offer.
+        host.Click("BuyProduct@coinPacks0.Btn_Buy", new string[0]);
+        host.Click("BuyProduct@offerPacks1.Btn_Buy", new string[0]);
+        host.Click("GUIManager.Btn_Restore", new string[0]);
+        host.Click("GUI_Shop.Exit", new string[0]);
+        Assert.Equal(GameState.Map, GameManager.Instance.gameState);
+        host.Click("GUI_MapHeader.BtnClick_RemoveAds", new string[0]);
+        host.Click("GUI_RemoveAds.Btn_Buy", new string[0]);
+        host.Click("GUI_RemoveAds.Btn_Exit", new string[0]);
+        EventSale sale = GOWController.Instance.header.mapScene.GetComponentInChildren<EventSale>(true);
+        sale.guiOffer.ShowEvent(IAPType.PK_Event, null);
+        host.Click("GUI_OfferPackage.Btn_Buy", new string[0]);
+
+        Assert.Equal(0, GameManager.Instance.player.coins);
+        Assert.Equal(3, GameManager.Instance.player.boosterBomb);
+        Assert.False(PlayerPrefs.HasKey("user_iap_history"));
+        Assert.False(PlayerPrefs.HasKey(Configuare.Key_RemoveAds));
+        Assert.Equal(0, Debug.errorCount);
+    }
+
+    [Fact]
+    public void APaidPurchaseGrantsItsPackOnceAndRemoveAdsStopsTheBanner()
+    {
+        string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Path.GetRandomFileName() + ".json");
+        GameHost host = Play.NewGame(prefs);
+        host.Click("GUI_MapHeader.BtnClick_Shop", new string[0]);
+        StandardPurchasingModule.SucceedNextPurchase();
+        host.Click("BuyProduct@coinPacks0.Btn_Buy", new string[0]);
+        PlayerProperty p = GameManager.Instance.player;
+        Assert.Equal(200, p.coins);
+        Assert.Equal("200", GUIManager.Instance.shop.txt_Coin.text);
+        // The next purchase is refused again and does not hand back the paid one.
+        host.Click("BuyProduct@coinPacks1.Btn_Buy", new string[0]);
+        Assert.Equal(200, p.coins);
+        Assert.Equal(1, JsonUtility.FromJson<UserIAPHistory>(PlayerPrefs.GetString("user_iap_history")).count);
+        AdsManager.Instance.ShowBanner(true);
+        Assert.True(AdNetwork.bannerShown);
+
+        host.Click("GUI_Shop.Exit", new string[0]);
+        host.Click("GUI_MapHeader.BtnClick_RemoveAds", new string[0]);
+        StandardPurchasingModule.SucceedNextPurchase();
+        host.Click("GUI_RemoveAds.Btn_Buy", new string[0]);
+        Assert.False(AdNetwork.bannerShown);
+        Assert.Equal(GameState.Map, GameManager.Instance.gameState);
+
+        host.Click("GUI_MapHeader.BtnClick_Shop", new string[0]);
+        StandardPurchasingModule.SucceedNextPurchase();
+        host.Click("BuyProduct@offerPacks0.Btn_Buy", new string[0]);
+        Assert.Equal(700, p.coins);
+        Assert.Equal(4, p.boosterBomb);
+        Assert.True(p.isUnlimitLife);
+        Assert.Equal(3, JsonUtility.FromJson<UserIAPHistory>(PlayerPrefs.GetString("user_iap_history")).count);
+        Assert.Equal(0, Debug.errorCount);
+
+        // Kept: after a restart the coins stay and the banner stays off.
+        Play.NewGame(prefs);
+        Assert.Equal(700, GameManager.Instance.player.coins);
+        AdsManager.Instance.ShowBanner(true);
+        Assert.False(AdNetwork.bannerShown);
+    }
+
+    [Fact]
+    public void ASaleEventFromRemoteSettingsShowsItsBannerAndOfferUntilItsEnd()
+    {
+        string remote = Path.GetTempFileName();
+        string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Path.GetRandomFileName() + ".json");
+        Action<int> endIn = s => File.WriteAllText(remote, "{\"eventPackage\": {\"timeEnd\": \"" + DateTime.Now.AddSeconds(s).ToString("s") + "\", \"product\": 12, \"urlBanner\": \"\"}}");
+        endIn(5);
+        RemoteSettings.filePath = remote;
+        try
+        {
+            GameHost host = Play.NewGame(prefs);
+            EventSale sale = GUIManager.Instance.mapScene.GetComponentInChildren<EventSale>(true);
+            Assert.True(sale.gameObject.activeInHierarchy);
+            Assert.StartsWith("00:00:0", sale.txt_Timer.text);
+            host.Click("EventSale.ShowEvent", new string[0]);
+            Assert.True(sale.guiOffer.gameObject.activeSelf);
+            Assert.Equal("Event Pack", sale.guiOffer.txt_Name.text);
+            host.Click("GUI_OfferPackage.Btn_Exit", new string[0]);
+
+            host.Run(5f);
+            Assert.False(sale.gameObject.activeSelf);
+            // A later start, past the event's end: the remote value still holds it.
+            endIn(-60);
+            Play.NewGame(prefs);
+            Assert.False(GUIManager.Instance.mapScene.GetComponentInChildren<EventSale>(true).gameObject.activeSelf);
+            Assert.Equal(0, Debug.errorCount);
+        }
+        finally
+        {
+            RemoteSettings.filePath = null;
+        }
+    }
+}
