@@ -11,7 +11,7 @@ public static class ScreenText
     static bool IsScreen(Component c)
     {
         string n = c.GetType().Name;
-        return c is Popup || n.StartsWith("GUI_") || n.StartsWith("Pop_");
+        return c is Popup || c is EventSale || n.StartsWith("GUI_") || n.StartsWith("Pop_");
     }
 
     public static string Describe()
