@@ -918,7 +918,7 @@ public class Container : TSingleton<Container>
         for (int i = 0; i < listBalls.Count; i++)
         {
             nearBall = listBalls[i];
-            if (null == nearBall || nearBall.type == BallType.Normal)
+            if (null == nearBall || nearBall.type == BallType.None)
             {
                 continue;
             }
@@ -976,7 +976,7 @@ public class Container : TSingleton<Container>
         for (int i = 0; i < listBalls.Count; i++)
         {
             nearBall = listBalls[i];
-            if (null == nearBall || nearBall.type == BallType.Normal)
+            if (null == nearBall || nearBall.type == BallType.None)
             {
                 continue;
             }
@@ -1155,7 +1155,7 @@ public class Container : TSingleton<Container>
         {
             Ball otherBall = colorBalls[i];
             // Skips balls taken by other blasts while the beams were running.
-            if (null == otherBall || otherBall.type == BallType.Normal)
+            if (null == otherBall || otherBall.type == BallType.None)
             {
                 continue;
             }
