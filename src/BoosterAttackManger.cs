@@ -68,6 +68,7 @@ public class BoosterAttackManger : MonoBehaviour
     {
         if (container.isWait || container.isEndGame)
         {
+            isUsing = false;
             gui.Reset();
             return;
         }
@@ -78,6 +79,7 @@ public class BoosterAttackManger : MonoBehaviour
             if (type == BoosterType.Bomb || type == BoosterType.Color)
             {
                 container.CheckBoomSpecial(ball);
+                isUsing = false;
                 gui.Reset();
                 return;
             }

@@ -54,7 +54,7 @@ public class BoosterEffectGunner : MonoBehaviour {
 	public void PlayEffect (Vector3 origin, Vector3 targetPos, float angle) {
 		this.origin = origin;
 		this.transform.position = origin;
-		this.CancelInvoke();
+		this.StopAllCoroutines();
 		this.transform.localEulerAngles = new Vector3 (0, 0, angle);
 		target = targetPos;
 		countTime = 0;
