@@ -61,6 +61,7 @@ public class GameScene
     static readonly Dictionary<string, string> Canvases = new Dictionary<string, string>
     {
         ["GUI_ClanManager"] = "canvasClan",
+        ["DragBoosters"] = "parent",
     };
 
     // Shared screens that sit under another manager or screen than the first field leading to them.

@@ -1,5 +1,5 @@
 // The start: does Unity's part. Builds the game's scene, runs the player loop and reads commands,
-// one a line, from standard input: tap X Y, click Type.Method [args], wait SECONDS, screen, quit.
+// one a line, from standard input: tap X Y, move X Y, click Type.Method [args], wait SECONDS, screen, quit.
 using System;
 using System.Globalization;
 using System.IO;
@@ -81,6 +81,7 @@ public class GameHost
             switch (parts[0])
             {
                 case "tap": return Tap(F(parts[1]), F(parts[2]));
+                case "move": return Move(F(parts[1]), F(parts[2]));
                 case "click": return Click(parts[1], parts.Skip(2).ToArray());
                 case "wait": Run(F(parts[1])); return "waited " + parts[1] + " s";
                 case "screen": return Describe();
@@ -104,6 +105,14 @@ public class GameHost
         Input.ReleaseMouse(0);
         Engine.Step(Program.FrameTime);
         return "tapped (" + x.ToString(CultureInfo.InvariantCulture) + ", " + y.ToString(CultureInfo.InvariantCulture) + ")" + (under != null ? " on " + under.name : "");
+    }
+
+    /// <summary>The pointer moves to world point (X, Y) without a press, e.g. while dragging, for one frame.</summary>
+    public string Move(float x, float y)
+    {
+        Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0f));
+        Engine.Step(Program.FrameTime);
+        return "moved to (" + x.ToString(CultureInfo.InvariantCulture) + ", " + y.ToString(CultureInfo.InvariantCulture) + ")";
     }
 
     public string Click(string target, string[] args)
