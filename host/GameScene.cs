@@ -17,7 +17,7 @@ public class GameScene
     const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
     // Objects of the scene that are not a manager any field leads to.
-    static readonly Type[] ExtraRoots = { typeof(TouchBall), typeof(DragBoosters), typeof(UnityInAppsIntegration) };
+    static readonly Type[] ExtraRoots = { typeof(TouchBall), typeof(DragBoosters), typeof(UnityInAppsIntegration), typeof(LevelMaker), typeof(FindObjectInLevel), typeof(PrefabMaker), typeof(CaptureScreenshot), typeof(RobotClans) };
 
     // Screens the scene holds hidden until the game shows them.
     static readonly Type[] Hidden = { typeof(Popup), typeof(GUI_Play), typeof(GUI_Daily), typeof(GUI_SpinWheel), typeof(GUI_ChatClan), typeof(GUI_InviteController), typeof(GUI_Feedback), typeof(GUI_CreateUserClan) };
