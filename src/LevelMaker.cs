@@ -445,7 +445,7 @@ public class LevelMaker : MonoBehaviour
                     else if (blockMaker.type == BlockType.CameraPoint)
                     {
                         this.container.cameraPoints.Add(block);
-                        prefabBlock.GetComponent<CameraPoint>().OnListenBall();
+                        blockMaker.obj.GetComponent<CameraPoint>().OnListenBall();
                     }
                 }
                 // BlockMaker may be a struct, so the changed copy is written back into the list.
@@ -524,10 +524,9 @@ public class LevelMaker : MonoBehaviour
 
     public void NewLevel()
     {
-        // Numbers the new level one past the last existing file; ClearData keeps that number
-        // because it only sets fields on the new Level.
-        this.data.levelNumber = GetLastLevel() + 1;
+        // Numbers the new level one past the last existing file, on the Level ClearData makes.
         this.ClearData();
+        this.data.levelNumber = GetLastLevel() + 1;
     }
 
     GameObject GetBlockByType(BlockType type)
