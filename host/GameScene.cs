@@ -17,7 +17,7 @@ public class GameScene
     const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
     // Objects of the scene that are not a manager any field leads to.
-    static readonly Type[] ExtraRoots = { typeof(TouchBall), typeof(DragBoosters), typeof(UnityInAppsIntegration), typeof(RemoteController), typeof(GUI_Promotion) };
+    static readonly Type[] ExtraRoots = { typeof(TouchBall), typeof(DragBoosters), typeof(UnityInAppsIntegration), typeof(RemoteController), typeof(GUI_Promotion), typeof(LevelMaker), typeof(FindObjectInLevel), typeof(PrefabMaker), typeof(CaptureScreenshot), typeof(RobotClans) };
 
     // Parts a card or screen carries on its own object, one each rather than shared.
     static readonly Type[] OwnParts = { typeof(BuyProduct) };
