@@ -20,7 +20,7 @@ public class GameScene
     static readonly Type[] ExtraRoots = { typeof(TouchBall), typeof(DragBoosters), typeof(UnityInAppsIntegration) };
 
     // Screens the scene holds hidden until the game shows them.
-    static readonly Type[] Hidden = { typeof(Popup), typeof(GUI_Play), typeof(GUI_Daily), typeof(GUI_SpinWheel), typeof(GUI_ChatClan), typeof(GUI_InviteController), typeof(GUI_Feedback), typeof(GUI_CreateUserClan) };
+    static readonly Type[] Hidden = { typeof(Popup), typeof(GUI_Play), typeof(GUI_Daily), typeof(GUI_SpinWheel), typeof(GUI_ChatClan), typeof(GUI_InviteController), typeof(GUI_Feedback), typeof(GUI_CreateUserClan), typeof(GUI_CreateTeam), typeof(GUI_LoginFB), typeof(GUI_BonusClan) };
 
     // The prefabs: their root components and layer. Pools, block tables and scroll lists name them.
     static readonly Dictionary<string, (Type[] components, int layer)> Prefabs = new Dictionary<string, (Type[], int)>
@@ -84,6 +84,12 @@ public class GameScene
         ["GUI_StageControler.prefab"] = "Stage",
         ["LevelMaker.prefabBall"] = "Ball",
     };
+
+    // Optional references a scene leaves unset (the code falls back when they are).
+    static readonly HashSet<string> Unset = new HashSet<string> { "LoopScrollRect.viewport" };
+
+    // Parts that sit in a group of their own, which the code shows and hides (x.transform.parent).
+    static readonly HashSet<string> Grouped = new HashSet<string> { "GUI_ClanGift.img_slider" };
 
     readonly Dictionary<Type, Component> m_Shared = new Dictionary<Type, Component>();
     readonly Dictionary<string, GameObject> m_Prefabs = new Dictionary<string, GameObject>();
@@ -165,7 +171,7 @@ public class GameScene
         {
             foreach (FieldInfo f in t.GetFields(InstanceFields))
             {
-                if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
+                if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || Unset.Contains(t.Name + "." + f.Name)) continue;
                 if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
                 if (f.IsDefined(typeof(HideInInspector)) && !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                 bool many = t.GetFields(InstanceFields).Count(g => g.FieldType == f.FieldType) > 1;
@@ -247,9 +253,20 @@ public class GameScene
         if (t == typeof(Transform)) return Child(owner, name);
         if (typeof(Collider2D).IsAssignableFrom(t) || t == typeof(Rigidbody2D) || t == typeof(AudioSource) || t == typeof(Animator))
             return owner.GetComponent(t) ?? owner.gameObject.AddComponent(Concrete(t));
-        Component made = Child(owner, name).gameObject.AddComponent(Concrete(t));
+        Transform at = Child(owner, name);
+        if (Grouped.Contains(owner.GetType().Name + "." + name)) at = Child(at, name);
+        Component made = at.gameObject.AddComponent(Concrete(t));
         if (made is SpriteRenderer sr) sr.sprite = Blank(name);
         if (made is Image img) img.sprite = Blank(name);
+        // A button, toggle or input field carries its Image, its target graphic.
+        if (made is Selectable sel && sel.targetGraphic == null)
+        {
+            Image graphic = made.gameObject.AddComponent<Image>();
+            graphic.sprite = Blank(name);
+            sel.targetGraphic = graphic;
+            // A toggle's label.
+            if (made is Toggle) Child(made, "Label").gameObject.AddComponent<Text>();
+        }
         return made;
     }
 
@@ -303,6 +320,8 @@ public class GameScene
         if (Prefabs.TryGetValue(key, out var def))
         {
             go.layer = def.layer;
+            // A UI row (layer 5) is laid out by its RectTransform.
+            if (def.layer == 5) go.AddComponent<RectTransform>();
             foreach (Type t in def.components) go.AddComponent(t);
             foreach (Type t in def.components) Fill(go.GetComponent(t));
         }
