@@ -1035,10 +1035,6 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             ShowFail("Show Members", "Sorry, Network Failed!");
         }
     }
-    /// <summary>
-    /// There is no trailing ShowLoading(false): on success the reload started by LoadTabData
-    /// manages the loader, but on failure it stays visible.
-    /// </summary>
     void Response_LeaveTeam(string result)
     {
         try
@@ -1066,6 +1062,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
         {
             ShowFail("Leave Team", "Sorry, Network Failed!");
         }
+        ShowLoading(false);
     }
     void Response_SyncFacebook(string result)
     {
@@ -1083,6 +1080,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
                 // Local scores are saved before the server scores are merged in by SyncData.
                 TSingleton<GameManager>.Instance.SaveLocalScores();
                 TSingleton<GameManager>.Instance.SyncData(obj.my_scores, obj.teamuser);
+                profile.id = obj.teamuser.id;
                 if (IsShowing()) LoadTabData(currentTab.type);
             }
             else

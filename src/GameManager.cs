@@ -483,7 +483,7 @@ public class GameManager : TSingleton<GameManager>
                 SetScore(i, listScore[i].score);
             }
         }
-        SetUserId(user_id);
+        SetUserId(user.id);
     }
 
     public void SetUserId(string id)
@@ -505,8 +505,7 @@ public class GameManager : TSingleton<GameManager>
         LevelScoreObject[] obList;
         if (string.Empty.Equals(lc))
         {
-            // A one-element array whose element is null, which SyncData reads as level 1's entry.
-            obList = new LevelScoreObject[1];
+            obList = new LevelScoreObject[0];
         }
         else
         {
