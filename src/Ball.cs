@@ -131,7 +131,7 @@ public class Ball : MonoBehaviour
 		
 	/// <summary>
 	/// Returns true when the ball is used up (normal, bird, bomb or thriving) and false when it
-	/// survives (ice, lock or flower). The explosion pushes only neighbours that are not Normal.
+	/// survives (ice, lock or flower). The explosion pushes the neighbours still in play.
 	/// </summary>
 	public bool Boom(float radiusExplosion, bool isExplosion = true, bool isReset = true)
 	{
@@ -140,7 +140,7 @@ public class Ball : MonoBehaviour
 			var arrayBall = TSingleton<Container>.Instance.GetBallArround(transform.position, radiusExplosion);
 			for (int i = 0; i < arrayBall.length; i++)
 			{
-				if (arrayBall.array[i].type != BallType.Normal)
+				if (arrayBall.array[i].type != BallType.None)
 				{
 		    		arrayBall.array[i].rigid.AddExplosionForce(1000f, transform.position, radiusExplosion);
 				}

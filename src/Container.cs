@@ -265,17 +265,17 @@ public class Container : TSingleton<Container>
     }
 
     /// <summary>
-    /// Pushes away nearby balls that are not Normal so a new ball has space at the door; the radius
-    /// is twice the touch distance.
+    /// Pushes away nearby balls so a new ball has space at the door; the radius is twice the touch
+    /// distance.
     /// </summary>
     private void DoForceBallNearDoor(Vector3 position)
     {
         ArrayCache<Ball> nearBalls = TSingleton<Container>.Instance.GetBallArround(position, radiusNearBall * 2);
         for (int i = 0; i < nearBalls.length; i++)
         {
-            // GetBallArround never returns Normal balls, so this test passes for every entry it
-            // gives back.
-            if (nearBalls.array[i].type != BallType.Normal)
+            // GetBallArround never returns spent (None) balls, so this test passes for every entry
+            // it gives back.
+            if (nearBalls.array[i].type != BallType.None)
             {
                 nearBalls.array[i].rigid.AddExplosionForce(3000, position, radiusNearBall * 2);
             }
@@ -918,7 +918,7 @@ public class Container : TSingleton<Container>
         for (int i = 0; i < listBalls.Count; i++)
         {
             nearBall = listBalls[i];
-            if (null == nearBall || nearBall.type == BallType.Normal)
+            if (null == nearBall || nearBall.type == BallType.None)
             {
                 continue;
             }
@@ -944,8 +944,8 @@ public class Container : TSingleton<Container>
         Vector3 hitPos;
         int index = 0;
         Vector3 centerPos = ball.cacheTransform.position;
-        // Marks the ball as used before the scan so it is neither picked up again nor queued a
-        // second time by a chain.
+        // Marks the ball as used before the scan, so the scan clears it as a plain ball and a chain
+        // never queues it a second time.
         ball.type = BallType.Normal;
         specialBoomBalls.Remove(ball);
         Vector3 thick = Vector3.zero;
@@ -976,7 +976,7 @@ public class Container : TSingleton<Container>
         for (int i = 0; i < listBalls.Count; i++)
         {
             nearBall = listBalls[i];
-            if (null == nearBall || nearBall.type == BallType.Normal)
+            if (null == nearBall || nearBall.type == BallType.None)
             {
                 continue;
             }
@@ -1155,7 +1155,7 @@ public class Container : TSingleton<Container>
         {
             Ball otherBall = colorBalls[i];
             // Skips balls taken by other blasts while the beams were running.
-            if (null == otherBall || otherBall.type == BallType.Normal)
+            if (null == otherBall || otherBall.type == BallType.None)
             {
                 continue;
             }
@@ -2432,9 +2432,7 @@ public class Container : TSingleton<Container>
             gui.SetLimnit(level.limit);
             if (index >= countBall)
             {
-                // Stops the whole coroutine, so the win screen below is never shown when moves
-                // outnumber the balls on the board.
-                yield break;
+                break;
             }
             tmpBall = listBalls[indexBalls[index++]];
 
