@@ -85,6 +85,9 @@ public class GameScene
         ["LevelMaker.prefabBall"] = "Ball",
     };
 
+    // Parts of the UI whose own object is a RectTransform, as under a canvas.
+    static readonly Type[] UiParts = { typeof(AnimationSprite) };
+
     readonly Dictionary<Type, Component> m_Shared = new Dictionary<Type, Component>();
     readonly Dictionary<string, GameObject> m_Prefabs = new Dictionary<string, GameObject>();
     readonly HashSet<Type> m_PrefabTypes = new HashSet<Type>(Prefabs.Values.SelectMany(p => p.components));
@@ -238,6 +241,7 @@ public class GameScene
             Type concrete = Concrete(t);
             if (concrete == null) return null;
             GameObject go = Child(Parents.TryGetValue(concrete, out Type parent) ? Get(parent) ?? owner : owner, name).gameObject;
+            if (UiParts.Contains(concrete)) go.AddComponent<RectTransform>();
             Component c = go.AddComponent(concrete);
             if (!many) m_Shared[t] = c;
             if (IsHidden(concrete)) go.SetActive(false);

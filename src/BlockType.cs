@@ -4,5 +4,6 @@
 public enum BlockType
 {
     None, Lock, ShirtColor, Oyster, Item, CameraPoint, InitBall, Water, Circle, Brick, SolidBlock,
-    SolidColor, MetalBlock, Egg, EggColor, CrytalColor, ToughColor, Ruby, Pizza, Bottle
+    SolidColor, MetalBlock, Egg, EggColor, CrytalColor, ToughColor, Ruby, Pizza, Bottle, Fish,
+    CollectBlock
 }
