@@ -35,7 +35,10 @@ public static class ScreenText
             sb.Append(string.Join(" ", map.levels.Where(l => l.gameObject.activeInHierarchy).Select(l =>
                 l.id + (l.txt_Number.gameObject.activeSelf ? "(open " + l.imgStars.Count(s => s.gameObject.activeSelf && s.sprite == map.spr_StarOpen) + "*)" : "(locked)")
                 + "@" + P(l.transform.position))));
+            if (map.player.gameObject.activeInHierarchy) sb.Append(" | player@").Append(P(map.player.transform.position));
             sb.Append('\n');
+            sb.Append("buildings: ").Append(string.Join(" ", Object.FindObjectsOfType<MapBuilding>().Where(b => b.gameObject.activeInHierarchy)
+                .Select(b => b.name + (b.IsMaxLevel() ? "(built)" : "(next " + b.GetPriceUpgade() + "*)") + "@" + P(b.transform.position)))).Append('\n');
         }
         Container box = Container.Instance;
         if (box != null && box.level != null && (gm.gameState == GameState.Play || gm.gameState == GameState.PrepareLevel || gm.gameState == GameState.Win || gm.gameState == GameState.Lose))

@@ -155,12 +155,16 @@ public class MapBuilderController : TSingleton<MapBuilderController>
         LoadChapter(next, currentNumber + 1, true);
     }
 
+    /// <summary>
+    /// The building the tutorial asks the player to tap (GetFirstBuilding) stays shown.
+    /// </summary>
     public void HideBuildings()
     {
         isHidden = true;
+        MapBuilding first = GetFirstBuilding();
         for (int i = 0; i < buildings.Count; i++)
         {
-            buildings[i].gameObject.SetActive(false);
+            buildings[i].gameObject.SetActive(buildings[i] == first);
         }
     }
 

@@ -52,6 +52,7 @@ public class TuttorialBuilding : TSingleton<TuttorialBuilding> {
 
 	public void Close () {
 		isShowing = false;
+		TSingleton<MapBuilderController>.Instance.ShowBuildings();
 		panel.gameObject.SetActive(false);
 		hand.gameObject.SetActive(false);
 	}
