@@ -18,6 +18,7 @@ public class GiftManager : MonoBehaviour{
     float levelOpenGift;
     void Awake()
     {
+        levelOpenGift = PlayerPrefs.GetInt("LastGiftOpen", 0);
     }
 
     public void GetGift(int start,int end)
@@ -58,8 +59,6 @@ public class GiftManager : MonoBehaviour{
         for (int i = 0; i < arrayGift.Length; i++)
         {
             int _level = arrayGift[i].level;
-            // levelOpenGift starts at 0 in every instance because the saved LastGiftOpen is never
-            // read back here.
             if (levelOpenGift < _level && _level < total)
             {
                 GameManager.Instance.AddProduct(arrayGift[i].products);
