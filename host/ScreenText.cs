@@ -36,6 +36,8 @@ public static class ScreenText
                 l.id + (l.txt_Number.gameObject.activeSelf ? "(open " + l.imgStars.Count(s => s.gameObject.activeSelf && s.sprite == map.spr_StarOpen) + "*)" : "(locked)")
                 + "@" + P(l.transform.position))));
             if (map.player.gameObject.activeInHierarchy) sb.Append(" | player@").Append(P(map.player.transform.position));
+            GameObject[] gifts = GUIManager.Instance.mapScene.giftManager.iconGift.Where(g => g.activeInHierarchy).ToArray();
+            if (gifts.Length > 0) sb.Append(" | gifts@").Append(string.Join(" ", gifts.Select(g => P(g.transform.position))));
             sb.Append('\n');
             sb.Append("buildings: ").Append(string.Join(" ", Object.FindObjectsOfType<MapBuilding>().Where(b => b.gameObject.activeInHierarchy)
                 .Select(b => b.name + (b.IsMaxLevel() ? "(built)" : "(next " + b.GetPriceUpgade() + "*)") + "@" + P(b.transform.position)))).Append('\n');

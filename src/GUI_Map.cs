@@ -41,13 +41,14 @@ public class GUI_Map : MonoBehaviour {
     }
 
     /// <summary>
-    /// Gift icons for the levels of the shown chapter; nothing until MapMaker has read its chapters.
+    /// Gift icons for the levels of the shown chapter (also after paging, from MapMaker.LoadCompleted);
+    /// nothing until MapMaker has read its chapters.
     /// </summary>
-    private void LoadGifts(MapMaker mapMaker) {
+    public void LoadGifts(MapMaker mapMaker) {
         if (mapMaker.levelChapters == null || mapMaker.number < 1 || mapMaker.number > mapMaker.levelChapters.Length) {
             return;
         }
-        int start = mapMaker.numberLevelStart;
+        int start = mapMaker.levelChapters[mapMaker.number - 1].start;
         int count = Mathf.Min(mapMaker.levelChapters[mapMaker.number - 1].positionX.Length, mapMaker.levels.Length);
         giftManager.GetGift(start, start + count - 1);
     }

@@ -229,6 +229,7 @@ public class MapMaker : TSingleton<MapMaker> {
             number = value;
             myCamera.Reset();
             LoadChapter();
+            TSingleton<GUIManager>.Instance.mapScene.LoadGifts(this);
         }
     }
 
