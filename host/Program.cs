@@ -1,5 +1,5 @@
 // The start: does Unity's part. Builds the game's scene, runs the player loop and reads commands,
-// one a line, from standard input: tap X Y, click Type.Method [args], wait SECONDS, screen, quit.
+// one a line, from standard input: tap X Y, click Type.Method [args], type Type.field TEXT, wait SECONDS, screen, quit.
 using System;
 using System.Globalization;
 using System.IO;
@@ -82,6 +82,7 @@ public class GameHost
             {
                 case "tap": return Tap(F(parts[1]), F(parts[2]));
                 case "click": return Click(parts[1], parts.Skip(2).ToArray());
+                case "type": return TypeText(parts[1], line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries).Skip(2).FirstOrDefault() ?? "");
                 case "wait": Run(F(parts[1])); return "waited " + parts[1] + " s";
                 case "screen": return Describe();
                 default: return "unknown command: " + parts[0];
@@ -120,6 +121,21 @@ public class GameHost
         m.Invoke(c, values);
         Engine.Step(Program.FrameTime);
         return "clicked " + target + (args.Length > 0 ? " " + string.Join(" ", args) : "");
+    }
+
+    /// <summary>Typing into a text field: sets the text of that InputField field on the active Type.</summary>
+    public string TypeText(string target, string text)
+    {
+        int dot = target.LastIndexOf('.');
+        string typeName = target.Substring(0, dot);
+        Type type = typeof(GameManager).Assembly.GetType(typeName);
+        Component c = type == null ? null : UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().LastOrDefault();
+        if (c == null) return "no active " + typeName;
+        var field = type.GetField(target.Substring(dot + 1))?.GetValue(c) as UnityEngine.UI.InputField;
+        if (field == null) return "no text field " + target;
+        field.text = text;
+        Engine.Step(Program.FrameTime);
+        return "typed " + target + " " + text;
     }
 
     object Parse(Type t, string s)
