@@ -245,7 +245,7 @@ public class GameScene
             return c;
         }
         if (t == typeof(Transform)) return Child(owner, name);
-        if (typeof(Collider2D).IsAssignableFrom(t) || t == typeof(Rigidbody2D) || t == typeof(AudioSource) || t == typeof(Animator))
+        if (typeof(Collider2D).IsAssignableFrom(t) || t == typeof(Rigidbody2D) || (t == typeof(AudioSource) && !many) || t == typeof(Animator))
             return owner.GetComponent(t) ?? owner.gameObject.AddComponent(Concrete(t));
         Component made = Child(owner, name).gameObject.AddComponent(Concrete(t));
         if (made is SpriteRenderer sr) sr.sprite = Blank(name);
