@@ -267,7 +267,7 @@ public class GameScene
             return c;
         }
         if (t == typeof(Transform)) return Child(owner, name);
-        if (typeof(Collider2D).IsAssignableFrom(t) || t == typeof(Rigidbody2D) || t == typeof(AudioSource) || t == typeof(Animator))
+        if (typeof(Collider2D).IsAssignableFrom(t) || t == typeof(Rigidbody2D) || (t == typeof(AudioSource) && !many) || t == typeof(Animator))
             return owner.GetComponent(t) ?? owner.gameObject.AddComponent(Concrete(t));
         Transform at = Child(owner, name);
         if (Grouped.Contains(owner.GetType().Name + "." + name)) at = Child(at, name);
