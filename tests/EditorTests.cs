@@ -67,17 +67,17 @@ public class EditorTests : IDisposable
         wall.AddComponent<BoxCollider2D>().size = new Vector2(7f, 0.5f);
 
         maker.NewLevel();
-        Assert.Equal(4, maker.data.levelNumber);
+        Assert.Equal(5, maker.data.levelNumber);
         maker.data.colorLimit = 3;
         maker.data.limit = 12;
         maker.data.maxBall = 33;
         maker.data.targets[0] = new TargetMaker { type = TargetType.Ball, amount = 5, color = 1 };
         maker.SaveLevel();
-        Assert.True(File.Exists(Data("Levels/004.json")));
+        Assert.True(File.Exists(Data("Levels/005.json")));
 
-        box.LoadJsonLevel(4);
+        box.LoadJsonLevel(5);
         Level saved = box.level;
-        Assert.Equal(4, saved.levelNumber);
+        Assert.Equal(5, saved.levelNumber);
         Assert.Equal(12, saved.limit);
         Assert.Equal(TargetType.Ball, saved.targets[0].type);
         Assert.Equal(33, saved.balls.Count);
@@ -90,17 +90,17 @@ public class EditorTests : IDisposable
         // Loading it back in the editor: the placed camera point listens for balls, not the prefab.
         maker.PreLevel();
         maker.NextLevel();
-        Assert.Equal(4, maker.data.levelNumber);
+        Assert.Equal(5, maker.data.levelNumber);
         Assert.True(((CameraPoint)box.cameraPoints.Single()).isWaitingBall);
         Assert.False(cameraPrefab.GetComponent<CameraPoint>().isWaitingBall);
         Assert.Equal(0, Debug.errorCount);
 
         // A fresh game plays it as saved.
         host = Play.NewGame();
-        host.scene.Get<GUI_LevelSetup>().Show(4);
+        host.scene.Get<GUI_LevelSetup>().Show(5);
         host.Command("click GUI_LevelSetup.Btn_Play");
         Assert.Equal(GameState.PrepareLevel, GameManager.Instance.gameState);
-        Assert.Equal(4, Container.Instance.level.levelNumber);
+        Assert.Equal(5, Container.Instance.level.levelNumber);
         Assert.Equal(33, Container.Instance.listBalls.Count);
         Assert.Contains(Container.Instance.listBalls, b => Vector3.Distance(b.transform.localPosition, new Vector3(1.23f, 4.56f, 0f)) < 0.001f);
         Assert.Equal(4, Container.Instance.listBlocks.Count);
