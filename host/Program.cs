@@ -35,7 +35,9 @@ public static class Program
 /// <summary>Settings, by environment variable or --name value argument.</summary>
 public static class Settings
 {
-    public static string ServerUrl;
+    /// <summary>The clan server: the stand-in's default address on this machine unless CLAN_SERVER_URL says another.</summary>
+    public const string LocalServerUrl = "http://127.0.0.1:8765";
+    public static string ServerUrl = Environment.GetEnvironmentVariable("CLAN_SERVER_URL") ?? LocalServerUrl;
 
     public static void Apply(string[] args)
     {
@@ -47,7 +49,7 @@ public static class Settings
         if (!string.IsNullOrEmpty(prefs)) PlayerPrefs.filePath = prefs;
         string seed = Environment.GetEnvironmentVariable("SEED");
         if (!string.IsNullOrEmpty(seed)) UnityEngine.Random.InitState(int.Parse(seed));
-        ServerUrl = Environment.GetEnvironmentVariable("CLAN_SERVER_URL");
+        ServerUrl = Environment.GetEnvironmentVariable("CLAN_SERVER_URL") ?? LocalServerUrl;
     }
 }
 
@@ -59,7 +61,7 @@ public class GameHost
     public void Start()
     {
         scene = GameScene.Build();
-        if (!string.IsNullOrEmpty(Settings.ServerUrl)) scene.Get<NetworkManager>().serverUrl = Settings.ServerUrl;
+        scene.Get<NetworkManager>().serverUrl = Settings.ServerUrl;
         Run(0.5f);
     }
 

@@ -29,7 +29,7 @@ public class ClanTests : IDisposable
         server.Stop();
         FB.LogOut();
         FB.localUserId = fbUser;
-        Settings.ServerUrl = null;
+        Settings.ServerUrl = Settings.LocalServerUrl;
     }
 
     GUI_ClanManager Clan { get { return GUI_ClanManager.Instance; } }
