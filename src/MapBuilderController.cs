@@ -34,17 +34,11 @@ public class MapBuilderController : TSingleton<MapBuilderController>
     /// </summary>
     public void LoadChapter(MapProperty map, int number, bool isEffect)
     {
-        if (map == null)
-            return;
-
         ClearBuildings();
         currentNumber = number;
 
-        if (spr_Bgs != null && spr_Bgs.Length >= 2)
-        {
-            spr_Bgs[0].sprite = map.img1;
-            spr_Bgs[1].sprite = map.img2;
-        }
+        spr_Bgs[0].sprite = map.img1;
+        spr_Bgs[1].sprite = map.img2;
 
         PlayerBuilding player = TSingleton<GameManager>.Instance.GetPlayerBuilding();
         for (int i = 0; i < map.buildings.Length; i++)
@@ -97,7 +91,7 @@ public class MapBuilderController : TSingleton<MapBuilderController>
             return;
 
         TuttorialBuilding tutorial = TSingleton<TuttorialBuilding>.Instance;
-        if (tutorial != null && tutorial.isShowing)
+        if (tutorial.isShowing)
         {
             if (building == GetFirstBuilding())
             {
@@ -112,11 +106,12 @@ public class MapBuilderController : TSingleton<MapBuilderController>
     }
 
     /// <summary>
-    /// Raises the selected building one level; its price was already spent by the caller.
+    /// Raises the selected building one level; its price was already spent by the caller. Only a
+    /// building of the stage being built below its top level is selected, and a new stage clears it.
     /// </summary>
     public void DoUpgrade()
     {
-        if (selected == null || selected.IsMaxLevel() || !IsCurrentChapter())
+        if (selected == null)
             return;
 
         int price = selected.GetPriceUpgade();

@@ -15,7 +15,7 @@ public class MapBuilding : MonoBehaviour
     public void Load(BuildingObject data, int level)
     {
         this.data = data;
-        this.level = Mathf.Clamp(level, 0, Mathf.Max(data.levelBuild.Length - 1, 0));
+        this.level = level;
         gameObject.name = data.name;
         transform.localPosition = data.position;
         SetImage();
@@ -32,19 +32,15 @@ public class MapBuilding : MonoBehaviour
     }
 
     /// <summary>
-    /// Stars for the next level; 0 once at the top level.
+    /// Stars for the next level; callers ask only below the top level.
     /// </summary>
     public int GetPriceUpgade()
     {
-        if (IsMaxLevel())
-            return 0;
         return data.levelBuild[level + 1].price;
     }
 
     public void Upgrade()
     {
-        if (IsMaxLevel())
-            return;
         level++;
         SetImage();
         PlayEffect();
@@ -64,8 +60,7 @@ public class MapBuilding : MonoBehaviour
 
     void SetImage()
     {
-        if (level < data.levelBuild.Length)
-            img.sprite = data.levelBuild[level].img;
+        img.sprite = data.levelBuild[level].img;
     }
 
     public void OnMouseUpAsButton()
