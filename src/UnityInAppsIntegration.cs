@@ -41,8 +41,6 @@ public class UnityInAppsIntegration : MonoBehaviour, IStoreListener
         InAppIDs[] products = TSingleton<IAPUnity>.Instance.GetIdProducts();
         for (int i = 0; i < products.Length; i++)
         {
-            if (string.IsNullOrEmpty(products[i].id))
-                continue;
             builder.AddProduct(products[i].id, products[i].type == IAPType.PK_RemoveAds ? ProductType.NonConsumable : ProductType.Consumable);
         }
         UnityPurchasing.Initialize(this, builder);
@@ -55,7 +53,7 @@ public class UnityInAppsIntegration : MonoBehaviour, IStoreListener
 
     Product GetProduct(string id)
     {
-        if (!IsInitialized() || string.IsNullOrEmpty(id))
+        if (!IsInitialized())
             return null;
         return storeController.products.WithID(id);
     }
@@ -63,17 +61,13 @@ public class UnityInAppsIntegration : MonoBehaviour, IStoreListener
     public string GetLocalizedPriceById(string id)
     {
         Product product = GetProduct(id);
-        if (product == null || product.metadata == null || product.metadata.localizedPriceString == null)
-            return string.Empty;
-        return product.metadata.localizedPriceString;
+        return product == null ? string.Empty : product.metadata.localizedPriceString;
     }
 
     public string GetTitleById(string id)
     {
         Product product = GetProduct(id);
-        if (product == null || product.metadata == null || product.metadata.localizedTitle == null)
-            return string.Empty;
-        return product.metadata.localizedTitle;
+        return product == null ? string.Empty : product.metadata.localizedTitle;
     }
 
     public void BuyProductID(string id)
@@ -142,8 +136,8 @@ public class UnityInAppsIntegration : MonoBehaviour, IStoreListener
 
     public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
     {
-        ToolDebug.Log("Purchase failed: " + (product != null ? product.definition.id : string.Empty) + " " + failureReason);
-        if (buyingId != null && (product == null || buyingId.Equals(product.definition.id)))
+        ToolDebug.Log("Purchase failed: " + product.definition.id + " " + failureReason);
+        if (product.definition.id.Equals(buyingId))
         {
             buyingId = null;
             TSingleton<IAPUnity>.Instance.BuyFail();
