@@ -11,19 +11,23 @@ public class GUI_ItemProduct : MonoBehaviour
 
     /// <summary>
     /// Also shows the slot again, since a reload with fewer items hides the leftover slots.
-    /// Unlimited life is given in seconds and shown in hours, e.g. 7200 shows 2h.
     /// </summary>
     public void SetProduct(ProductDetail item)
     {
         img_Icon.sprite = TSingleton<DataManager>.Instance.GetSpriteItemIAP(item.type);
+        txt_Value.text = GetText(item);
+        gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// Unlimited life is given in seconds and shown in hours, e.g. 7200 shows 2h.
+    /// </summary>
+    public static string GetText(ProductDetail item)
+    {
         if (item.type == ProductIAPType.UnlimitLife)
         {
-            txt_Value.text = Mathf.Max(1, item.value / 3600) + "h";
+            return Mathf.Max(1, item.value / 3600) + "h";
         }
-        else
-        {
-            txt_Value.text = "x" + item.value;
-        }
-        gameObject.SetActive(true);
+        return "x" + item.value;
     }
 }

@@ -16,7 +16,7 @@ public class GUI_Successful : Popup {
         for (int i = 0; i < items.Length; i++) {
             if (i < products.Length) {
                 img_Items[i].sprite = DataManager.Instance.GetSpriteItemIAP(products[i].type);
-                txt_Items[i].text = GetText(products[i]);
+                txt_Items[i].text = GUI_ItemProduct.GetText(products[i]);
                 items[i].SetActive(true);
             } else {
                 items[i].SetActive(false);
@@ -24,16 +24,6 @@ public class GUI_Successful : Popup {
         }
         SoundManager.Instance.PlaySFX_EF(SoundType.UI_Gift);
         ShowPopup();
-    }
-
-    /// <summary>
-    /// Unlimited life is granted in seconds and shown in hours, e.g. 7200 shows 2h.
-    /// </summary>
-    private string GetText(ProductDetail product) {
-        if (product.type == ProductIAPType.UnlimitLife) {
-            return Mathf.Max(1, product.value / 3600) + "h";
-        }
-        return "x" + product.value;
     }
 
     public void Btn_Close() {
