@@ -44,7 +44,7 @@ public class GUI_Daily : Popup
     {
         string last = PlayerPrefs.GetString(Configuare.Key_LastDaily, string.Empty);
         DateTime lastTime;
-        if (string.Empty.Equals(last) || !DateTime.TryParse(last, out lastTime))
+        if (!DateTime.TryParse(last, out lastTime))
         {
             return 1;
         }
@@ -63,10 +63,6 @@ public class GUI_Daily : Popup
 
     public void ShowDaily(int day)
     {
-        if (day <= 0)
-        {
-            return;
-        }
         this.day = day;
         txt_Day.text = day.ToString();
         isOpened = false;
@@ -87,18 +83,12 @@ public class GUI_Daily : Popup
     private ProductDetail MakePrize(ProductDetail reward)
     {
         ProductDetail prize = reward;
-        if (IsBooster(prize.type))
+        if (GameManager.IsBooster(prize.type))
         {
             prize.type = GameManager.RandomBooster();
         }
         prize.value = reward.value * day;
         return prize;
-    }
-
-    private static bool IsBooster(ProductIAPType type)
-    {
-        return type == ProductIAPType.Bomb || type == ProductIAPType.Column
-            || type == ProductIAPType.Row || type == ProductIAPType.Color;
     }
 
     /// <summary>
@@ -161,11 +151,6 @@ public class GUI_Daily : Popup
             return;
         }
         int index = Array.IndexOf(cards, card);
-        if (index < 0)
-        {
-            return;
-        }
-
         isOpened = true;
         ShowPrize(index);
         TSingleton<SoundManager>.Instance.PlaySFX_EF(SoundType.UI_Gift);

@@ -63,7 +63,7 @@ public class GUI_PackageBooster : MonoBehaviour
         ProductDetail[] items = buyProduct.GetItems();
         for (int i = 0; i < items.Length; i++)
         {
-            if (IsBooster(items[i].type))
+            if (GameManager.IsBooster(items[i].type))
             {
                 count += items[i].value;
             }
@@ -85,19 +85,13 @@ public class GUI_PackageBooster : MonoBehaviour
         package.products = (ProductDetail[])bought.products.Clone();
         for (int i = 0; i < package.products.Length; i++)
         {
-            if (IsBooster(package.products[i].type))
+            if (GameManager.IsBooster(package.products[i].type))
             {
                 package.products[i].type = GetProductType(type);
             }
         }
         TSingleton<GameManager>.Instance.AddProduct(package);
         manager.UpdateBooster();
-    }
-
-    private static bool IsBooster(ProductIAPType item)
-    {
-        return item == ProductIAPType.Bomb || item == ProductIAPType.Column
-            || item == ProductIAPType.Row || item == ProductIAPType.Color;
     }
 
     private static ProductIAPType GetProductType(BoosterType booster)

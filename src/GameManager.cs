@@ -41,6 +41,11 @@ public class GameManager : TSingleton<GameManager>
         int index = Random.Range(0, boosterIAPs.Length);
         return boosterIAPs[index];
     }
+
+    public static bool IsBooster(ProductIAPType type)
+    {
+        return System.Array.IndexOf(boosterIAPs, type) >= 0;
+    }
     #endregion
 
     #region Level
