@@ -77,10 +77,6 @@ namespace UnityEngine.UI
         /// </summary>
         public void RefillCells(int offset = 0)
         {
-            if (prefabSource == null || content == null)
-            {
-                return;
-            }
             ReturnAllCells();
             itemTypeStart = Mathf.Clamp(offset, 0, Mathf.Max(totalCount, 0));
             itemTypeEnd = itemTypeStart;
@@ -117,10 +113,6 @@ namespace UnityEngine.UI
         /// </summary>
         public void UpdateScrollItems()
         {
-            if (content == null)
-            {
-                return;
-            }
             for (int i = 0; i < content.childCount; i++)
             {
                 dataSource.ProvideData(content.GetChild(i), itemTypeStart + i);
@@ -129,7 +121,7 @@ namespace UnityEngine.UI
 
         protected virtual void LateUpdate()
         {
-            if (content == null || prefabSource == null || totalCount <= 0)
+            if (totalCount <= 0)
             {
                 return;
             }
