@@ -22,13 +22,7 @@ public class GUI_Setting : Popup
 
     private void ShowFlag()
     {
-        LanguageManager language = TSingleton<LanguageManager>.Instance;
-        bool hasLanguage = null != language && null != language.data && language.data.Length > 0;
-        img_Flag.gameObject.SetActive(hasLanguage);
-        if (hasLanguage)
-        {
-            img_Flag.sprite = language.GetFlag();
-        }
+        img_Flag.sprite = TSingleton<LanguageManager>.Instance.GetFlag();
     }
 
     public void Btn_Music()
@@ -49,11 +43,6 @@ public class GUI_Setting : Popup
     {
         TSingleton<SoundManager>.Instance.PlaySFX_EF(SoundType.UI_Click);
         LanguageManager language = TSingleton<LanguageManager>.Instance;
-        if (null == language || null == language.data || language.data.Length == 0)
-        {
-            return;
-        }
-
         // GetFlag loads the saved or system language first, so region is the current one.
         language.GetFlag();
         int current = 0;
