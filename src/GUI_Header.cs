@@ -43,7 +43,6 @@ public class GUI_Header : MonoBehaviour {
     /// </summary>
     public void SetScore(int score) {
         txt_Score.text = score.ToString();
-        if (null == level) return;
         int[] scoreStars = { level.star1, level.star2, level.star3 };
         for (int i = 0; i < stars.Length && i < scoreStars.Length; i++) {
             stars[i].SetActive(score >= scoreStars[i]);
@@ -68,7 +67,6 @@ public class GUI_Header : MonoBehaviour {
     /// Shows every target at its current amount, without waiting for items still flying.
     /// </summary>
     public void UpdateAllTarget() {
-        if (null == level) return;
         for (int i = 0; i < targets.Length && i < level.targets.Length; i++) {
             if (level.targets[i].type != TargetType.None) {
                 UpdateTarget(i, level.targets[i].amount);
