@@ -23,7 +23,7 @@ public class GameScene
     static readonly Type[] OwnParts = { typeof(BuyProduct) };
 
     // Screens the scene holds hidden until the game shows them.
-    static readonly Type[] Hidden = { typeof(Popup), typeof(GUI_Play), typeof(GUI_Daily), typeof(GUI_SpinWheel), typeof(GUI_ChatClan), typeof(GUI_InviteController), typeof(GUI_Feedback), typeof(GUI_CreateUserClan), typeof(GUI_CreateTeam), typeof(GUI_LoginFB), typeof(GUI_BonusClan) };
+    static readonly Type[] Hidden = { typeof(Popup), typeof(GUI_Play), typeof(GUI_ChatClan), typeof(GUI_CreateUserClan), typeof(GUI_CreateTeam), typeof(GUI_LoginFB), typeof(GUI_BonusClan) };
 
     // The prefabs: their root components and layer. Pools, block tables and scroll lists name them.
     static readonly Dictionary<string, (Type[] components, int layer)> Prefabs = new Dictionary<string, (Type[], int)>
@@ -56,7 +56,6 @@ public class GameScene
         ["Building"] = (new[] { typeof(MapBuilding) }, 0),
         ["Stage"] = (new[] { typeof(GUI_Stage) }, 5),
         ["ClanItem"] = (new[] { typeof(GUI_ClanUser), typeof(GUI_ClanGift) }, 5),
-        ["Effect"] = (new[] { typeof(Effect_Boom) }, 0),
     };
 
     // Screens whose parts sit under the object of one of their fields, a canvas that starts hidden
