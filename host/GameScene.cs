@@ -19,8 +19,8 @@ public class GameScene
     // Objects of the scene that are not a manager any field leads to.
     static readonly Type[] ExtraRoots = { typeof(TouchBall), typeof(DragBoosters), typeof(UnityInAppsIntegration), typeof(RemoteController), typeof(GUI_Promotion), typeof(LevelMaker), typeof(FindObjectInLevel), typeof(PrefabMaker), typeof(CaptureScreenshot), typeof(RobotClans) };
 
-    // Parts a card or screen carries on its own object, one each rather than shared.
-    static readonly Type[] OwnParts = { typeof(BuyProduct) };
+    // Parts a component carries on its own object when it holds one of that type (two get a child each).
+    static readonly Type[] OwnParts = { typeof(BuyProduct), typeof(Collider2D), typeof(Rigidbody2D), typeof(AudioSource), typeof(Animator) };
 
     // Screens the scene holds hidden until the game shows them.
     static readonly Type[] Hidden = { typeof(Popup), typeof(GUI_Play), typeof(GUI_ChatClan), typeof(GUI_CreateUserClan), typeof(GUI_CreateTeam), typeof(GUI_LoginFB), typeof(GUI_BonusClan) };
@@ -245,16 +245,17 @@ public class GameScene
     Component Reference(Type t, Component owner, string name, bool many)
     {
         if ((name == "cacheTransform" || name == "myTransform") && t == typeof(Transform)) return owner.transform;
-        if (OwnParts.Contains(t))
+        if (!many && OwnParts.Any(p => p.IsAssignableFrom(t)))
         {
             Component part = owner.GetComponent(t);
-            if (part == null) Fill(part = owner.gameObject.AddComponent(t));
+            if (part == null) Fill(part = owner.gameObject.AddComponent(Concrete(t)));
             return part;
         }
         if (t.Assembly == Game)
         {
             if (m_PrefabTypes.Contains(t)) return PrefabComponent(t);
-            if (!many && (m_Shared.ContainsKey(t) || Get(t) != null)) return Get(t);
+            Component shared = many ? null : Get(t);
+            if (shared != null) return shared;
             Type concrete = Concrete(t);
             if (concrete == null) return null;
             GameObject go = Child(Parents.TryGetValue(concrete, out Type parent) ? Get(parent) ?? owner : owner, name).gameObject;
@@ -266,8 +267,6 @@ public class GameScene
             return c;
         }
         if (t == typeof(Transform)) return Child(owner, name);
-        if (typeof(Collider2D).IsAssignableFrom(t) || t == typeof(Rigidbody2D) || (t == typeof(AudioSource) && !many) || t == typeof(Animator))
-            return owner.GetComponent(t) ?? owner.gameObject.AddComponent(Concrete(t));
         Transform at = Child(owner, name);
         if (Grouped.Contains(owner.GetType().Name + "." + name)) at = Child(at, name);
         Component made = at.gameObject.AddComponent(Concrete(t));
