@@ -83,15 +83,14 @@ public class GameScene
         return screen.GetType().GetField(canvas).GetValue(screen) is Component c && c.gameObject.activeInHierarchy;
     }
 
-    // GameObject fields that hold a prefab, and which.
-    static readonly Dictionary<string, string> FieldPrefabs = new Dictionary<string, string>
+    // Fields the scene fills otherwise than with a new child: with the prefab named, or not at all
+    // (null: an optional reference the code falls back from).
+    static readonly Dictionary<string, string> FieldValues = new Dictionary<string, string>
     {
         ["GUI_StageControler.prefab"] = "Stage",
         ["LevelMaker.prefabBall"] = "Ball",
+        ["LoopScrollRect.viewport"] = null,
     };
-
-    // Optional references a scene leaves unset (the code falls back when they are).
-    static readonly HashSet<string> Unset = new HashSet<string> { "LoopScrollRect.viewport" };
 
     // Parts that sit in a group of their own, which the code shows and hides (x.transform.parent).
     static readonly HashSet<string> Grouped = new HashSet<string> { "GUI_ClanGift.img_slider" };
@@ -179,9 +178,14 @@ public class GameScene
         {
             foreach (FieldInfo f in t.GetFields(InstanceFields))
             {
-                if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || Unset.Contains(t.Name + "." + f.Name)) continue;
+                if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
                 if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
                 if (f.IsDefined(typeof(HideInInspector)) && !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                if (FieldValues.TryGetValue(t.Name + "." + f.Name, out string prefab))
+                {
+                    if (prefab != null && f.GetValue(target) == null) f.SetValue(target, MakePrefab(prefab));
+                    continue;
+                }
                 bool many = t.GetFields(InstanceFields).Count(g => g.FieldType == f.FieldType) > 1;
                 f.SetValue(target, Value(f.FieldType, f.GetValue(target), owner, f.Name, many, depth, f.IsDefined(typeof(HideInInspector))));
             }
@@ -197,12 +201,7 @@ public class GameScene
             return Reference(t, owner, name, many);
         }
         if (runtime) return v;
-        if (t == typeof(GameObject))
-        {
-            if (v != null) return v;
-            if (FieldPrefabs.TryGetValue(owner.GetType().Name + "." + name, out string prefab)) return MakePrefab(prefab);
-            return Child(owner, name).gameObject;
-        }
+        if (t == typeof(GameObject)) return v ?? Child(owner, name).gameObject;
         if (t == typeof(Sprite)) return v ?? Blank(name);
         if (t == typeof(Texture2D) || t == typeof(Texture)) return v ?? new Texture2D(2, 2) { name = name };
         if (t == typeof(AudioClip)) return v ?? AudioClip.Create(name, 44100, 1, 44100, false);
