@@ -102,35 +102,34 @@ public class GameHost
 
     public string Tap(float x, float y)
     {
-        Vector3 screen = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0f));
-        Input.mousePosition = screen;
+        string at = PointAt(x, y);
         Collider2D under = Physics2D.OverlapPoint(new Vector2(x, y));
         Input.PressMouse(0);
         Input.ReleaseMouse(0);
         Engine.Step(Program.FrameTime);
-        return "tapped (" + x.ToString(CultureInfo.InvariantCulture) + ", " + y.ToString(CultureInfo.InvariantCulture) + ")" + (under != null ? " on " + under.name : "");
+        return "tapped " + at + (under != null ? " on " + under.name : "");
     }
 
     /// <summary>The pointer moves to world point (X, Y) without a press, e.g. while dragging, for one frame.</summary>
     public string Move(float x, float y)
     {
-        Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0f));
+        string at = PointAt(x, y);
         Engine.Step(Program.FrameTime);
-        return "moved to (" + x.ToString(CultureInfo.InvariantCulture) + ", " + y.ToString(CultureInfo.InvariantCulture) + ")";
+        return "moved to " + at;
     }
 
-    public string Click(string target, string[] args)
+    // Puts the pointer over world point (x, y); the point as the commands print it.
+    static string PointAt(float x, float y)
     {
-        int dot = target.LastIndexOf('.');
-        string typeName = target.Substring(0, dot), method = target.Substring(dot + 1), objectName = null;
-        int at = typeName.IndexOf('@');
-        if (at >= 0) { objectName = typeName.Substring(at + 1); typeName = typeName.Substring(0, at); }
-        Type type = typeof(GameManager).Assembly.GetType(typeName) ?? typeof(UnityEngine.Object).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName);
-        if (type == null) return "no type " + typeName;
-        Component c = UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().LastOrDefault(x => (!(x is Behaviour b) || b.enabled) && (objectName == null || x.name == objectName));
+        Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0f));
+        return "(" + x.ToString(CultureInfo.InvariantCulture) + ", " + y.ToString(CultureInfo.InvariantCulture) + ")";
+    }
+
+    public string Click(string target, params string[] args)
+    {
         // A scene's button may call a hidden screen of the scene (a popup's Show).
-        if (c == null && objectName == null) c = scene.Get(type);
-        if (c == null) return "no active " + typeName;
+        string missing = Find(target, true, out Type type, out Component c, out string method);
+        if (missing != null) return missing;
         MethodInfo m = type.GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
         if (m == null) return "no method " + target + " with " + args.Length + " argument(s)";
         object[] values = m.GetParameters().Select((p, i) => Parse(p.ParameterType, args[i])).ToArray();
@@ -142,15 +141,29 @@ public class GameHost
     /// <summary>Types text into the input field that a field of the active component holds.</summary>
     public string TypeText(string target, string text)
     {
-        int dot = target.LastIndexOf('.');
-        string typeName = target.Substring(0, dot), field = target.Substring(dot + 1);
-        Type type = typeof(GameManager).Assembly.GetType(typeName);
-        Component c = type == null ? null : UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().LastOrDefault(x => !(x is Behaviour b) || b.enabled);
-        if (c == null) return "no active " + typeName;
+        string missing = Find(target, false, out Type type, out Component c, out string field);
+        if (missing != null) return missing;
         if (!(type.GetField(field)?.GetValue(c) is UnityEngine.UI.InputField input)) return "no input field " + target;
         input.text = text;
         Engine.Step(Program.FrameTime);
         return "typed " + target + " " + text;
+    }
+
+    /// <summary>The component that Type.member or Type@object.member names: the active one of that type (on that
+    /// object), else, if asked, the scene's hidden one; null when found, else what is missing.</summary>
+    string Find(string target, bool orHidden, out Type type, out Component c, out string member)
+    {
+        int dot = target.LastIndexOf('.');
+        string typeName = target.Substring(0, dot), objectName = null;
+        member = target.Substring(dot + 1);
+        int at = typeName.IndexOf('@');
+        if (at >= 0) { objectName = typeName.Substring(at + 1); typeName = typeName.Substring(0, at); }
+        type = typeof(GameManager).Assembly.GetType(typeName) ?? typeof(UnityEngine.Object).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName);
+        c = null;
+        if (type == null) return "no type " + typeName;
+        c = UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().LastOrDefault(x => (!(x is Behaviour b) || b.enabled) && (objectName == null || x.name == objectName));
+        if (c == null && orHidden && objectName == null) c = scene.Get(type);
+        return c == null ? "no active " + typeName : null;
     }
 
     object Parse(Type t, string s)
