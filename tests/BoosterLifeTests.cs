@@ -1,7 +1,6 @@
 // Boosters, lives and coins: the booster bar in play, the buy-booster and buy-life popups, and
 // lives spent, bought and regained over time.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -9,25 +8,12 @@ using Xunit;
 
 public class BoosterLifeTests
 {
-    // A saved player at openLevel (25: every booster unlocked), restarted, playing level 3.
+    // A saved player at openLevel (25: every booster unlocked) playing level 3.
     static GameHost PlayLevel3(int openLevel = 25, int coins = 0, int bomb = 3, int row = 3)
     {
-        GameHost host = Restart(new[] { ("OpenLevel", openLevel), ("Coins", coins), ("BoosterBomb", bomb), ("BoosterRow", row) });
-        GUIManager.Instance.mapScene.ShowLevelSetup(3);
-        GUIManager.Instance.mapScene.levelSetup.Btn_Play();
-        host.Run(4f);
-        Assert.Equal(GameState.Play, GameManager.Instance.gameState);
+        GameHost host = Play.NewGame(("OpenLevel", openLevel), ("Coins", coins), ("BoosterBomb", bomb), ("BoosterRow", row));
+        Play.PlayLevel(host, 3, 4f);
         return host;
-    }
-
-    // A saved player with these values, restarted on the map.
-    static GameHost Restart((string key, int value)[] saved, long lastLifeTicks = 0)
-    {
-        string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Path.GetRandomFileName() + ".json");
-        Play.NewGame(prefs);
-        foreach (var (key, value) in saved) PlayerPrefs.SetInt(key, value);
-        if (lastLifeTicks > 0) PlayerPrefs.SetString("LastTimeLife", lastLifeTicks.ToString());
-        return Play.NewGame(prefs);
     }
 
     static GUI_Boosters Bar { get { return GUIManager.Instance.playScene.header.boosters; } }
@@ -65,8 +51,7 @@ public class BoosterLifeTests
             Assert.True(use.type == BoosterType.Bomb ? cleared.Length == 1 : cleared.Length > 2);
             Vector2[] kept = Grid(b => !use.hit(target, b));
             Bar.Btn_ClickBooster(Slot(use.type));
-            host.Tap(use.x, use.y);
-            host.Run(4f);
+            Play.Tap(host, use.x, use.y, 4f);
             Assert.All(cleared, p => Assert.Null(BallAt(p.x, p.y)));
             Assert.All(kept, p => Assert.NotNull(BallAt(p.x, p.y)));
             Assert.Equal(2, Count(use.type));
@@ -92,8 +77,7 @@ public class BoosterLifeTests
         Bar.Btn_ClickBooster(Slot(BoosterType.Bomb));
         Assert.False(manager.isUsing);
         // The tap is a plain move: the pair at the row's left end pops and a move is spent.
-        host.Tap(-3.3f, -2.2f);
-        host.Run(2f);
+        Play.Tap(host, -3.3f, -2.2f);
         Assert.Equal(5, Container.Instance.level.limit);
         Assert.Equal(3, GameManager.Instance.player.boosterBomb);
         Assert.Equal(0, Debug.errorCount);
@@ -121,30 +105,25 @@ public class BoosterLifeTests
         GameHost host = PlayLevel3();
         BoosterAttackManger manager = Container.Instance.boosterManager;
         // The colour-3 group makes a special ball where it was tapped.
-        host.Tap(1.1f, -2.2f);
-        host.Run(2f);
+        Play.Tap(host, 1.1f, -2.2f);
         Ball special = BallAt(1.1f, -2.2f);
         Assert.True(special.IsSpecialBall());
         Bar.Btn_ClickBooster(Slot(BoosterType.Bomb));
-        host.Tap(1.1f, -2.2f);
-        host.Run(3f);
+        Play.Tap(host, 1.1f, -2.2f, 3f);
         Assert.False(manager.isUsing);
         int bombs = GameManager.Instance.player.boosterBomb;
         // The next tap is a plain move again, not a free hammer.
-        host.Tap(-3.3f, -2.2f);
-        host.Run(2f);
+        Play.Tap(host, -3.3f, -2.2f);
         Assert.Equal(4, Container.Instance.level.limit);
         Assert.Null(BallAt(-2.2f, -2.2f));
         Assert.Equal(bombs, GameManager.Instance.player.boosterBomb);
 
         // A column shot while the cannon is still on its way back still lands.
         Bar.Btn_ClickBooster(Slot(BoosterType.Column));
-        host.Tap(0f, -5.5f);
-        host.Run(1.2f);
+        Play.Tap(host, 0f, -5.5f, 1.2f);
         Vector2[] column = Grid(b => Mathf.Abs(b.transform.position.x - 3.3f) < 0.1f);
         Bar.Btn_ClickBooster(Slot(BoosterType.Column));
-        host.Tap(3.3f, -5.5f);
-        host.Run(3f);
+        Play.Tap(host, 3.3f, -5.5f, 3f);
         Assert.All(column, p => Assert.Null(BallAt(p.x, p.y)));
         Assert.False(manager.isPlaying);
         Assert.Equal(1, Count(BoosterType.Column));
@@ -190,13 +169,10 @@ public class BoosterLifeTests
     [Fact]
     public void PlayAndRetrySpendLivesAndWithNoneLivesAreBoughtOrWatched()
     {
-        GameHost host = Restart(new[] { ("OpenLevel", 2), ("Lives", 1), ("Coins", 200) });
+        GameHost host = Play.NewGame(("OpenLevel", 2), ("Lives", 1), ("Coins", 200));
         GUI_Map map = GUIManager.Instance.mapScene;
         int coins = GameManager.Instance.player.coins;
-        map.ShowLevelSetup(2);
-        map.levelSetup.Btn_Play();
-        host.Run(4f);
-        Assert.Equal(GameState.Play, GameManager.Instance.gameState);
+        Play.PlayLevel(host, 2, 4f);
         Assert.Equal(0, PlayerPrefs.GetInt("Lives"));
 
         GUIManager.Instance.playScene.levelFail.Btn_Retry();
@@ -231,13 +207,13 @@ public class BoosterLifeTests
     public void LivesComeBackOneEveryThirtyMinutesAlsoAcrossARestart()
     {
         // Two lives, the last one regained 1 h 1 min 40 s ago: two more are back, 28:20 to the next.
-        Restart(new[] { ("Lives", 2) }, DateTime.Now.AddSeconds(-3700).Ticks);
+        Play.NewGame(("Lives", 2), ("LastTimeLife", DateTime.Now.AddSeconds(-3700).Ticks));
         GUI_Life life = GUIManager.Instance.mapScene.life;
         Assert.Equal(4, PlayerPrefs.GetInt("Lives"));
         Assert.Equal("4", life.txt_Life.text);
         Assert.InRange(TimeSpan.ParseExact(life.txt_Timer.text, @"mm\:ss", null).TotalSeconds, 1690, 1700);
 
-        Restart(new[] { ("Lives", 4) }, DateTime.Now.AddSeconds(-1800).Ticks);
+        Play.NewGame(("Lives", 4), ("LastTimeLife", DateTime.Now.AddSeconds(-1800).Ticks));
         Assert.Equal(5, PlayerPrefs.GetInt("Lives"));
         Assert.Equal("Full", GUIManager.Instance.mapScene.life.txt_Timer.text);
         Assert.Equal(0, Debug.errorCount);

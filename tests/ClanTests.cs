@@ -1,7 +1,6 @@
 // Issue 9: clans, leaderboards, Facebook and analytics, played through the host's scene against the
 // clan server stand-in started in-process on a free loopback port.
 using System;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text.Json;
@@ -11,25 +10,22 @@ using Xunit;
 
 public class ClanTests : IDisposable
 {
-    readonly ClanServer.Server server = new ClanServer.Server();
+    readonly LocalServer server = new LocalServer();
     readonly HttpClient http = new HttpClient();
-    readonly int port;
     GameHost host;
 
     readonly string fbUser = FB.localUserId;
 
     public ClanTests()
     {
-        port = server.Start(0);
         FB.LogOut();
     }
 
     public void Dispose()
     {
-        server.Stop();
+        server.Dispose();
         FB.LogOut();
         FB.localUserId = fbUser;
-        Settings.ServerUrl = Settings.LocalServerUrl;
     }
 
     GUI_ClanManager Clan { get { return GUI_ClanManager.Instance; } }
@@ -38,15 +34,7 @@ public class ClanTests : IDisposable
     /// <summary>A player past level 10 (the profile form opens then), 3 lives, 500 coins.</summary>
     void NewGame()
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "clan-tests-" + Path.GetRandomFileName() + ".json");
-        PlayerPrefs.filePath = prefs;
-        PlayerPrefs.SetInt("OpenLevel", 12);
-        PlayerPrefs.SetInt("Lives", 3);
-        PlayerPrefs.SetInt("Coins", 500);
-        PlayerPrefs.SetInt("PlayerScore1", 1300);
-        PlayerPrefs.SetInt("PlayerStar1", 3);
-        Settings.ServerUrl = "http://127.0.0.1:" + port;
-        host = Play.NewGame(prefs);
+        host = Play.NewGame(("OpenLevel", 12), ("Lives", 3), ("Coins", 500), ("PlayerScore1", 1300), ("PlayerStar1", 3));
     }
 
     void Click(string target, params string[] args)
@@ -56,7 +44,7 @@ public class ClanTests : IDisposable
 
     JsonElement Post(string path, string json)
     {
-        string reply = http.PostAsync("http://127.0.0.1:" + port + path, new StringContent(json)).Result.Content.ReadAsStringAsync().Result;
+        string reply = http.PostAsync("http://127.0.0.1:" + server.port + path, new StringContent(json)).Result.Content.ReadAsStringAsync().Result;
         return JsonDocument.Parse(reply).RootElement;
     }
 
@@ -377,7 +365,7 @@ public class ClanTests : IDisposable
         host.Run(1f);
         Assert.True(Game.loginFB);
         Assert.Equal("", PlayerPrefs.GetString("LocalData"));
-        server.Start(port);
+        server.Start(server.port);
 
         string old = Game.user_id;
         int open = Game.player.openLevel;

@@ -1,18 +1,11 @@
 // Issue 8, the map: chapters, buildings, daily reward, spin wheel, gifts, settings and feedback.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class MapTests
 {
-    static string NewPrefs()
-    {
-        string file = Path.Combine(Path.GetTempPath(), "map-tests-" + Path.GetRandomFileName() + ".json");
-        return file;
-    }
-
     static void Pass(params int[] levels)
     {
         foreach (int level in levels) GameManager.Instance.SetScoreLevel(level, 1000, 3);
@@ -56,14 +49,14 @@ public class MapTests
     [Fact]
     public void BuildingTutorialAfterLevelOneThenUpgradesWithEnoughAndTooFewStarsOpenTheNextStage()
     {
-        string prefs = NewPrefs();
+        string prefs = Play.NewPrefs();
         GameHost host = Play.NewGame(prefs);
         GUI_Map mapScene = GUIManager.Instance.mapScene;
         Assert.Empty(ShownBuildings());
 
         // Level 1 is played from the first-play tutorial; won without stars nothing can be built
         // and the buildings show; won again with 3 stars the building tutorial starts.
-        host.Click("GUI_LevelSetup.Btn_Play", new string[0]);
+        host.Click("GUI_LevelSetup.Btn_Play");
         host.Run(1f);
         GameManager.Instance.SetScoreLevel(1, 100, 0);
         GUIManager.Instance.ShowMap();
@@ -116,7 +109,7 @@ public class MapTests
     [Fact]
     public void DailyRewardIsClaimedOnceADay()
     {
-        string prefs = NewPrefs();
+        string prefs = Play.NewPrefs();
         GameHost host = Play.NewGame(prefs);
         GUI_ButtonDaily button = GUIManager.Instance.mapScene.buttonDaily;
         Assert.False(button.gameObject.activeSelf);
@@ -191,7 +184,7 @@ public class MapTests
     [Fact]
     public void GiftOfAPassedLevelIsGrantedOnceAlsoAfterARestart()
     {
-        string prefs = NewPrefs();
+        string prefs = Play.NewPrefs();
         Play.NewGame(prefs);
         GUI_Map mapScene = GUIManager.Instance.mapScene;
         Assert.True(mapScene.giftManager.iconGift[0].activeSelf);
@@ -211,7 +204,7 @@ public class MapTests
     [Fact]
     public void SettingsSaveMusicAndSoundAndChangeTheLanguage()
     {
-        string prefs = NewPrefs();
+        string prefs = Play.NewPrefs();
         Play.NewGame(prefs);
         GUIManager.Instance.mapScene.header.BtnClick_Setting();
         GUI_Setting setting = GUIManager.Instance.mapScene.header.popup_Settings;
@@ -235,12 +228,9 @@ public class MapTests
     [Fact]
     public void FeedbackSendsWhatWasTypedAndNotAnEmptyMessage()
     {
-        var server = new ClanServer.Server();
-        int port = server.Start(0);
-        try
+        using (var server = new LocalServer())
         {
             GameHost host = Play.NewGame();
-            NetworkManager.Instance.serverUrl = "http://127.0.0.1:" + port;
             GUIManager.Instance.Btn_Feedback();
             GUI_Feedback feedback = GUIManager.Instance.feedback;
             host.TypeText("GUI_Feedback.input_Content", "  ");
@@ -258,10 +248,6 @@ public class MapTests
             Assert.Contains("\"content\":\"Nice map", sent);
             Assert.False(feedback.gameObject.activeSelf);
             Assert.Equal(0, Debug.errorCount);
-        }
-        finally
-        {
-            server.Stop();
         }
     }
 }

@@ -9,10 +9,7 @@ public class PlayTests
     static GameHost Start(int level)
     {
         GameHost host = Play.NewGame();
-        host.Click("GUI_LevelSetup.Show", new[] { level.ToString() });
-        host.Click("GUI_LevelSetup.Btn_Play", new string[0]);
-        host.Run(3f);
-        Assert.Equal(GameState.Play, GameManager.Instance.gameState);
+        Play.PlayLevel(host, level);
         return host;
     }
 
@@ -23,12 +20,6 @@ public class PlayTests
         return Box.listBalls.FirstOrDefault(b => Mathf.Abs(b.transform.position.x - x) < 0.05f && Mathf.Abs(b.transform.position.y - y) < 0.05f);
     }
 
-    static void Tap(GameHost host, float x, float y, float wait = 2f)
-    {
-        host.Tap(x, y);
-        host.Run(wait);
-    }
-
     // A ball with a touching ball of its colour, not of the given colour, with no other ball over it.
     static void TapGroup(GameHost host, int notColor)
     {
@@ -36,7 +27,7 @@ public class PlayTests
         Ball ball = balls.First(b => b.color != notColor
             && balls.Any(o => o != b && o.color == b.color && Vector3.Distance(o.transform.position, b.transform.position) < 1.3f)
             && !balls.Any(o => o != b && Vector3.Distance(o.transform.position, b.transform.position) < 0.6f));
-        Tap(host, ball.transform.position.x, ball.transform.position.y);
+        Play.Tap(host, ball.transform.position.x, ball.transform.position.y);
     }
 
     [Fact]
@@ -45,12 +36,12 @@ public class PlayTests
         GameHost host = Start(2);
         int count = Box.listBalls.Count;
 
-        Tap(host, 1.1f, -5.5f);
+        Play.Tap(host, 1.1f, -5.5f);
         Assert.Equal(20, Box.level.limit);
         Assert.Equal(0, Box.score);
         Assert.Equal(count, Box.listBalls.Count);
 
-        Tap(host, -3.3f, -2.2f);
+        Play.Tap(host, -3.3f, -2.2f);
         Assert.Null(At(-3.3f, -2.2f));
         Assert.Null(At(-3.3f, -3.3f));
         Assert.Equal(90, Box.score);
@@ -65,13 +56,13 @@ public class PlayTests
     public void GroupsOfFiveAndEightLeaveARowAndAPackageThatCombineWhenTapped()
     {
         GameHost host = Start(3);
-        Tap(host, 1.1f, -4.4f);
+        Play.Tap(host, 1.1f, -4.4f);
         Assert.Equal(BallType.Row, At(1.1f, -4.4f).type);
-        Tap(host, 0f, -4.4f);
+        Play.Tap(host, 0f, -4.4f);
         Assert.Equal(BallType.Package, At(0f, -4.4f).type);
         int score = Box.score;
 
-        Tap(host, 0f, -4.4f, 3f);
+        Play.Tap(host, 0f, -4.4f, 3f);
         Assert.DoesNotContain(Box.listBalls, b => b.IsSpecialBall() || b.transform.position.y < -1.5f);
         Assert.True(Box.score > score);
         Assert.Equal(3, Box.level.limit);
@@ -82,25 +73,25 @@ public class PlayTests
     public void BlocksBesideAPopTakeTheirHitAndSpecialBallsClearALineAndAColour()
     {
         GameHost host = Start(4);
-        host.Click("TutorialManager.Btn_Next", new string[0]);
+        host.Click("TutorialManager.Btn_Next");
         host.Run(1f);
         BlockType[] Blocks() { return Box.listBlocks.Select(b => b.type).ToArray(); }
 
-        Tap(host, -2.2f, -3.3f);
+        Play.Tap(host, -2.2f, -3.3f);
         Assert.Equal(new[] { 1, 1, 2, 2 }, Box.level.targets.Select(t => t.amount));
         Assert.Equal(1, Blocks().Count(t => t == BlockType.Egg));
         Assert.Equal(2, Box.listBlocks.First(b => b.type == BlockType.Bottle).strong);
-        Tap(host, 2.2f, -4.4f);
+        Play.Tap(host, 2.2f, -4.4f);
         Assert.Equal(new[] { 1, 1, 1, 1 }, Box.level.targets.Select(t => t.amount));
         Assert.Equal(7, Box.listBlocks.First(b => b.type == BlockType.Pizza).strong);
-        Tap(host, -2.2f, -4.4f);
+        Play.Tap(host, -2.2f, -4.4f);
         Assert.Equal(0, Box.level.targets[1].amount);
         Assert.Contains(Box.listBalls, b => b.type == BallType.Ice);
 
-        Tap(host, 0f, -4.4f);
+        Play.Tap(host, 0f, -4.4f);
         Assert.DoesNotContain(BlockType.Brick, Blocks());
         Assert.DoesNotContain(Box.listBalls, b => Mathf.Abs(b.transform.position.x) < 0.7f && b.transform.position.y < -1.5f && b.type != BallType.Color);
-        Tap(host, 0f, -6.6f, 3f);
+        Play.Tap(host, 0f, -6.6f, 3f);
         Assert.DoesNotContain(Box.listBalls, b => b.color == 1 && b.transform.position.y < -1.5f);
         Assert.Equal(0, Debug.errorCount);
     }
@@ -112,14 +103,14 @@ public class PlayTests
         TutorialManager tutorial = Box.tuttorials;
         Assert.True(tutorial.isTutoring);
         Assert.True(tutorial.btn_Next.activeSelf);
-        host.Click("TutorialManager.Btn_Next", new string[0]);
+        host.Click("TutorialManager.Btn_Next");
         host.Run(1f);
         Assert.Equal(1, tutorial.countIndex);
         Assert.False(tutorial.btn_Next.activeSelf);
 
-        Tap(host, -2.2f, -3.3f);
+        Play.Tap(host, -2.2f, -3.3f);
         Assert.False(tutorial.isTutoring);
-        Tap(host, 2.2f, -4.4f);
+        Play.Tap(host, 2.2f, -4.4f);
         Assert.Equal(18, Box.level.limit);
         Assert.Equal(0, Debug.errorCount);
     }
@@ -128,8 +119,8 @@ public class PlayTests
     public void MeetingTheTargetsRunsTheBonusThenTheWinSavesTheStarsAndNextOpensLevelTwo()
     {
         GameHost host = Start(1);
-        Tap(host, -1.1f, -3.3f);
-        Tap(host, -3.3f, -5.5f);
+        Play.Tap(host, -1.1f, -3.3f);
+        Play.Tap(host, -3.3f, -5.5f);
         Assert.True(Box.isWin);
         host.Run(25f);
 
@@ -139,7 +130,7 @@ public class PlayTests
         Assert.Equal(3, GameManager.Instance.GetStarByLevel(1));
         Assert.Equal(2, GameManager.Instance.player.openLevel);
 
-        host.Click("GUI_LevelWin.Btn_Next", new string[0]);
+        host.Click("GUI_LevelWin.Btn_Next");
         Assert.Equal(GameState.Map, GameManager.Instance.gameState);
         Assert.Contains("[GUI_LevelSetup] txt_Level: Level 2", host.Describe());
         Assert.Equal(0, Debug.errorCount);
@@ -150,8 +141,8 @@ public class PlayTests
     {
         GameHost host = Start(1);
         Box.level.limit = 60;
-        Tap(host, -1.1f, -3.3f);
-        Tap(host, -3.3f, -5.5f);
+        Play.Tap(host, -1.1f, -3.3f);
+        Play.Tap(host, -3.3f, -5.5f);
         host.Run(30f);
         Assert.Equal(GameState.Win, GameManager.Instance.gameState);
         Assert.Equal(0, Debug.errorCount);
@@ -167,7 +158,7 @@ public class PlayTests
         Assert.Equal(GameState.Lose, GameManager.Instance.gameState);
         Assert.Contains("[GUI_LevelFail] txt_Tittle: Out of moves!", host.Describe());
 
-        host.Click("GUI_LevelFail.Btn_Continue", new string[0]);
+        host.Click("GUI_LevelFail.Btn_Continue");
         Assert.Equal(GameState.Play, GameManager.Instance.gameState);
         Assert.Equal(0, GameManager.Instance.player.coins);
         Assert.Equal(5, Box.level.limit);
@@ -175,7 +166,7 @@ public class PlayTests
         host.Run(3f);
         Assert.Equal(GameState.Lose, GameManager.Instance.gameState);
 
-        host.Click("GUI_LevelFail.Btn_GiveUp", new string[0]);
+        host.Click("GUI_LevelFail.Btn_GiveUp");
         Assert.Equal(GameState.Map, GameManager.Instance.gameState);
         Assert.Equal(4, GameManager.Instance.player.life);
         Assert.Equal(1, GameManager.Instance.player.openLevel);

@@ -14,13 +14,13 @@ public class ShopTests
     {
         GameHost host = Play.NewGame();
         GUI_Shop shop = GUIManager.Instance.shop;
-        Assert.StartsWith("clicked", host.Click("GUI_MapHeader.BtnClick_Shop", new string[0]));
+        Assert.StartsWith("clicked", host.Click("GUI_MapHeader.BtnClick_Shop"));
         Assert.Equal(GameState.Shop, GameManager.Instance.gameState);
         Assert.Equal(new[] { "200", "550", "1200" }, shop.coinPacks.Where(c => c.gameObject.activeSelf).Select(c => c.txt_Number.text));
         Assert.Equal("$1.99", shop.coinPacks[0].txt_Price.text);
         Assert.Equal("Starter Pack", shop.offerPacks[0].txt_Name.text);
         Assert.Equal("500", shop.offerPacks[0].txt_Number.text);
-        host.Click("GUI_Shop.ClickBtn_More", new string[0]);
+        host.Click("GUI_Shop.ClickBtn_More");
         Assert.All(shop.coinPacks.Concat<MonoBehaviour>(shop.offerPacks), p => Assert.True(p.gameObject.activeSelf));
         Assert.Equal("14000", shop.coinPacks[5].txt_Number.text);
         // No offer from Game of Whales: no sale tag, no offer button.
@@ -28,17 +28,17 @@ public class ShopTests
         Assert.False(GOWController.Instance.btn_Offer.gameObject.activeSelf);
 
         // Refused by the store: a coin pack, an offer, the remove-ads popup and the event offer.
-        host.Click("BuyProduct@coinPacks0.Btn_Buy", new string[0]);
-        host.Click("BuyProduct@offerPacks1.Btn_Buy", new string[0]);
-        host.Click("GUIManager.Btn_Restore", new string[0]);
-        host.Click("GUI_Shop.Exit", new string[0]);
+        host.Click("BuyProduct@coinPacks0.Btn_Buy");
+        host.Click("BuyProduct@offerPacks1.Btn_Buy");
+        host.Click("GUIManager.Btn_Restore");
+        host.Click("GUI_Shop.Exit");
         Assert.Equal(GameState.Map, GameManager.Instance.gameState);
-        host.Click("GUI_MapHeader.BtnClick_RemoveAds", new string[0]);
-        host.Click("GUI_RemoveAds.Btn_Buy", new string[0]);
-        host.Click("GUI_RemoveAds.Btn_Exit", new string[0]);
+        host.Click("GUI_MapHeader.BtnClick_RemoveAds");
+        host.Click("GUI_RemoveAds.Btn_Buy");
+        host.Click("GUI_RemoveAds.Btn_Exit");
         EventSale sale = GOWController.Instance.header.mapScene.GetComponentInChildren<EventSale>(true);
         sale.guiOffer.ShowEvent(IAPType.PK_Event, null);
-        host.Click("GUI_OfferPackage.Btn_Buy", new string[0]);
+        host.Click("GUI_OfferPackage.Btn_Buy");
 
         Assert.Equal(0, GameManager.Instance.player.coins);
         Assert.Equal(3, GameManager.Instance.player.boosterBomb);
@@ -50,31 +50,31 @@ public class ShopTests
     [Fact]
     public void APaidPurchaseGrantsItsPackOnceAndRemoveAdsStopsTheBanner()
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Path.GetRandomFileName() + ".json");
+        string prefs = Play.NewPrefs();
         GameHost host = Play.NewGame(prefs);
-        host.Click("GUI_MapHeader.BtnClick_Shop", new string[0]);
+        host.Click("GUI_MapHeader.BtnClick_Shop");
         StandardPurchasingModule.SucceedNextPurchase();
-        host.Click("BuyProduct@coinPacks0.Btn_Buy", new string[0]);
+        host.Click("BuyProduct@coinPacks0.Btn_Buy");
         PlayerProperty p = GameManager.Instance.player;
         Assert.Equal(200, p.coins);
         Assert.Equal("200", GUIManager.Instance.shop.txt_Coin.text);
         // The next purchase is refused again and does not hand back the paid one.
-        host.Click("BuyProduct@coinPacks1.Btn_Buy", new string[0]);
+        host.Click("BuyProduct@coinPacks1.Btn_Buy");
         Assert.Equal(200, p.coins);
         Assert.Equal(1, JsonUtility.FromJson<UserIAPHistory>(PlayerPrefs.GetString("user_iap_history")).count);
         AdsManager.Instance.ShowBanner(true);
         Assert.True(AdNetwork.bannerShown);
 
-        host.Click("GUI_Shop.Exit", new string[0]);
-        host.Click("GUI_MapHeader.BtnClick_RemoveAds", new string[0]);
+        host.Click("GUI_Shop.Exit");
+        host.Click("GUI_MapHeader.BtnClick_RemoveAds");
         StandardPurchasingModule.SucceedNextPurchase();
-        host.Click("GUI_RemoveAds.Btn_Buy", new string[0]);
+        host.Click("GUI_RemoveAds.Btn_Buy");
         Assert.False(AdNetwork.bannerShown);
         Assert.Equal(GameState.Map, GameManager.Instance.gameState);
 
-        host.Click("GUI_MapHeader.BtnClick_Shop", new string[0]);
+        host.Click("GUI_MapHeader.BtnClick_Shop");
         StandardPurchasingModule.SucceedNextPurchase();
-        host.Click("BuyProduct@offerPacks0.Btn_Buy", new string[0]);
+        host.Click("BuyProduct@offerPacks0.Btn_Buy");
         Assert.Equal(700, p.coins);
         Assert.Equal(4, p.boosterBomb);
         Assert.True(p.isUnlimitLife);
@@ -92,7 +92,7 @@ public class ShopTests
     public void ASaleEventFromRemoteSettingsShowsItsBannerAndOfferUntilItsEnd()
     {
         string remote = Path.GetTempFileName();
-        string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Path.GetRandomFileName() + ".json");
+        string prefs = Play.NewPrefs();
         Action<int> endIn = s => File.WriteAllText(remote, "{\"eventPackage\": {\"timeEnd\": \"" + DateTime.Now.AddSeconds(s).ToString("s") + "\", \"product\": 12, \"urlBanner\": \"\"}}");
         endIn(5);
         RemoteSettings.filePath = remote;
@@ -102,10 +102,10 @@ public class ShopTests
             EventSale sale = GUIManager.Instance.mapScene.GetComponentInChildren<EventSale>(true);
             Assert.True(sale.gameObject.activeInHierarchy);
             Assert.StartsWith("00:00:0", sale.txt_Timer.text);
-            host.Click("EventSale.ShowEvent", new string[0]);
+            host.Click("EventSale.ShowEvent");
             Assert.True(sale.guiOffer.gameObject.activeSelf);
             Assert.Equal("Event Pack", sale.guiOffer.txt_Name.text);
-            host.Click("GUI_OfferPackage.Btn_Exit", new string[0]);
+            host.Click("GUI_OfferPackage.Btn_Exit");
 
             host.Run(5f);
             Assert.False(sale.gameObject.activeSelf);

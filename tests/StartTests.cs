@@ -8,8 +8,7 @@ public class StartTests
     [Fact]
     public void FreshStartShowsChapterOneWithLevelOneOpenAndProgressSurvivesARestart()
     {
-        string prefs = System.IO.Path.GetTempFileName();
-        System.IO.File.Delete(prefs);
+        string prefs = Play.NewPrefs();
         GameHost host = Play.NewGame(prefs);
 
         Assert.Equal(GameState.Map, GameManager.Instance.gameState);
