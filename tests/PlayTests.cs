@@ -70,18 +70,25 @@ public class PlayTests
     }
 
     [Fact]
-    public void BlocksBesideAPopTakeTheirHitAndSpecialBallsClearALineAndAColour()
+    public void TheTutorialHandsOverToPlayThenBlocksBesideAPopTakeTheirHitAndSpecialBallsClearALineAndAColour()
     {
         GameHost host = Start(4);
+        TutorialManager tutorial = Box.tuttorials;
+        Assert.True(tutorial.isTutoring);
+        Assert.True(tutorial.btn_Next.activeSelf);
         host.Click("TutorialManager.Btn_Next");
         host.Run(1f);
+        Assert.Equal(1, tutorial.countIndex);
+        Assert.False(tutorial.btn_Next.activeSelf);
         BlockType[] Blocks() { return Box.listBlocks.Select(b => b.type).ToArray(); }
 
         Play.Tap(host, -2.2f, -3.3f);
+        Assert.False(tutorial.isTutoring);
         Assert.Equal(new[] { 1, 1, 2, 2 }, Box.level.targets.Select(t => t.amount));
         Assert.Equal(1, Blocks().Count(t => t == BlockType.Egg));
         Assert.Equal(2, Box.listBlocks.First(b => b.type == BlockType.Bottle).strong);
         Play.Tap(host, 2.2f, -4.4f);
+        Assert.Equal(18, Box.level.limit);
         Assert.Equal(new[] { 1, 1, 1, 1 }, Box.level.targets.Select(t => t.amount));
         Assert.Equal(7, Box.listBlocks.First(b => b.type == BlockType.Pizza).strong);
         Play.Tap(host, -2.2f, -4.4f);
@@ -93,25 +100,6 @@ public class PlayTests
         Assert.DoesNotContain(Box.listBalls, b => Mathf.Abs(b.transform.position.x) < 0.7f && b.transform.position.y < -1.5f && b.type != BallType.Color);
         Play.Tap(host, 0f, -6.6f, 3f);
         Assert.DoesNotContain(Box.listBalls, b => b.color == 1 && b.transform.position.y < -1.5f);
-        Assert.Equal(0, Debug.errorCount);
-    }
-
-    [Fact]
-    public void TheLevelTutorialRunsItsStepsThenHandsOverToPlay()
-    {
-        GameHost host = Start(4);
-        TutorialManager tutorial = Box.tuttorials;
-        Assert.True(tutorial.isTutoring);
-        Assert.True(tutorial.btn_Next.activeSelf);
-        host.Click("TutorialManager.Btn_Next");
-        host.Run(1f);
-        Assert.Equal(1, tutorial.countIndex);
-        Assert.False(tutorial.btn_Next.activeSelf);
-
-        Play.Tap(host, -2.2f, -3.3f);
-        Assert.False(tutorial.isTutoring);
-        Play.Tap(host, 2.2f, -4.4f);
-        Assert.Equal(18, Box.level.limit);
         Assert.Equal(0, Debug.errorCount);
     }
 
