@@ -37,7 +37,7 @@ public static class Settings
 {
     /// <summary>The clan server: the stand-in's default address on this machine unless CLAN_SERVER_URL says another.</summary>
     public const string LocalServerUrl = "http://127.0.0.1:8765";
-    public static string ServerUrl = Environment.GetEnvironmentVariable("CLAN_SERVER_URL") ?? LocalServerUrl;
+    public static string ServerUrl = LocalServerUrl;
 
     public static void Apply(string[] args)
     {
