@@ -19,11 +19,11 @@ public class GameScene
     // Objects of the scene that are not a manager any field leads to.
     static readonly Type[] ExtraRoots = { typeof(TouchBall), typeof(DragBoosters), typeof(UnityInAppsIntegration), typeof(RemoteController), typeof(GUI_Promotion), typeof(LevelMaker), typeof(FindObjectInLevel), typeof(PrefabMaker), typeof(CaptureScreenshot), typeof(RobotClans) };
 
-    // Parts a card or screen carries on its own object, one each rather than shared.
-    static readonly Type[] OwnParts = { typeof(BuyProduct) };
+    // Parts a component carries on its own object when it holds one of that type (two get a child each).
+    static readonly Type[] OwnParts = { typeof(BuyProduct), typeof(Collider2D), typeof(Rigidbody2D), typeof(AudioSource), typeof(Animator) };
 
     // Screens the scene holds hidden until the game shows them.
-    static readonly Type[] Hidden = { typeof(Popup), typeof(GUI_Play), typeof(GUI_Daily), typeof(GUI_SpinWheel), typeof(GUI_ChatClan), typeof(GUI_InviteController), typeof(GUI_Feedback), typeof(GUI_CreateUserClan), typeof(GUI_CreateTeam), typeof(GUI_LoginFB), typeof(GUI_BonusClan) };
+    static readonly Type[] Hidden = { typeof(Popup), typeof(GUI_Play), typeof(GUI_ChatClan), typeof(GUI_CreateUserClan), typeof(GUI_CreateTeam), typeof(GUI_LoginFB), typeof(GUI_BonusClan) };
 
     // The prefabs: their root components and layer. Pools, block tables and scroll lists name them.
     static readonly Dictionary<string, (Type[] components, int layer)> Prefabs = new Dictionary<string, (Type[], int)>
@@ -56,7 +56,6 @@ public class GameScene
         ["Building"] = (new[] { typeof(MapBuilding) }, 0),
         ["Stage"] = (new[] { typeof(GUI_Stage) }, 5),
         ["ClanItem"] = (new[] { typeof(GUI_ClanUser), typeof(GUI_ClanGift) }, 5),
-        ["Effect"] = (new[] { typeof(Effect_Boom) }, 0),
     };
 
     // Screens whose parts sit under the object of one of their fields, a canvas that starts hidden
@@ -84,15 +83,14 @@ public class GameScene
         return screen.GetType().GetField(canvas).GetValue(screen) is Component c && c.gameObject.activeInHierarchy;
     }
 
-    // GameObject fields that hold a prefab, and which.
-    static readonly Dictionary<string, string> FieldPrefabs = new Dictionary<string, string>
+    // Fields the scene fills otherwise than with a new child: with the prefab named, or not at all
+    // (null: an optional reference the code falls back from).
+    static readonly Dictionary<string, string> FieldValues = new Dictionary<string, string>
     {
         ["GUI_StageControler.prefab"] = "Stage",
         ["LevelMaker.prefabBall"] = "Ball",
+        ["LoopScrollRect.viewport"] = null,
     };
-
-    // Optional references a scene leaves unset (the code falls back when they are).
-    static readonly HashSet<string> Unset = new HashSet<string> { "LoopScrollRect.viewport" };
 
     // Parts that sit in a group of their own, which the code shows and hides (x.transform.parent).
     static readonly HashSet<string> Grouped = new HashSet<string> { "GUI_ClanGift.img_slider" };
@@ -180,9 +178,14 @@ public class GameScene
         {
             foreach (FieldInfo f in t.GetFields(InstanceFields))
             {
-                if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || Unset.Contains(t.Name + "." + f.Name)) continue;
+                if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
                 if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
                 if (f.IsDefined(typeof(HideInInspector)) && !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                if (FieldValues.TryGetValue(t.Name + "." + f.Name, out string prefab))
+                {
+                    if (prefab != null && f.GetValue(target) == null) f.SetValue(target, MakePrefab(prefab));
+                    continue;
+                }
                 bool many = t.GetFields(InstanceFields).Count(g => g.FieldType == f.FieldType) > 1;
                 f.SetValue(target, Value(f.FieldType, f.GetValue(target), owner, f.Name, many, depth, f.IsDefined(typeof(HideInInspector))));
             }
@@ -198,12 +201,7 @@ public class GameScene
             return Reference(t, owner, name, many);
         }
         if (runtime) return v;
-        if (t == typeof(GameObject))
-        {
-            if (v != null) return v;
-            if (FieldPrefabs.TryGetValue(owner.GetType().Name + "." + name, out string prefab)) return MakePrefab(prefab);
-            return Child(owner, name).gameObject;
-        }
+        if (t == typeof(GameObject)) return v ?? Child(owner, name).gameObject;
         if (t == typeof(Sprite)) return v ?? Blank(name);
         if (t == typeof(Texture2D) || t == typeof(Texture)) return v ?? new Texture2D(2, 2) { name = name };
         if (t == typeof(AudioClip)) return v ?? AudioClip.Create(name, 44100, 1, 44100, false);
@@ -246,16 +244,17 @@ public class GameScene
     Component Reference(Type t, Component owner, string name, bool many)
     {
         if ((name == "cacheTransform" || name == "myTransform") && t == typeof(Transform)) return owner.transform;
-        if (OwnParts.Contains(t))
+        if (!many && OwnParts.Any(p => p.IsAssignableFrom(t)))
         {
             Component part = owner.GetComponent(t);
-            if (part == null) Fill(part = owner.gameObject.AddComponent(t));
+            if (part == null) Fill(part = owner.gameObject.AddComponent(Concrete(t)));
             return part;
         }
         if (t.Assembly == Game)
         {
             if (m_PrefabTypes.Contains(t)) return PrefabComponent(t);
-            if (!many && (m_Shared.ContainsKey(t) || Get(t) != null)) return Get(t);
+            Component shared = many ? null : Get(t);
+            if (shared != null) return shared;
             Type concrete = Concrete(t);
             if (concrete == null) return null;
             GameObject go = Child(Parents.TryGetValue(concrete, out Type parent) ? Get(parent) ?? owner : owner, name).gameObject;
@@ -267,8 +266,6 @@ public class GameScene
             return c;
         }
         if (t == typeof(Transform)) return Child(owner, name);
-        if (typeof(Collider2D).IsAssignableFrom(t) || t == typeof(Rigidbody2D) || (t == typeof(AudioSource) && !many) || t == typeof(Animator))
-            return owner.GetComponent(t) ?? owner.gameObject.AddComponent(Concrete(t));
         Transform at = Child(owner, name);
         if (Grouped.Contains(owner.GetType().Name + "." + name)) at = Child(at, name);
         Component made = at.gameObject.AddComponent(Concrete(t));
