@@ -22,17 +22,9 @@ namespace UnityEngine
         /// <summary>The folder that holds Resources/ (UNITY_DATA_PATH; default: ./src when that holds Resources, else the program's folder).</summary>
         public static string dataPath { get; set; } = DefaultDataPath();
         public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "unity-persistent");
-        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
-        public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
         public static RuntimePlatform platform { get; set; } = Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_PLATFORM"), out RuntimePlatform p) ? p : RuntimePlatform.Android;
         public static string version { get; set; } = "1.0";
-        public static string identifier { get; set; } = "com.game.balls";
         public static SystemLanguage systemLanguage { get; set; } = Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_LANGUAGE"), out SystemLanguage l) ? l : SystemLanguage.English;
-        public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static string lastOpenedURL { get; private set; }
         public static event Action<string> urlOpened;
 
@@ -50,8 +42,6 @@ namespace UnityEngine
             Debug.Log("OpenURL " + url);
             urlOpened?.Invoke(url);
         }
-
-        public static void Quit() { Debug.Log("Application.Quit"); }
 
         public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback delegateMethod)
         {

@@ -20,7 +20,6 @@ namespace UnityEngine
         public static event Action BeforeUpdate;
 
         internal static IEnumerable<GameObject> AllGameObjects() { return s_Objects.Where(g => !g.m_Destroyed).ToArray(); }
-        public static GameObject[] GetRootGameObjects() { return AllGameObjects().Where(g => g.transform.parent == null).ToArray(); }
 
         internal static void Register(GameObject go) { s_Objects.Add(go); }
 
@@ -183,9 +182,6 @@ namespace UnityEngine
             return state.handle;
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine c) { if (c != null) Stop(s => s == c.m_State); }
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine) { Stop(s => s.owner == owner && s.stack.Contains(routine)); }
-        internal static void StopCoroutine(MonoBehaviour owner, string name) { Stop(s => s.owner == owner && s.methodName == name); }
         internal static void StopAllCoroutines(MonoBehaviour owner) { Stop(s => s.owner == owner); }
         static void Stop(Func<CoroutineState, bool> which)
         {
@@ -272,10 +268,6 @@ namespace UnityEngine
         {
             s_Invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
         }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_Invokes.Any(i => i.owner == owner && (method == null || i.method == method));
-        }
 
         static void RunInvokes()
         {
@@ -329,13 +321,6 @@ namespace UnityEngine
             ResumeCoroutines("end");
             ProcessDestroys();
             Input.EndFrame();
-        }
-
-        /// <summary>Runs frames of the given length until the given time in seconds has passed.</summary>
-        public static void Run(float seconds, float dt = 1f / 30f)
-        {
-            int frames = Math.Max(1, (int)Math.Ceiling(seconds / dt - 1e-4));
-            for (int i = 0; i < frames; i++) Step(dt);
         }
 
         static void ProcessDestroys()

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3 }
 
     public struct Touch
     {
@@ -22,8 +22,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
         public static bool multiTouchEnabled { get; set; } = true;
-        public static bool touchSupported { get { return true; } }
-        public static bool anyKey { get { return s_Keys.Count > 0 || s_Held[0] || s_Held[1] || s_Held[2]; } }
 
         public static bool GetMouseButton(int button) { return s_Held[button]; }
         public static bool GetMouseButtonDown(int button) { return s_Down[button]; }
@@ -35,15 +33,8 @@ namespace UnityEngine
             TouchPhase phase = s_Down[0] ? TouchPhase.Began : s_Up[0] ? TouchPhase.Ended : mousePosition != s_LastMouse ? TouchPhase.Moved : TouchPhase.Stationary;
             return new Touch { fingerId = index, position = mousePosition, deltaPosition = mousePosition - s_LastMouse, phase = phase, tapCount = 1 };
         }
-        public static Touch[] touches { get { return touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) }; } }
 
         public static bool GetKey(string name) { return s_Keys.Contains(name); }
-        public static bool GetKey(KeyCode key) { return s_Keys.Contains(KeyName(key)); }
-        public static bool GetKeyDown(string name) { return s_KeysDown.Contains(name); }
-        public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(KeyName(key)); }
-        public static bool GetKeyUp(string name) { return s_KeysUp.Contains(name); }
-        public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(KeyName(key)); }
-        static string KeyName(KeyCode key) { return key == KeyCode.Escape ? "escape" : key.ToString().ToLowerInvariant(); }
 
         /// <summary>Host: the mouse button (0 = left, also the first touch) goes down this frame.</summary>
         public static void PressMouse(int button) { if (!s_Held[button]) { s_Held[button] = true; s_Down[button] = true; } }
@@ -63,6 +54,4 @@ namespace UnityEngine
             s_LastMouse = mousePosition;
         }
     }
-
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Mouse0 = 323, Mouse1 = 324 }
 }

@@ -32,8 +32,6 @@ namespace UnityEngine
             return found;
         }
 
-        public static bool Has(object target, string name) { return Find(target.GetType(), name, 0) != null; }
-
         public static object Invoke(object target, string name, object arg = null)
         {
             MethodInfo m = Find(target.GetType(), name, arg == null ? 0 : 1) ?? (arg == null ? Find(target.GetType(), name, 1) : null);

@@ -1,22 +1,16 @@
 // Stand-in for UnityEngine.Time: the clock the host's frames advance.
-using System.Diagnostics;
 
 namespace UnityEngine
 {
     public static class Time
     {
-        static readonly Stopwatch s_Real = Stopwatch.StartNew();
-
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedTime { get { return time; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
 

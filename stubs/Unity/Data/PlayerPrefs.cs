@@ -29,7 +29,6 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return TryGet(key, 'i', out object v) ? (int)v : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue) { return TryGet(key, 'f', out object v) ? (float)v : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return TryGet(key, 's', out object v) ? (string)v : defaultValue; }
@@ -41,30 +40,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             lock (s_Lock) { EnsureLoaded(); return key != null && s_Values.ContainsKey(key); }
-        }
-
-        public static void DeleteKey(string key)
-        {
-            lock (s_Lock)
-            {
-                EnsureLoaded();
-                if (key != null && s_Values.Remove(key)) Write();
-            }
-        }
-
-        public static void DeleteAll()
-        {
-            lock (s_Lock)
-            {
-                EnsureLoaded();
-                s_Values.Clear();
-                Write();
-            }
-        }
-
-        public static void Save()
-        {
-            lock (s_Lock) { EnsureLoaded(); Write(); }
         }
 
         static bool TryGet(string key, char type, out object value)

@@ -23,7 +23,6 @@ namespace UnityEngine
         }
 
         public string text { get { return m_Text; } }
-        public byte[] bytes { get { return (byte[])m_Bytes.Clone(); } }
 
         public override string ToString() { return m_Text; }
     }

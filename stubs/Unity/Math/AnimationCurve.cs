@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.AnimationCurve (Unity engine keyframed curve): real cubic Hermite evaluation.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -14,23 +13,8 @@ namespace UnityEngine
         {
         }
 
-        public AnimationCurve(params Keyframe[] keys)
-        {
-            this.keys = keys;
-        }
-
         public WrapMode preWrapMode { get; set; } = WrapMode.ClampForever;
         public WrapMode postWrapMode { get; set; } = WrapMode.ClampForever;
-
-        public Keyframe[] keys
-        {
-            get => m_Keys.ToArray();
-            set => m_Keys = value == null ? new List<Keyframe>() : value.OrderBy(k => k.time).ToList();
-        }
-
-        public int length => m_Keys.Count;
-
-        public Keyframe this[int index] => m_Keys[index];
 
         public int AddKey(float time, float value)
         {
@@ -63,18 +47,6 @@ namespace UnityEngine
             }
             m_Keys.Insert(index, key);
             return index;
-        }
-
-        public int MoveKey(int index, Keyframe key)
-        {
-            m_Keys.RemoveAt(index);
-            int i = 0;
-            while (i < m_Keys.Count && m_Keys[i].time <= key.time)
-            {
-                i++;
-            }
-            m_Keys.Insert(i, key);
-            return i;
         }
 
         public void RemoveKey(int index)
@@ -182,32 +154,5 @@ namespace UnityEngine
             return Mathf.Clamp(time, start, end);
         }
 
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd)
-            {
-                return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            }
-            float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0F, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0F));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd)
-            {
-                return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            }
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0F, 0F), new Keyframe(timeEnd, valueEnd, 0F, 0F));
-        }
-
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-        {
-            if (timeStart == timeEnd)
-            {
-                return new AnimationCurve(new Keyframe(timeStart, value));
-            }
-            return new AnimationCurve(new Keyframe(timeStart, value, 0F, 0F), new Keyframe(timeEnd, value, 0F, 0F));
-        }
     }
 }

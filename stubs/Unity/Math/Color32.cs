@@ -39,8 +39,6 @@ namespace UnityEngine
                 (byte)Math.Round(Mathf.Clamp01(c.a) * 255F));
         }
 
-        public static implicit operator Color(Color32 c) => new Color(c.r / 255F, c.g / 255F, c.b / 255F, c.a / 255F);
-
         public override string ToString() => "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
     }
 }

@@ -20,14 +20,5 @@ namespace UnityEngine
             outTangent = 0F;
             autoTangents = false;
         }
-
-        public Keyframe(float time, float value, float inTangent, float outTangent)
-        {
-            this.time = time;
-            this.value = value;
-            this.inTangent = inTangent;
-            this.outTangent = outTangent;
-            autoTangents = false;
-        }
     }
 }

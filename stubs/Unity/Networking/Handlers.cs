@@ -24,7 +24,6 @@ namespace UnityEngine.Networking
 
         internal DownloadHandler() { }
 
-        public byte[] data { get { return m_Data; } }
         public string text { get { return m_Data == null ? null : Encoding.UTF8.GetString(m_Data); } }
         public bool isDone { get; internal set; }
     }

@@ -35,20 +35,7 @@ namespace UnityEngine.Networking
 
         public bool isDone { get { Deliver(); return m_Call != null && m_Call.isDone; } }
         public bool isNetworkError { get { WebResult r = Result(); return r != null && r.networkError != null; } }
-        public bool isHttpError { get { WebResult r = Result(); return r != null && r.networkError == null && r.responseCode >= 400; } }
         public bool isError { get { return isNetworkError; } }
-        public long responseCode { get { WebResult r = Result(); return r == null ? -1 : r.responseCode; } }
-
-        public string error
-        {
-            get
-            {
-                WebResult r = Result();
-                if (r == null) return null;
-                if (r.networkError != null) return r.networkError;
-                return r.responseCode >= 400 ? "HTTP/1.1 " + r.responseCode + " " + r.reason : null;
-            }
-        }
 
         public void SetRequestHeader(string name, string value)
         {

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.WWW (old download API): real HTTP through .NET's HttpClient; `yield return www` waits for the reply.
 using System;
 using System.Collections.Generic;
-using System.Text;
 using UnityEngine.Networking;
 
 namespace UnityEngine
@@ -11,7 +10,6 @@ namespace UnityEngine
         readonly WebCall m_Call;
 
         public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
@@ -23,18 +21,6 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !isDone; } }
 
         public byte[] bytes { get { return m_Call.result?.data ?? new byte[0]; } }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
-
-        public string error
-        {
-            get
-            {
-                WebResult r = m_Call.result;
-                if (r == null) return null;
-                if (r.networkError != null) return r.networkError;
-                return r.responseCode >= 400 ? r.responseCode + " " + r.reason : null;
-            }
-        }
 
         // Image data is not decoded: a PNG gives a blank texture of its size, anything else an 8x8 blank one.
         public Texture2D texture

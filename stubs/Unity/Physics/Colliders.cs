@@ -6,14 +6,12 @@ namespace UnityEngine
     public enum CapsuleDirection2D { Vertical = 0, Horizontal = 1 }
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
     public enum ForceMode2D { Force = 0, Impulse = 1 }
-    public enum RigidbodyInterpolation2D { None = 0, Interpolate = 1, Extrapolate = 2 }
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
+    public enum RigidbodyInterpolation2D { None = 0 }
 
     public abstract class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
-        public PhysicsMaterial2D sharedMaterial { get; set; }
         public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
 
         protected Vector2 Center { get { return transform.TransformPoint(offset); } }
@@ -26,8 +24,6 @@ namespace UnityEngine
 
         public abstract bool OverlapPoint(Vector2 point);
         internal abstract float DistanceTo(Vector2 point);
-        public Bounds bounds { get { Vector2 e = Extents(); return new Bounds(Center, new Vector3(e.x * 2f, e.y * 2f, 0f)); } }
-        internal abstract Vector2 Extents();
     }
 
     public class CircleCollider2D : Collider2D
@@ -36,13 +32,11 @@ namespace UnityEngine
         float WorldRadius { get { return radius * Mathf.Max(Scale.x, Scale.y); } }
         public override bool OverlapPoint(Vector2 point) { return (point - Center).magnitude <= WorldRadius; }
         internal override float DistanceTo(Vector2 point) { return Mathf.Max(0f, (point - Center).magnitude - WorldRadius); }
-        internal override Vector2 Extents() { return new Vector2(WorldRadius, WorldRadius); }
     }
 
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = Vector2.one;
-        public float edgeRadius { get; set; }
         Vector2 Half { get { return new Vector2(size.x * Scale.x / 2f, size.y * Scale.y / 2f); } }
         public override bool OverlapPoint(Vector2 point) { Vector2 l = ToLocal(point); return Mathf.Abs(l.x) <= Half.x && Mathf.Abs(l.y) <= Half.y; }
         internal override float DistanceTo(Vector2 point)
@@ -51,7 +45,6 @@ namespace UnityEngine
             float dx = Mathf.Max(0f, Mathf.Abs(l.x) - Half.x), dy = Mathf.Max(0f, Mathf.Abs(l.y) - Half.y);
             return Mathf.Sqrt(dx * dx + dy * dy);
         }
-        internal override Vector2 Extents() { return Half; }
     }
 
     public class CapsuleCollider2D : Collider2D
@@ -68,51 +61,18 @@ namespace UnityEngine
             return Mathf.Max(0f, (l - closest).magnitude - r);
         }
         public override bool OverlapPoint(Vector2 point) { return DistanceTo(point) <= 0f; }
-        internal override Vector2 Extents() { return new Vector2(size.x * Scale.x / 2f, size.y * Scale.y / 2f); }
-    }
-
-    public class PolygonCollider2D : Collider2D
-    {
-        public Vector2[] points { get; set; } = new Vector2[0];
-        public override bool OverlapPoint(Vector2 point)
-        {
-            Vector2 l = ToLocal(point);
-            bool inside = false;
-            for (int i = 0, j = points.Length - 1; i < points.Length; j = i++)
-            {
-                Vector2 a = Vector2.Scale(points[i], Scale), b = Vector2.Scale(points[j], Scale);
-                if ((a.y > l.y) != (b.y > l.y) && l.x < (b.x - a.x) * (l.y - a.y) / (b.y - a.y) + a.x) inside = !inside;
-            }
-            return inside;
-        }
-        internal override float DistanceTo(Vector2 point) { return OverlapPoint(point) ? 0f : float.MaxValue; }
-        internal override Vector2 Extents() { return Vector2.zero; }
-    }
-
-    public class PhysicsMaterial2D : Object
-    {
-        public float friction { get; set; } = 0.4f;
-        public float bounciness { get; set; }
     }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
-        public float angularVelocity { get; set; }
         public RigidbodyType2D bodyType { get; set; }
         public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
         public float mass { get; set; } = 1f;
-        public float gravityScale { get; set; } = 1f;
-        public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
-        public bool simulated { get; set; } = true;
-        public bool freezeRotation { get; set; }
-        public RigidbodyConstraints2D constraints { get; set; }
         public RigidbodyInterpolation2D interpolation { get; set; }
         /// <summary>The forces added since the host last read them (nothing integrates them).</summary>
         public Vector2 accumulatedForce { get; set; }
         public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
-        public float rotation { get { return transform.eulerAngles.z; } set { transform.eulerAngles = new Vector3(0f, 0f, value); } }
 
         public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
         public void AddForce(Vector2 force, ForceMode2D mode)
@@ -121,20 +81,12 @@ namespace UnityEngine
             accumulatedForce += force;
             if (mode == ForceMode2D.Impulse) velocity += force / mass;
         }
-        public void AddTorque(float torque) { }
-        public void MovePosition(Vector2 p) { position = p; }
-        public void MoveRotation(float angle) { rotation = angle; }
-        public void Sleep() { }
-        public void WakeUp() { }
-        public bool IsSleeping() { return velocity == Vector2.zero; }
     }
 
     public class Collision2D
     {
         public Collider2D collider { get; set; }
-        public Collider2D otherCollider { get; set; }
         public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-        public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
         public Vector2 relativeVelocity { get; set; }
     }

@@ -13,8 +13,6 @@ namespace UnityEngine
         public float distance { get; set; }
         public float fraction { get; set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
     public struct LayerMask
@@ -25,27 +23,14 @@ namespace UnityEngine
             s_Names[0] = "Default"; s_Names[1] = "TransparentFX"; s_Names[2] = "Ignore Raycast"; s_Names[4] = "Water"; s_Names[5] = "UI";
         }
 
-        public int value { get; set; }
-        public static implicit operator int(LayerMask mask) { return mask.value; }
-        public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
         /// <summary>The project's layer names (Unity keeps them in the project settings; the host names them).</summary>
         public static void SetLayerName(int layer, string name) { s_Names[layer] = name; }
-        public static int NameToLayer(string layerName) { return System.Array.IndexOf(s_Names, layerName); }
-        public static string LayerToName(int layer) { return s_Names[layer] ?? ""; }
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
-            return mask;
-        }
     }
 
     public static class Physics2D
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = -1;
         public static bool queriesHitTriggers { get; set; } = true;
-        public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 
         static Collider2D s_MouseDownOn;
 
@@ -70,16 +55,11 @@ namespace UnityEngine
         {
             return Active(layerMask).Where(c => c.OverlapPoint(point)).OrderBy(c => c.transform.position.z).ToArray();
         }
-        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
-        {
-            return OverlapCircleAll(point, radius, layerMask).FirstOrDefault();
-        }
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
         {
             return Active(layerMask).Where(c => c.DistanceTo(point) <= radius).ToArray();
         }
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers); }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {

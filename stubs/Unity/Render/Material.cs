@@ -4,14 +4,11 @@ namespace UnityEngine
     public sealed class Shader : Object
     {
         Shader() { }
-
-        public static Shader Find(string name) { return new Shader { name = name }; }
     }
 
     public class Material : Object
     {
         internal Material() { }
-        public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
         public Material(Material source)
         {
             name = source.name;

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.ParticleSystem: no particles; its main module holds the start colour it is given.
 namespace UnityEngine
 {
-    public enum ParticleSystemGradientMode { Color, Gradient, TwoColors, TwoGradients, RandomColor }
+    public enum ParticleSystemGradientMode { Color, Gradient }
 
     public sealed class ParticleSystem : Component
     {
@@ -31,7 +31,6 @@ namespace UnityEngine
             public Color color { get; set; }
             public Gradient gradient { get; set; }
 
-            public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
             public static implicit operator MinMaxGradient(Gradient gradient) { return new MinMaxGradient(gradient); }
         }
     }

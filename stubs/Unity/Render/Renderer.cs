@@ -11,12 +11,6 @@ namespace UnityEngine
         public int sortingLayerID { get; set; }
         public int sortingOrder { get; set; }
 
-        public Material sharedMaterial
-        {
-            get { return m_Material; }
-            set { m_Material = value; m_MaterialOwner = 0; }
-        }
-
         // The first read makes a copy of the shared material that belongs to this renderer only.
         public Material material
         {

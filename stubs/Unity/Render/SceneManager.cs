@@ -18,10 +18,7 @@ namespace UnityEngine.SceneManagement
         // Stand-in hook (not a Unity API): raised by each LoadScene call with the scene asked for; the host decides what a load does.
         public static event Action<Scene> LoadRequested;
 
-        public static Scene GetActiveScene() { return s_Active; }
-
         public static void LoadScene(string sceneName) { Load(new Scene(sceneName, -1)); }
-        public static void LoadScene(int sceneBuildIndex) { Load(new Scene("", sceneBuildIndex)); }
 
         static void Load(Scene scene)
         {

@@ -1,25 +1,6 @@
-// Stand-in for Unity UI layout (RectOffset, LayoutGroup, Horizontal/Vertical/GridLayoutGroup, LayoutElement, LayoutUtility): hold their settings; children are not arranged.
+// Stand-in for Unity UI layout (LayoutGroup, GridLayoutGroup, LayoutElement, LayoutUtility): hold their settings; children are not arranged.
 using System;
 using UnityEngine.EventSystems;
-
-namespace UnityEngine
-{
-    [Serializable]
-    public class RectOffset
-    {
-        [SerializeField] int m_Left, m_Right, m_Top, m_Bottom;
-
-        public RectOffset() { }
-        public RectOffset(int left, int right, int top, int bottom) { m_Left = left; m_Right = right; m_Top = top; m_Bottom = bottom; }
-
-        public int left { get { return m_Left; } set { m_Left = value; } }
-        public int right { get { return m_Right; } set { m_Right = value; } }
-        public int top { get { return m_Top; } set { m_Top = value; } }
-        public int bottom { get { return m_Bottom; } set { m_Bottom = value; } }
-        public int horizontal { get { return m_Left + m_Right; } }
-        public int vertical { get { return m_Top + m_Bottom; } }
-    }
-}
 
 namespace UnityEngine.UI
 {
@@ -28,9 +9,6 @@ namespace UnityEngine.UI
     [ExecuteAlways]
     public abstract class LayoutGroup : UIBehaviour
     {
-        [SerializeField] protected RectOffset m_Padding = new RectOffset();
-
-        public RectOffset padding { get { return m_Padding; } set { m_Padding = value; } }
     }
 
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
@@ -40,19 +18,9 @@ namespace UnityEngine.UI
         public float spacing { get { return m_Spacing; } set { m_Spacing = value; } }
     }
 
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-        protected HorizontalLayoutGroup() { }
-    }
-
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-        protected VerticalLayoutGroup() { }
-    }
-
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Constraint { Flexible = 0, FixedColumnCount = 1, FixedRowCount = 2 }
+        public enum Constraint { Flexible = 0, FixedColumnCount = 1 }
 
         [SerializeField] protected Vector2 m_CellSize = new Vector2(100f, 100f);
         [SerializeField] protected Vector2 m_Spacing = Vector2.zero;
@@ -93,7 +61,6 @@ namespace UnityEngine.UI
             }
             return axis == 0 ? rect.rect.width : rect.rect.height;
         }
-        public static float GetPreferredWidth(RectTransform rect) { return GetPreferredSize(rect, 0); }
         public static float GetPreferredHeight(RectTransform rect) { return GetPreferredSize(rect, 1); }
     }
 }

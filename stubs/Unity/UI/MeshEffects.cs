@@ -57,23 +57,8 @@ namespace UnityEngine.UI
             m_Indices.AddRange(m.triangles);
         }
 
-        public int currentVertCount { get { return m_Verts.Count; } }
-        public int currentIndexCount { get { return m_Indices.Count; } }
-
         public void Clear() { m_Verts.Clear(); m_Indices.Clear(); }
         public void Dispose() { Clear(); }
-
-        public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = m_Verts[i]; }
-        public void SetUIVertex(UIVertex vertex, int i) { m_Verts[i] = vertex; }
-
-        public void AddVert(Vector3 position, Color32 color, Vector2 uv0)
-        {
-            UIVertex v = UIVertex.simpleVert;
-            v.position = position; v.color = color; v.uv0 = uv0;
-            m_Verts.Add(v);
-        }
-        public void AddVert(UIVertex v) { m_Verts.Add(v); }
-        public void AddTriangle(int idx0, int idx1, int idx2) { m_Indices.Add(idx0); m_Indices.Add(idx1); m_Indices.Add(idx2); }
 
         public void AddUIVertexTriangleStream(List<UIVertex> verts)
         {
@@ -166,7 +151,6 @@ namespace UnityEngine.UI
 
         public Color effectColor { get { return m_EffectColor; } set { m_EffectColor = value; if (graphic != null) graphic.SetVerticesDirty(); } }
         public Vector2 effectDistance { get { return m_EffectDistance; } set { m_EffectDistance = value; if (graphic != null) graphic.SetVerticesDirty(); } }
-        public bool useGraphicAlpha { get { return m_UseGraphicAlpha; } set { m_UseGraphicAlpha = value; if (graphic != null) graphic.SetVerticesDirty(); } }
 
         public override void ModifyMesh(VertexHelper vh)
         {

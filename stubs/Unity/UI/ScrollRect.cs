@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.ScrollRect (Unity UI): holds its content, scroll position and velocity; it does not move the content.
+// Stand-in for UnityEngine.UI.ScrollRect (Unity UI): holds its scroll position; it does not move the content.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -13,22 +13,10 @@ namespace UnityEngine.UI
         [Serializable]
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
-        [SerializeField] RectTransform m_Content;
-        [SerializeField] RectTransform m_Viewport;
-        [SerializeField] bool m_Horizontal = true;
-        [SerializeField] bool m_Vertical = true;
         [SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
-        Vector2 m_Velocity;
 
         protected ScrollRect() { }
-
-        public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-        public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
-        public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
-        public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
-        public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-        public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
         public Vector2 normalizedPosition
         {
@@ -40,17 +28,10 @@ namespace UnityEngine.UI
                 m_OnValueChanged.Invoke(m_NormalizedPosition);
             }
         }
-        public float horizontalNormalizedPosition
-        {
-            get { return m_NormalizedPosition.x; }
-            set { normalizedPosition = new Vector2(value, m_NormalizedPosition.y); }
-        }
         public float verticalNormalizedPosition
         {
             get { return m_NormalizedPosition.y; }
             set { normalizedPosition = new Vector2(m_NormalizedPosition.x, value); }
         }
-
-        public virtual void StopMovement() { m_Velocity = Vector2.zero; }
     }
 }

@@ -24,22 +24,6 @@ namespace UnityEngine.UI
             base.Awake();
             if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>();
         }
-
-        // Interactable unless switched off here or by an enabled CanvasGroup above it.
-        public virtual bool IsInteractable()
-        {
-            if (!m_Interactable) return false;
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                foreach (CanvasGroup group in t.GetComponents<CanvasGroup>())
-                {
-                    if (!group.enabled) continue;
-                    if (!group.interactable) return false;
-                    if (group.ignoreParentGroups) return true;
-                }
-            }
-            return true;
-        }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -52,13 +36,6 @@ namespace UnityEngine.UI
         protected Button() { }
 
         public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            if (!IsActive() || !IsInteractable()) return;
-            m_OnClick.Invoke();
-        }
     }
 
     public class Toggle : Selectable, IPointerClickHandler
@@ -81,25 +58,15 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(m_IsOn);
             }
         }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            if (!IsActive() || !IsInteractable()) return;
-            isOn = !isOn;
-        }
     }
 
     public class InputField : Selectable
     {
         [Serializable]
-        public class SubmitEvent : UnityEvent<string> { }
-        [Serializable]
         public class OnChangeEvent : UnityEvent<string> { }
 
         [SerializeField] protected string m_Text = string.Empty;
         [SerializeField] int m_CharacterLimit;
-        [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
         [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
         protected InputField() { }
@@ -116,12 +83,5 @@ namespace UnityEngine.UI
                 m_OnValueChanged.Invoke(m_Text);
             }
         }
-        public int characterLimit
-        {
-            get { return m_CharacterLimit; }
-            set { m_CharacterLimit = Math.Max(0, value); text = m_Text; }
-        }
-        public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
-        public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
     }
 }

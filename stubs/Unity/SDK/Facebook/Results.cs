@@ -13,9 +13,7 @@ namespace Facebook.Unity
 
     public enum HttpMethod
     {
-        GET,
-        POST,
-        DELETE
+        GET
     }
 
     public interface IResult
@@ -28,7 +26,6 @@ namespace Facebook.Unity
 
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
     }
 
     public interface IGraphResult : IResult
@@ -38,13 +35,10 @@ namespace Facebook.Unity
 
     public interface IAppRequestResult : IResult
     {
-        string RequestID { get; }
-        IEnumerable<string> To { get; }
     }
 
     public interface IShareResult : IResult
     {
-        string PostId { get; }
     }
 
     public interface IAppInviteResult : IResult

@@ -7,8 +7,7 @@ namespace UnityEngine.Purchasing
     public enum ProductType
     {
         Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     public class ProductDefinition
@@ -29,22 +28,10 @@ namespace UnityEngine.Purchasing
 
     public class ProductMetadata
     {
-        public string localizedPriceString { get; internal set; }
-        public string localizedTitle { get; internal set; }
-        public string localizedDescription { get; internal set; }
-        public string isoCurrencyCode { get; internal set; }
-        public decimal localizedPrice { get; internal set; }
-
-        public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice)
-        {
-            localizedPriceString = priceString;
-            localizedTitle = title;
-            localizedDescription = description;
-            isoCurrencyCode = currencyCode;
-            this.localizedPrice = localizedPrice;
-        }
-
-        public ProductMetadata() : this("", "", "", "", 0m) { }
+        public string localizedPriceString { get; } = "";
+        public string localizedTitle { get; } = "";
+        public string isoCurrencyCode { get; } = "";
+        public decimal localizedPrice { get; }
     }
 
     public class Product
@@ -54,7 +41,6 @@ namespace UnityEngine.Purchasing
         public bool availableToPurchase { get; internal set; }
         public string transactionID { get; internal set; }
         public string receipt { get; internal set; }
-        public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
 
         internal Product(ProductDefinition definition, ProductMetadata metadata)
         {
@@ -70,11 +56,7 @@ namespace UnityEngine.Purchasing
 
         internal ProductCollection(IEnumerable<Product> products) { m_Products = products.ToList(); }
 
-        public Product[] all { get { return m_Products.ToArray(); } }
-        public HashSet<Product> set { get { return new HashSet<Product>(m_Products); } }
-
         public Product WithID(string id) { return m_Products.FirstOrDefault(p => p.definition.id == id); }
-        public Product WithStoreSpecificID(string id) { return m_Products.FirstOrDefault(p => p.definition.storeSpecificId == id); }
     }
 
     public class PurchaseEventArgs

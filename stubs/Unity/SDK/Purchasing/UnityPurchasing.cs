@@ -1,11 +1,10 @@
 // Stand-in for Unity IAP's store (UnityEngine.Purchasing): a local store that answers unpaid.
-// Initialize calls OnInitialized at once with the configured products; their metadata holds the price a host or test
-// set with StandardPurchasingModule.SetPrice (else an empty price string). Every purchase fails with PaymentDeclined,
-// unless a test has called StandardPurchasingModule.SucceedNextPurchase(), which arms exactly one success: that
-// purchase then reaches ProcessPurchase with a fresh transaction id. RestoreTransactions finds nothing.
+// Initialize calls OnInitialized at once with the configured products; their metadata holds an empty price string.
+// Every purchase fails with PaymentDeclined, unless a test has called StandardPurchasingModule.SucceedNextPurchase(),
+// which arms exactly one success: that purchase then reaches ProcessPurchase with a fresh transaction id.
+// RestoreTransactions finds nothing.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 
 namespace UnityEngine.Purchasing
 {
@@ -22,9 +21,7 @@ namespace UnityEngine.Purchasing
         ProductUnavailable,
         SignatureInvalid,
         UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        PaymentDeclined
     }
 
     public enum InitializationFailureReason
@@ -36,7 +33,6 @@ namespace UnityEngine.Purchasing
 
     public interface IStoreListener
     {
-        void OnInitializeFailed(InitializationFailureReason error);
         PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
         void OnPurchaseFailed(Product i, PurchaseFailureReason p);
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
@@ -46,8 +42,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
-        void ConfirmPendingPurchase(Product product);
     }
 
     public interface IStoreExtension
@@ -71,16 +65,12 @@ namespace UnityEngine.Purchasing
     public class StandardPurchasingModule : IPurchasingModule
     {
         static readonly StandardPurchasingModule s_Instance = new StandardPurchasingModule();
-        internal static readonly Dictionary<string, (decimal price, string currency)> s_Prices = new Dictionary<string, (decimal, string)>();
         internal static bool s_SucceedNext;
 
         public static StandardPurchasingModule Instance() { return s_Instance; }
 
         // The test's own switch: the next purchase (one only) succeeds instead of failing.
         public static void SucceedNextPurchase() { s_SucceedNext = true; }
-
-        // The host's or a test's price for a product id, shown in the metadata of the next Initialize.
-        public static void SetPrice(string productId, decimal price, string isoCurrencyCode = "USD") { s_Prices[productId] = (price, isoCurrencyCode); }
     }
 
     public class ConfigurationBuilder
@@ -104,17 +94,9 @@ namespace UnityEngine.Purchasing
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             var products = new List<Product>();
-            foreach (ProductDefinition d in builder.m_Products) products.Add(new Product(d, Metadata(d.id)));
+            foreach (ProductDefinition d in builder.m_Products) products.Add(new Product(d, new ProductMetadata()));
             var store = new LocalStore(listener, new ProductCollection(products));
             listener.OnInitialized(store, store);
-        }
-
-        static ProductMetadata Metadata(string id)
-        {
-            if (!StandardPurchasingModule.s_Prices.TryGetValue(id, out var p)) return new ProductMetadata();
-            string amount = p.price.ToString("0.00", CultureInfo.InvariantCulture);
-            string text = p.currency == "USD" ? "$" + amount : amount + " " + p.currency;
-            return new ProductMetadata(text, "", "", p.currency, p.price);
         }
 
         sealed class LocalStore : IStoreController, IExtensionProvider, IAppleExtensions
@@ -129,17 +111,6 @@ namespace UnityEngine.Purchasing
             }
 
             public ProductCollection products { get; private set; }
-
-            public void InitiatePurchase(string productId)
-            {
-                Product product = products.WithID(productId);
-                if (product == null)
-                {
-                    m_Listener.OnPurchaseFailed(new Product(new ProductDefinition(productId, ProductType.Consumable), new ProductMetadata()), PurchaseFailureReason.ProductUnavailable);
-                    return;
-                }
-                InitiatePurchase(product);
-            }
 
             public void InitiatePurchase(Product product)
             {
@@ -163,8 +134,6 @@ namespace UnityEngine.Purchasing
                 product.receipt = "{\"Store\":\"LocalStore\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"\"}";
                 if (m_Listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Pending) m_Pending.Add(product);
             }
-
-            public void ConfirmPendingPurchase(Product product) { m_Pending.Remove(product); }
 
             public T GetExtension<T>() where T : IStoreExtension { return this is T extension ? extension : default(T); }
 
