@@ -1,11 +1,10 @@
-// Stand-in for UnityEngine.Events (UnityAction, UnityEvent): listeners added at run time, called in order by Invoke.
+// Stand-in for UnityEngine.Events (UnityAction, UnityEvent): holds the listeners added at run time; nothing here invokes them (the host calls the game's handlers itself).
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -18,7 +17,6 @@ namespace UnityEngine.Events
             if (m_Calls == null) m_Calls = new List<Delegate>();
             m_Calls.Add(call);
         }
-        internal Delegate[] Calls { get { return m_Calls == null ? Array.Empty<Delegate>() : m_Calls.ToArray(); } }
     }
 
     [Serializable]
@@ -26,11 +24,4 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { AddCall(call); }
     }
-
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        public void Invoke(T0 arg0) { foreach (Delegate d in Calls) ((UnityAction<T0>)d)(arg0); }
-    }
-
 }

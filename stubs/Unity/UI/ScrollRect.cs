@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.UI.ScrollRect (Unity UI): holds its scroll position; it does not move the content.
-using System;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -10,10 +8,6 @@ namespace UnityEngine.UI
     [ExecuteAlways]
     public class ScrollRect : UIBehaviour
     {
-        [Serializable]
-        public class ScrollRectEvent : UnityEvent<Vector2> { }
-
-        [SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
 
         protected ScrollRect() { }
@@ -21,12 +15,7 @@ namespace UnityEngine.UI
         public Vector2 normalizedPosition
         {
             get { return m_NormalizedPosition; }
-            set
-            {
-                if (m_NormalizedPosition == value) return;
-                m_NormalizedPosition = value;
-                m_OnValueChanged.Invoke(m_NormalizedPosition);
-            }
+            set { m_NormalizedPosition = value; }
         }
         public float verticalNormalizedPosition
         {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Selectable, Button, Toggle and InputField (Unity UI): interactable state, click, on/off and text values with their events.
+// Stand-in for UnityEngine.UI.Selectable, Button, Toggle and InputField (Unity UI): interactable state, the click event, on/off and text values.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -40,34 +40,21 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable, IPointerClickHandler
     {
-        [Serializable]
-        public class ToggleEvent : UnityEvent<bool> { }
-
         [SerializeField] bool m_IsOn;
-        public ToggleEvent onValueChanged = new ToggleEvent();
 
         protected Toggle() { }
 
         public bool isOn
         {
             get { return m_IsOn; }
-            set
-            {
-                if (m_IsOn == value) return;
-                m_IsOn = value;
-                onValueChanged.Invoke(m_IsOn);
-            }
+            set { m_IsOn = value; }
         }
     }
 
     public class InputField : Selectable
     {
-        [Serializable]
-        public class OnChangeEvent : UnityEvent<string> { }
-
         [SerializeField] protected string m_Text = string.Empty;
         [SerializeField] int m_CharacterLimit;
-        [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
         protected InputField() { }
 
@@ -78,9 +65,7 @@ namespace UnityEngine.UI
             {
                 string v = value ?? string.Empty;
                 if (m_CharacterLimit > 0 && v.Length > m_CharacterLimit) v = v.Substring(0, m_CharacterLimit);
-                if (m_Text == v) return;
                 m_Text = v;
-                m_OnValueChanged.Invoke(m_Text);
             }
         }
     }
