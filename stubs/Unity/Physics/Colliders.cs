@@ -1,5 +1,4 @@
 // Stand-in for Unity's 2D colliders, Rigidbody2D and Collision2D: shapes for queries and bodies that keep what is set; nothing simulates.
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stand-in helper (not a Unity API) behind Texture2D.EncodeToPNG and LoadImage: writes an RGBA PNG, reads a PNG's size.
-using System;
 using System.IO;
 using System.IO.Compression;
 

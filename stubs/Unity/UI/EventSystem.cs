@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.EventSystems (UIBehaviour, EventSystem, pointer event data and handler interfaces); whether the pointer is over the UI is a value the host sets.
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace UnityEngine.EventSystems
 {
