@@ -1,6 +1,6 @@
 // The start: does Unity's part. Builds the game's scene, runs the player loop and reads commands,
-// one a line, from standard input: tap X Y, move X Y, click Type.Method [args], type Type.field TEXT, wait SECONDS,
-// screen, quit.
+// one a line, from standard input: tap X Y, move X Y, key NAME, click Type.Method [args], type Type.field TEXT,
+// wait SECONDS, screen, quit.
 using System;
 using System.Globalization;
 using System.IO;
@@ -62,6 +62,8 @@ public class GameHost
     {
         scene = GameScene.Build();
         scene.Get<NetworkManager>().serverUrl = Settings.ServerUrl;
+        // The developers' master user skips the store (IAPUnity.BuyProduct): no data copy turns it on.
+        scene.Get<GameManager>().isMasterUser = false;
         Run(0.5f);
     }
 
@@ -85,6 +87,7 @@ public class GameHost
             {
                 case "tap": return Tap(F(parts[1]), F(parts[2]));
                 case "move": return Move(F(parts[1]), F(parts[2]));
+                case "key": return Key(parts[1]);
                 case "click": return Click(parts[1], parts.Skip(2).ToArray());
                 case "wait": Run(F(parts[1])); return "waited " + parts[1] + " s";
                 case "type": return TypeText(parts[1], string.Join(" ", parts.Skip(2)));
@@ -118,6 +121,15 @@ public class GameHost
         return "moved to " + at;
     }
 
+    /// <summary>A key (Unity's name, e.g. c) held down for one frame.</summary>
+    public string Key(string name)
+    {
+        Input.SetKey(name, true);
+        Engine.Step(Program.FrameTime);
+        Input.SetKey(name, false);
+        return "held key " + name;
+    }
+
     // Puts the pointer over world point (x, y); the point as the commands print it.
     static string PointAt(float x, float y)
     {
@@ -125,11 +137,15 @@ public class GameHost
         return "(" + x.ToString(CultureInfo.InvariantCulture) + ", " + y.ToString(CultureInfo.InvariantCulture) + ")";
     }
 
+    /// <summary>What no button calls: the store's answers and the grants that only a purchase makes.</summary>
+    static readonly string[] StoreOnly = { "IAPUnity.BuySuccessful", "IAPUnity.BuyFail", "UnityInAppsIntegration", "AdsManager.Remove", "GameManager.AddProduct" };
+
     public string Click(string target, params string[] args)
     {
         // A scene's button may call a hidden screen of the scene (a popup's Show).
         string missing = Find(target, true, out Type type, out Component c, out string method);
         if (missing != null) return missing;
+        if (StoreOnly.Contains(type.Name) || StoreOnly.Contains(type.Name + "." + method)) return "refused " + target + ": a store's answer or a purchase's grant, no button's";
         MethodInfo m = type.GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
         if (m == null) return "no method " + target + " with " + args.Length + " argument(s)";
         object[] values = m.GetParameters().Select((p, i) => Parse(p.ParameterType, args[i])).ToArray();

@@ -96,12 +96,12 @@ public class MapMaker : TSingleton<MapMaker> {
         SaveFile(number, result);
     }
     /// <summary>
-    /// Stores a position as hundredths, truncated toward zero: 1.257 becomes 125 and -0.507 becomes
-    /// -50. InRoundFloat gives back 1.25, so detail finer than 0.01 is lost.
+    /// Stores a position as hundredths, rounded to the nearest: 1.257 becomes 126 and -0.507 becomes
+    /// -51. InRoundFloat gives back 1.26, so detail finer than 0.01 is lost.
     /// </summary>
     int Round2Float(float value)
     {
-        return (int)(value * 100);
+        return Mathf.RoundToInt(value * 100);
     }
     float InRoundFloat(int value)
     {

@@ -114,18 +114,18 @@ public class EditorTests : IDisposable
         Play.NewGame();
         MapMaker map = MapMaker.Instance;
         string chapter = Data("Chapters/chap001.json");
-        map.levels[0].transform.localPosition = new Vector3(0.5f, 1.25f, 0f);
+        map.levels[0].transform.localPosition = new Vector3(1.17f, 0.53f, 0f);
 
         Application.platform = RuntimePlatform.Android;
         map.SaveChapter();
-        Assert.DoesNotContain("[50,", File.ReadAllText(chapter));
+        Assert.DoesNotContain("[117,", File.ReadAllText(chapter));
         Application.platform = RuntimePlatform.WindowsEditor;
         map.SaveChapter();
-        Assert.StartsWith("{\"number\":1,\"start\":1,\"idBGs\":[0,1],\"positionX\":[50,0,150,", File.ReadAllText(chapter));
+        Assert.StartsWith("{\"number\":1,\"start\":1,\"idBGs\":[0,1],\"positionX\":[117,0,150,", File.ReadAllText(chapter));
 
         map.levels[0].transform.localPosition = Vector3.zero;
         map.LoadMaker();
-        Assert.Equal(new Vector3(0.5f, 1.25f, 0f), map.levels[0].transform.localPosition);
+        Assert.Equal(new Vector3(1.17f, 0.53f, 0f), map.levels[0].transform.localPosition);
         Assert.Equal(1, map.levels[0].id);
         Assert.Equal(0, Debug.errorCount);
     }
