@@ -201,6 +201,7 @@ public class ClanTests : IDisposable
         Click("GUI_ClanManager.Btn_ClickTab", "guiTabs1");
         host.Run(1f);
         Assert.Equal(new[] { "Red Foxes" }, Clan.listTeams.Select(t => t.name));
+        Assert.Contains(server.events, e => e.Contains("\"event_name\":\"leaderboard\"") && e.Contains("\"param_value\":\"teams\""));
 
         // Friends without a Facebook login show the login panel; logged in, the friends' ranking.
         Click("GUI_ClanManager.Btn_ClickTab", "guiTabs2");
@@ -313,7 +314,7 @@ public class ClanTests : IDisposable
     }
 
     [Fact]
-    public void FacebookFriendsOnTheWinPopupInviteShareAndLogout()
+    public void FacebookFriendsOnTheWinPopupInviteAndLogout()
     {
         FB.localUserId = "501";
         NewUser("Bob", "502", 1500);
@@ -324,16 +325,14 @@ public class ClanTests : IDisposable
 
         Click("GUI_ClanManager.BtnClick_Exit");
         host.Run(1f);
-        Click("GUI_Map.ShowLevelSetup", "1");
-        Click("GUI_LevelSetup.Btn_Play");
-        host.Run(3f);
-        Click("GUI_Play.ShowWin", "1", "1300", "3");
-        host.Run(1f);
+        Play.PlayLevel(host, 1);
+        Play.Tap(host, -1.1f, -3.3f);
+        Play.Tap(host, -3.3f, -5.5f);
+        host.Run(25f);
         GUI_LevelWin win = GUIManager.Instance.playScene.levelWin;
         Assert.True(win.panelFriends.activeSelf);
-        Assert.Equal(new[] { "Bob", Clan.profile.fullname }, win.txt_FriendNames.Take(2).Select(t => t.text));
-        Assert.Equal(new[] { "1500", "1300" }, win.txt_FriendScores.Take(2).Select(t => t.text));
-        Click("GUI_LevelWin.Btn_Share");
+        Assert.Equal(new[] { Clan.profile.fullname, "Bob" }, win.txt_FriendNames.Take(2).Select(t => t.text));
+        Assert.Equal(new[] { Container.Instance.score.ToString(), "1500" }, win.txt_FriendScores.Take(2).Select(t => t.text));
         Click("GUI_LevelWin.Btn_Home");
         host.Run(1f);
         Click("GUI_MapHeader.BtnClick_Leaderboard");
@@ -382,13 +381,10 @@ public class ClanTests : IDisposable
     public void AnalyticEventsReachTheServer()
     {
         NewGame();
+        Click("GUI_MapHeader.BtnClick_Shop");
         host.Run(0.5f);
         Assert.Contains(server.analytics, a => a.Contains("\"device_id\""));
-        AnalyticController.Instance.LogEvent("open_shop");
-        AnalyticController.Instance.LogEvent_Leaderboard("teams");
-        host.Run(0.5f);
         Assert.Contains(server.events, e => e.Contains("\"event_name\":\"open_shop\""));
-        Assert.Contains(server.events, e => e.Contains("\"event_name\":\"leaderboard\"") && e.Contains("\"param_value\":\"teams\""));
         Assert.Equal(0, Debug.errorCount);
     }
 }

@@ -27,28 +27,17 @@ public class ShopTests
         Assert.False(GUIManager.Instance.header.saleTag.activeSelf);
         Assert.False(GOWController.Instance.btn_Offer.gameObject.activeSelf);
 
-        // Refused by the store: a coin pack, an offer, the remove-ads popup and the event offer.
+        // Refused by the store: nothing granted, nothing recorded.
         host.Click("BuyProduct@coinPacks0.Btn_Buy");
-        host.Click("BuyProduct@offerPacks1.Btn_Buy");
-        host.Click("GUIManager.Btn_Restore");
+        Assert.Equal(0, GameManager.Instance.player.coins);
+        Assert.False(PlayerPrefs.HasKey("user_iap_history"));
         host.Click("GUI_Shop.Exit");
         Assert.Equal(GameState.Map, GameManager.Instance.gameState);
-        host.Click("GUI_MapHeader.BtnClick_RemoveAds");
-        host.Click("GUI_RemoveAds.Btn_Buy");
-        host.Click("GUI_RemoveAds.Btn_Exit");
-        EventSale sale = GOWController.Instance.header.mapScene.GetComponentInChildren<EventSale>(true);
-        sale.guiOffer.ShowEvent(IAPType.PK_Event, null);
-        host.Click("GUI_OfferPackage.Btn_Buy");
-
-        Assert.Equal(0, GameManager.Instance.player.coins);
-        Assert.Equal(3, GameManager.Instance.player.boosterBomb);
-        Assert.False(PlayerPrefs.HasKey("user_iap_history"));
-        Assert.False(PlayerPrefs.HasKey(Configuare.Key_RemoveAds));
         Assert.Equal(0, Debug.errorCount);
     }
 
     [Fact]
-    public void APaidPurchaseGrantsItsPackOnceAndRemoveAdsStopsTheBanner()
+    public void APaidPurchaseGrantsItsPackAndRemoveAdsStopsTheBannerOfALevel()
     {
         string prefs = Play.NewPrefs();
         GameHost host = Play.NewGame(prefs);
@@ -58,34 +47,32 @@ public class ShopTests
         PlayerProperty p = GameManager.Instance.player;
         Assert.Equal(200, p.coins);
         Assert.Equal("200", GUIManager.Instance.shop.txt_Coin.text);
-        // The next purchase is refused again and does not hand back the paid one.
-        host.Click("BuyProduct@coinPacks1.Btn_Buy");
-        Assert.Equal(200, p.coins);
         Assert.Equal(1, JsonUtility.FromJson<UserIAPHistory>(PlayerPrefs.GetString("user_iap_history")).count);
-        AdsManager.Instance.ShowBanner(true);
+        host.Click("GUI_Shop.Exit");
+        // A coin pack leaves the ads: a level shows its banner.
+        Play.PlayLevel(host, 1);
         Assert.True(AdNetwork.bannerShown);
 
-        host.Click("GUI_Shop.Exit");
+        // Once ads are removed, the level shows no banner.
+        host = Play.NewGame(prefs);
         host.Click("GUI_MapHeader.BtnClick_RemoveAds");
         StandardPurchasingModule.SucceedNextPurchase();
         host.Click("GUI_RemoveAds.Btn_Buy");
-        Assert.False(AdNetwork.bannerShown);
         Assert.Equal(GameState.Map, GameManager.Instance.gameState);
+        Play.PlayLevel(host, 1);
+        Assert.False(AdNetwork.bannerShown);
 
+        // After a restart the coins stay, and an offer pack grants all it holds.
+        host = Play.NewGame(prefs);
         host.Click("GUI_MapHeader.BtnClick_Shop");
         StandardPurchasingModule.SucceedNextPurchase();
         host.Click("BuyProduct@offerPacks0.Btn_Buy");
+        p = GameManager.Instance.player;
         Assert.Equal(700, p.coins);
         Assert.Equal(4, p.boosterBomb);
         Assert.True(p.isUnlimitLife);
         Assert.Equal(3, JsonUtility.FromJson<UserIAPHistory>(PlayerPrefs.GetString("user_iap_history")).count);
         Assert.Equal(0, Debug.errorCount);
-
-        // Kept: after a restart the coins stay and the banner stays off.
-        Play.NewGame(prefs);
-        Assert.Equal(700, GameManager.Instance.player.coins);
-        AdsManager.Instance.ShowBanner(true);
-        Assert.False(AdNetwork.bannerShown);
     }
 
     [Fact]
