@@ -29,8 +29,12 @@ public class ShopTests
 
         // Refused by the store: nothing granted, nothing recorded.
         host.Click("BuyProduct@coinPacks0.Btn_Buy");
+        // No button gives the store's answer or a purchase's grant.
+        Assert.StartsWith("refused", host.Click("IAPUnity.BuySuccessful"));
+        Assert.StartsWith("refused", host.Click("AdsManager.Remove"));
         Assert.Equal(0, GameManager.Instance.player.coins);
         Assert.False(PlayerPrefs.HasKey("user_iap_history"));
+        Assert.False(PlayerPrefs.HasKey(Configuare.Key_RemoveAds));
         host.Click("GUI_Shop.Exit");
         Assert.Equal(GameState.Map, GameManager.Instance.gameState);
         Assert.Equal(0, Debug.errorCount);
