@@ -25,7 +25,6 @@ public class EditorTests : IDisposable
         Application.dataPath = m_DataPath;
         Application.persistentDataPath = m_Persistent;
         Application.platform = m_Platform;
-        Input.SetKey("c", false);
         Directory.Delete(m_Temp, true);
     }
 
@@ -177,16 +176,15 @@ public class EditorTests : IDisposable
     }
 
     [Fact]
-    public void HoldingCSavesANumberedScreenshotEachFrame()
+    public void KeyCSavesANumberedScreenshotEachFrameItIsHeld()
     {
         Application.persistentDataPath = Path.Combine(m_Temp, "persistent");
         GameHost host = Play.NewGame();
-        Input.SetKey("c", true);
+        host.Command("key c");
+        host.Command("key c");
         host.Run(0.1f);
-        Input.SetKey("c", false);
-        host.Run(0.1f);
-        Assert.Equal(new[] { "Screenshot0.png", "Screenshot1.png", "Screenshot2.png" }, Directory.GetFiles(Application.persistentDataPath).Select(Path.GetFileName).OrderBy(n => n));
-        Assert.Equal(3, PlayerPrefs.GetInt("CaptureScreenshotIndex"));
+        Assert.Equal(new[] { "Screenshot0.png", "Screenshot1.png" }, Directory.GetFiles(Application.persistentDataPath).Select(Path.GetFileName).OrderBy(n => n));
+        Assert.Equal(2, PlayerPrefs.GetInt("CaptureScreenshotIndex"));
     }
 
     [Fact]
