@@ -2373,6 +2373,7 @@ public class Container : TSingleton<Container>
         isWin = true;
         isEndGame = true;
         isWait = true;        
+        TSingleton<SmartLevel>.Instance.SetResultLevel(level.levelNumber, level.levelType, level.limit, 0);
         gui.boosters.Reset();
         gui.UpdateAllTarget();
         StartCoroutine(BonusTime());
@@ -2552,6 +2553,7 @@ public class Container : TSingleton<Container>
         {
             countAmountTarget += level.targets[i].amount;
         }
+        TSingleton<SmartLevel>.Instance.SetResultLevel(level.levelNumber, level.levelType, level.limit, countAmountTarget);
     }
 
 }

@@ -4,6 +4,7 @@ using UnityEngine;
 [Serializable]
 public class LevelResult
 {
+    public int levelNumber;
     public int moves_exist;
     public int count_play;
     public int count_easy;
@@ -21,17 +22,42 @@ public class SmartLevel : TSingleton<SmartLevel>
 
     void Start()
     {
-
+        string json = PlayerPrefs.GetString(Key_SmartLevel, string.Empty);
+        if (string.Empty.Equals(json))
+        {
+            this.result = new LevelResult();
+        }
+        else
+        {
+            this.result = JsonUtility.FromJson<LevelResult>(json);
+        }
     }
 
+    /// <summary>
+    /// Records a level's end: a play of it (another level starts the plays and coins afresh) and,
+    /// when no target is left, the easy streak from the moves left.
+    /// </summary>
     public void SetResultLevel(int levelNumber, LevelHard level, int moves, int target)
     {
-        
+        if (this.result.levelNumber != levelNumber)
+        {
+            this.result.levelNumber = levelNumber;
+            this.result.count_play = 0;
+            this.result.coin = 0;
+        }
+        this.result.count_play++;
+        this.result.moves_exist = moves;
+        if (target == 0)
+        {
+            CheckLevelWithUser(level, moves);
+        }
+        PlayerPrefs.SetString(Key_SmartLevel, JsonUtility.ToJson(this.result));
     }
 
     public void PayCoin(int coin)
     {
-        
+        this.result.coin += coin;
+        PlayerPrefs.SetString(Key_SmartLevel, JsonUtility.ToJson(this.result));
     }
 
     /// <summary>

@@ -190,27 +190,41 @@ public class EditorTests : IDisposable
     }
 
     [Fact]
-    public void SmartLevelOnPlayMakesAnEasyStreakHarderAndABadLevelEasierForAStarterWhoPaid()
+    public void SmartLevelEasesALevelAStarterEndedTenTimesAndPaidToContinueAndKeepsThatAcrossARestart()
     {
-        GameHost host = Play.NewGame();
-        SmartLevel smart = SmartLevel.Instance;
-        smart.result.count_easy = 3;
-        smart.result.count_play = 10;
-        smart.result.coin = 150;
-        host.Command("click GUI_LevelSetup.Btn_Play");
-        Level played = Container.Instance.level;
-        Assert.Equal(new[] { 10, 10, 10, 0, 0, 0 }, played.itemRares);
-        Assert.Equal(0, played.maxBird);
+        GameHost host = Play.NewGame(("OpenLevel", 3), ("Lives", 10), ("Coins", 200));
+        string prefs = PlayerPrefs.filePath;
+        void Fail(float x, float y)
+        {
+            Container.Instance.level.limit = 1;
+            Play.Tap(host, x, y, 3f);
+            Assert.Equal(GameState.Lose, GameManager.Instance.gameState);
+        }
+        void AssertEased()
+        {
+            Play.PlayLevel(host, 3);
+            Level eased = Container.Instance.level;
+            Assert.Equal((2, 10, 1), (eased.maxBird, eased.rateBird, eased.specialBallInit));
+            Assert.Equal(new[] { 10, 30, 10, 10, 0, 0 }, eased.itemRares);
+        }
 
-        smart.result.count_easy = 0;
-        Container.Instance.LoadJsonLevel(1);
-        Level easier = smart.OnSmartLevel(Container.Instance.level);
-        Assert.Equal((2, 10, 1), (easier.maxBird, easier.rateBird, easier.specialBallInit));
-        Assert.Equal(new[] { 10, 30, 10, 0, 0, 0 }, easier.itemRares);
+        // Eight plays of level 3, two of them continued for 100 coins each: ten ends, 200 coins.
+        for (int i = 0; i < 8; i++)
+        {
+            Play.PlayLevel(host, 3);
+            Assert.Equal(0, Container.Instance.level.maxBird);
+            Fail(-3.3f, -2.2f);
+            if (i < 2)
+            {
+                host.Click("GUI_LevelFail.Btn_Continue");
+                Fail(3.3f, -3.3f);
+            }
+            host.Click("GUI_LevelFail.Btn_GiveUp");
+        }
+        AssertEased();
 
-        smart.result.coin = 149;
-        Container.Instance.LoadJsonLevel(1);
-        Assert.Equal(0, smart.OnSmartLevel(Container.Instance.level).maxBird);
+        host = Play.NewGame(prefs);
+        AssertEased();
         Assert.Equal(0, Debug.errorCount);
     }
 }
