@@ -22,14 +22,9 @@ public class SmartLevel : TSingleton<SmartLevel>
 
     void Start()
     {
-        string json = PlayerPrefs.GetString(Key_SmartLevel, string.Empty);
-        if (string.Empty.Equals(json))
+        if (PlayerPrefs.HasKey(Key_SmartLevel))
         {
-            this.result = new LevelResult();
-        }
-        else
-        {
-            this.result = JsonUtility.FromJson<LevelResult>(json);
+            this.result = JsonUtility.FromJson<LevelResult>(PlayerPrefs.GetString(Key_SmartLevel));
         }
     }
 
