@@ -1,4 +1,5 @@
-// Stand-in helper (not a Unity API) behind UnityWebRequest and WWW: one HTTP exchange through .NET's HttpClient on the thread pool.
+// Stand-in helper (not a Unity API) behind UnityWebRequest and WWW: one HTTP exchange through .NET's HttpClient on the thread pool,
+// each after the one sent before it.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -19,6 +20,9 @@ namespace UnityEngine.Networking
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
         internal static int s_Pending;
+        // One exchange at a time, in the order sent, so that no reply overtakes an earlier request's.
+        static readonly object s_Order = new object();
+        static Task s_Last = Task.CompletedTask;
 
         readonly CancellationTokenSource m_Cancel = new CancellationTokenSource();
         WebResult m_Result;
@@ -58,7 +62,7 @@ namespace UnityEngine.Networking
             if (message.Content != null && !hasContentType && defaultContentType != null)
                 message.Content.Headers.TryAddWithoutValidation("Content-Type", defaultContentType);
             if (timeoutSeconds > 0) call.m_Cancel.CancelAfter(TimeSpan.FromSeconds(timeoutSeconds));
-            Task.Run(() => call.Run(message));
+            lock (s_Order) s_Last = s_Last.ContinueWith(_ => call.Run(message)).Unwrap();
             return call;
         }
 
