@@ -183,18 +183,17 @@ public class LevelMaker : MonoBehaviour
     }
 
     /// <summary>
-    /// With no children the block list is left as it was rather than cleared, so stale entries
-    /// survive.
+    /// With no children the block list is left empty, so deleted blocks are not saved.
     /// </summary>
     void SnapBlock()
     {
+        this.data.blocks.Clear();
         if (this.container.parentBlocks.childCount <= 0)
         {
             this.DebugLog("NOT Found Block!", true, "yellow");
             return;
         }
 
-        this.data.blocks.Clear();
         Block blockCurrent;
         Transform childBlock;
         for (int i = 0; i < this.container.parentBlocks.childCount; i++)

@@ -105,6 +105,16 @@ public class EditorTests : IDisposable
         Assert.Equal(4, Container.Instance.listBlocks.Count);
         Assert.Equal(new Vector2(7f, 0.5f), Container.Instance.boardManager.parentCollider.GetComponentInChildren<BoxCollider2D>().size);
         Assert.Equal(0, Debug.errorCount);
+
+        // The designer deletes every block of it and saves: none come back.
+        box = Container.Instance;
+        maker = host.scene.Get<LevelMaker>();
+        maker.data.levelNumber = 4;
+        maker.NextLevel();
+        while (box.parentBlocks.childCount > 0) Object.DestroyImmediate(box.parentBlocks.GetChild(0).gameObject);
+        maker.SaveLevel();
+        box.LoadJsonLevel(5);
+        Assert.Empty(box.level.blocks);
     }
 
     [Fact]
