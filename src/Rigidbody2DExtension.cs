@@ -4,16 +4,15 @@ public static class Rigidbody2DExtension
 {
     public static void AddExplosionForce(this Rigidbody2D body, float explosionForce, Vector3 explosionPosition, float explosionRadius)
     {
-        // Points from the body toward the explosion centre; bodies beyond the radius get no force.
-        Vector3 vector2 = -(body.transform.position - explosionPosition);
+        // Points from the explosion centre to the body; bodies beyond the radius get no force.
+        Vector3 vector2 = body.transform.position - explosionPosition;
         if (vector2.magnitude > explosionRadius)
         {
             return;
         }
         
-        // Falloff uses raw distance, not distance over radius; e.g. distance 0.3 gives factor 0.7,
-        // and distances above 1 give a negative factor.
-        float wearoff = 1f - vector2.magnitude;
+        // Falls off with distance over radius, from 1 at the centre to 0 at the radius.
+        float wearoff = 1f - vector2.magnitude / explosionRadius;
         body.AddForce(vector2.normalized * explosionForce * wearoff);
     }
 

@@ -31,7 +31,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void TappingAGroupPopsItAndSpendsAMoveWhileALoneBallDoesNothing()
+    public void TappingAGroupPopsItPushesItsNeighboursAwayAndSpendsAMoveWhileALoneBallDoesNothing()
     {
         GameHost host = Start(2);
         int count = Box.listBalls.Count;
@@ -41,7 +41,12 @@ public class PlayTests
         Assert.Equal(0, Box.score);
         Assert.Equal(count, Box.listBalls.Count);
 
+        // The pair's explosions push the balls beside them away, the nearer one harder.
+        Rigidbody2D near = At(-2.2f, -3.3f).rigid, far = At(-1.1f, -3.3f).rigid;
+        Vector2 nearBefore = near.accumulatedForce, farBefore = far.accumulatedForce;
         Play.Tap(host, -3.3f, -2.2f);
+        float nearPush = (near.accumulatedForce - nearBefore).x, farPush = (far.accumulatedForce - farBefore).x;
+        Assert.True(nearPush > farPush && farPush > 0f, nearPush + " " + farPush);
         Assert.Null(At(-3.3f, -2.2f));
         Assert.Null(At(-3.3f, -3.3f));
         Assert.Equal(90, Box.score);
