@@ -18,8 +18,7 @@ public class Water : MonoBehaviour
     {
         if (isMove)
         {
-            // Progress runs 0 to 1 over "time" seconds; the last step can stop short of the target
-            // because reaching 1 ends without snapping.
+            // Progress runs 0 to 1 over "time" seconds; reaching 1 snaps to the target.
             countTime += Time.deltaTime / time;
             if (countTime < 1)
             {
@@ -27,6 +26,7 @@ public class Water : MonoBehaviour
             }
             else
             {
+                transform.position = target;
                 isMove = false;
             }
         }

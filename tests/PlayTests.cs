@@ -109,6 +109,22 @@ public class PlayTests
     }
 
     [Fact]
+    public void TheWaterReachesEachRiseItIsGiven()
+    {
+        GameHost host = Play.NewGame();
+        Water water = Object.Instantiate(Resources.Load<GameObject>("Water")).GetComponent<Water>();
+        water.time = 0.45f;
+        float y = water.transform.position.y;
+        for (int i = 0; i < 2; i++)
+        {
+            water.MoveUp(1f);
+            host.Run(1f);
+        }
+        Assert.Equal(y + 2f, water.transform.position.y, 4);
+        Assert.Equal(0, Debug.errorCount);
+    }
+
+    [Fact]
     public void MeetingTheTargetsRunsTheBonusThenTheWinSavesTheStarsAndNextOpensLevelTwo()
     {
         GameHost host = Start(1);
