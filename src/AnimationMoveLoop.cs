@@ -52,6 +52,7 @@ public class AnimationMoveLoop : MonoBehaviour
     public void Play()
     {
         Reset();
+        countTime = 0;
         isRun = true;
     }
 

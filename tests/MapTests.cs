@@ -125,7 +125,7 @@ public class MapTests
         GUI_Daily daily = button.dailyBonus;
         daily.cards[0].ClickCard();
         Assert.Equal(before, goods());
-        host.Run(2f);
+        host.Run(3f);
         daily.cards[0].ClickCard();
         daily.cards[1].ClickCard();
         // Only the first card opened counts.
@@ -135,12 +135,22 @@ public class MapTests
         GUIManager.Instance.mapScene.Show();
         Assert.False(button.gameObject.activeSelf);
 
+        // The next day's cards bob up again from their start.
+        PlayerPrefs.SetString(Configuare.Key_LastDaily, DateTime.Now.AddDays(-1).ToString());
+        GUIManager.Instance.mapScene.Show();
+        button.ShowDaily();
+        host.Run(2f);
+        AnimationMoveLoop bob = daily.cards[0].cardMove;
+        Assert.True(bob.transform.localPosition.y < bob.endPos.y);
+        daily.cards[0].ClickCard();
+        daily.Btn_Close();
+
         Play.NewGame(prefs);
         Assert.False(GUIManager.Instance.mapScene.buttonDaily.gameObject.activeSelf);
         PlayerPrefs.SetString(Configuare.Key_LastDaily, DateTime.Now.AddDays(-1).ToString());
         GUIManager.Instance.mapScene.Show();
         Assert.True(GUIManager.Instance.mapScene.buttonDaily.gameObject.activeSelf);
-        Assert.Equal(2, GUIManager.Instance.mapScene.buttonDaily.dailyBonus.CheckDaily());
+        Assert.Equal(3, GUIManager.Instance.mapScene.buttonDaily.dailyBonus.CheckDaily());
         Assert.Equal(0, Debug.errorCount);
     }
 
