@@ -23,7 +23,7 @@ public class TSingleton<T> : MonoBehaviour where T : Object
 
                 if (!m_IsNeedDestroyRef) 
 				{
-                    DontDestroyOnLoad(m_Instance as GameObject);
+                    DontDestroyOnLoad(m_Instance);
 				} 
 			}
 
