@@ -31,7 +31,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void TappingAGroupPopsItAndSpendsAMoveWhileALoneBallDoesNothing()
+    public void TappingAGroupPopsItPushesItsNeighboursAwayAndSpendsAMoveWhileALoneBallDoesNothing()
     {
         GameHost host = Start(2);
         int count = Box.listBalls.Count;
@@ -41,7 +41,12 @@ public class PlayTests
         Assert.Equal(0, Box.score);
         Assert.Equal(count, Box.listBalls.Count);
 
+        // The pair's explosions push the balls beside them away, the nearer one harder.
+        Rigidbody2D near = At(-2.2f, -3.3f).rigid, far = At(-1.1f, -3.3f).rigid;
+        Vector2 nearBefore = near.accumulatedForce, farBefore = far.accumulatedForce;
         Play.Tap(host, -3.3f, -2.2f);
+        float nearPush = (near.accumulatedForce - nearBefore).x, farPush = (far.accumulatedForce - farBefore).x;
+        Assert.True(nearPush > farPush && farPush > 0f, nearPush + " " + farPush);
         Assert.Null(At(-3.3f, -2.2f));
         Assert.Null(At(-3.3f, -3.3f));
         Assert.Equal(90, Box.score);
@@ -100,6 +105,22 @@ public class PlayTests
         Assert.DoesNotContain(Box.listBalls, b => Mathf.Abs(b.transform.position.x) < 0.7f && b.transform.position.y < -1.5f && b.type != BallType.Color);
         Play.Tap(host, 0f, -6.6f, 3f);
         Assert.DoesNotContain(Box.listBalls, b => b.color == 1 && b.transform.position.y < -1.5f);
+        Assert.Equal(0, Debug.errorCount);
+    }
+
+    [Fact]
+    public void TheWaterReachesEachRiseItIsGiven()
+    {
+        GameHost host = Play.NewGame();
+        Water water = Object.Instantiate(Resources.Load<GameObject>("Water")).GetComponent<Water>();
+        water.time = 0.45f;
+        float y = water.transform.position.y;
+        for (int i = 0; i < 2; i++)
+        {
+            water.MoveUp(1f);
+            host.Run(1f);
+        }
+        Assert.Equal(y + 2f, water.transform.position.y, 4);
         Assert.Equal(0, Debug.errorCount);
     }
 
