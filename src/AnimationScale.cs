@@ -56,8 +56,8 @@ public class AnimationScale : MonoBehaviour
         if (!isRun)
             return;
 
-        // Cleared, then set again by any started object still below 1. The run ends when none
-        // qualify.
+        // Cleared, then set again by any object not started yet or still below 1. The run ends when
+        // none qualify.
         isRun = false;
         // Unlike the other animations, this is raw seconds, because delay and time are in seconds.
         countTime += deltaTime;
@@ -74,6 +74,8 @@ public class AnimationScale : MonoBehaviour
                 if (tempTime < 1)
                     isRun = true;
             }
+            else
+                isRun = true;
         }
     }
 }

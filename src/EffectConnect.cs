@@ -23,9 +23,9 @@ public class EffectConnect : MonoBehaviour {
 		img1.sprite = sp1;
 		img2.sprite = sp2;
 		this.transform.position = position;
-		// Only speed is reset; countTime carries on from its earlier value when the effect is
-		// replayed.
+		// Both restart, so a replay runs the sprites from the start of the curves again.
 		speed = 0;
+		countTime = 0;
 	}
 	public void Reset () {
 		this.gameObject.SetActive (false);

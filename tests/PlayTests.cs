@@ -137,6 +137,38 @@ public class PlayTests
     }
 
     [Fact]
+    public void TheBombScalesEveryDelayedPartAndTheComboEffectReplaysFromTheCurvesStart()
+    {
+        GameHost host = Start(1);
+        AnimationCurve Rise() { var c = new AnimationCurve(); c.AddKey(0f, 0f); c.AddKey(1f, 1f); return c; }
+        // The bomb's parts pop in one after the other, the second once the first has grown.
+        BombEffect bomb = Box.bombEffect;
+        bomb.scale.curve = Rise();
+        bomb.scale.listObject = new[]
+        {
+            new AnimationObject { objTrasform = bomb.bomb.transform, delay = 0.1f, time = 0.2f },
+            new AnimationObject { objTrasform = bomb.effect.transform, delay = 0.5f, time = 0.2f },
+        };
+        bomb.Play();
+        host.Run(0.9f);
+        Assert.Equal(Vector3.one, bomb.effect.transform.localScale);
+
+        // The merge effect as a combo plays it, twice: the second run starts at the curves' start.
+        EffectConnect connect = Box.effectConnect;
+        connect.curveX = Rise();
+        connect.curveY = Rise();
+        connect.acceleration = 0.05f;
+        for (int i = 0; i < 2; i++)
+        {
+            connect.Play(connect.img1.sprite, connect.img2.sprite, Vector3.zero);
+            host.Run(i == 0 ? 1.5f : 0.1f);
+            connect.Reset();
+        }
+        Assert.True(connect.obj1.localPosition.x < 0.1f);
+        Assert.Equal(0, Debug.errorCount);
+    }
+
+    [Fact]
     public void OutOfMovesTheFailPopupContinuesForCoinsOrGivesUpToTheMap()
     {
         GameHost host = Start(3);
