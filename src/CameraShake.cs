@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Jitters the camera around its position at the time of the call until the shake time runs out,
+/// Jitters the camera around its position when the shake began until the shake time runs out,
 /// then puts it back.
 /// </summary>
 public class CameraShake : MonoBehaviour {
@@ -13,8 +13,10 @@ public class CameraShake : MonoBehaviour {
 	private Vector3 originPos;
 	private bool isShake;
 	public void Play () {
-		// A second Play during a shake records the already-jittered position as the rest point.
-		originPos = camTransform.localPosition;
+		// A second Play during a shake keeps the rest point the first recorded, not a jittered one.
+		if (!isShake) {
+			originPos = camTransform.localPosition;
+		}
 		timeShake = shakeDuration;
 		isShake = true;
 	}

@@ -131,6 +131,26 @@ public class BoosterLifeTests
     }
 
     [Fact]
+    public void APackageGoingOffWhileAHammerShakesTheCameraLeavesItWhereItWas()
+    {
+        GameHost host = PlayLevel3();
+        Transform cam = Container.Instance.camShake.camTransform;
+        Vector3 rest = cam.localPosition;
+        // A group of five, then one of eight, leave a row ball and a package at (0, -4.4).
+        Play.Tap(host, 1.1f, -4.4f);
+        Play.Tap(host, 0f, -4.4f);
+        Assert.Equal(BallType.Package, BallAt(0f, -4.4f).type);
+        // The hammer strikes 1.1 s after the tap and shakes for 0.8 s; the package is hit before it ends.
+        Bar.Btn_ClickBooster(Slot(BoosterType.Bomb));
+        Play.Tap(host, -3.3f, -2.2f, 1.2f);
+        Bar.Btn_ClickBooster(Slot(BoosterType.Bomb));
+        Play.Tap(host, 0f, -4.4f, 3f);
+        Assert.Null(BallAt(0f, -4.4f));
+        Assert.Equal(rest, cam.localPosition);
+        Assert.Equal(0, Debug.errorCount);
+    }
+
+    [Fact]
     public void BuyingBoostersSpendsCoinsAndTooFewCoinsOpensTheCoinOffer()
     {
         PlayLevel3(coins: 100, bomb: 0, row: 0);
