@@ -26,6 +26,9 @@ public class CustomRigidbodyInterpolation : MonoBehaviour
     {
         // Disable the Rigidbody2D built in interpolation
         rigidbody.interpolation = RigidbodyInterpolation2D.None;
+        // Puts the transform back on the body before the step, so the drawn, lagging position is
+        // not synced into the physics.
+        transform.position = rigidbody.position;
         // A coroutine is started every fixed step so the position is read only after that step's
         // physics has run.
         StartCoroutine(UpdatePosition());
