@@ -21,7 +21,7 @@ public class RequestRobotTeam : JsonBody{
 }
 
 public class NetworkManager : TSingleton<NetworkManager> {
-	public string serverUrl = "http://profiles.example";
+	public string serverUrl = "https://profiles.example";
 	
 	void Start () {
 		
