@@ -502,6 +502,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         if(isNotify) ShowFail("Internet", "Sorry, Network Failed!");
         ShowLoading(false);
+        gui_CreateTeam.btn_Create.interactable = true;
     }
     public void BtnClick_Exit()
     {

@@ -66,6 +66,7 @@ public class GUI_CreateTeam : MonoBehaviour
         if (TSingleton<GameManager>.Instance.AddCoin(-price))
         {
             TSingleton<SoundManager>.Instance.PlaySFX_EF(SoundType.UI_PayCoin);
+            btn_Create.interactable = false;
             // The badge is sent by sprite name, which GetBadge later matches back against
             // spr_Flags.
             manager.Request_CreateTeam(input_Name.text, level, img_badge.sprite.name);

@@ -106,7 +106,9 @@ public class ClanTests : IDisposable
         Clan.gui_CreateTeam.input_Level.text = "5";
         Click("GUI_CreateTeam.Btn_Browse");
         Click("GUI_SelectBadge.BtnEvent_SelectFlag", "2");
-        Click("GUI_CreateTeam.Btn_CreateTeam");
+        // Until the server answers, Create takes no second tap (and no second 100 coins).
+        Clan.gui_CreateTeam.Btn_CreateTeam();
+        Assert.False(Clan.gui_CreateTeam.btn_Create.interactable);
         host.Run(1f);
 
         Assert.Equal(coins + 50 - 100, Game.player.coins);
