@@ -85,27 +85,27 @@ public class RobotClans : MonoBehaviour {
 
 	private void ResponeRobotUser(string result) {	
 		ResponeTeamUser respone = JsonUtility.FromJson<ResponeTeamUser> (result);
+		countUser--;
 		if(respone.status==200){
 			robotData.team_users.Add (respone.teamuser);
-			countUser--;
 			Debug.Log (countUser);
-			if (countUser <= 0) {
-				SaveAsset ();
-			}
 		}else{
 			Debug.Log ("FAIL Robot Create User");	
+		}
+		if (countUser <= 0) {
+			SaveAsset ();
 		}
 	}
 	private void ResponeUpdateRobotUser(string result) {	
 		ResponseJson respone = JsonUtility.FromJson<ResponseJson> (result);
+		countUser--;
 		if(respone.status==200){
-			countUser--;
 			Debug.Log (countUser);
-			if (countUser <= 0) {
-				SaveAsset ();
-			}
 		}else{
 			Debug.Log ("FAIL Robot Update User");	
+		}
+		if (countUser <= 0) {
+			SaveAsset ();
 		}
 	}
 	private void ResponeCreateRobotTeam(string result) {
@@ -114,11 +114,11 @@ public class RobotClans : MonoBehaviour {
 		ResponeTeam respone = JsonUtility.FromJson<ResponeTeam> (result);
 		if(respone.status==200){
 			UpdateTeamInfo(respone.team_info);
-			if (countUser <= 0) {
-				SaveAsset ();
-			}
 		}else{
 			Debug.Log ("FAIL Robot Create Team");	
+		}
+		if (countUser <= 0) {
+			SaveAsset ();
 		}
 	}
 	private void UpdateTeamInfo(TeamObject team){

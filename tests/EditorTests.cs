@@ -188,6 +188,20 @@ public class EditorTests : IDisposable
     }
 
     [Fact]
+    public void RobotClansSavesItsRobotsEvenWhenTheServerRefusesOne()
+    {
+        using var server = new LocalServer();
+        GameHost host = Play.NewGame();
+        RobotClans robots = host.scene.Get<RobotClans>();
+        // A blank name is refused; Ada is created and written into Robots.json.
+        robots.robot_Names = new[] { "Ada", " " };
+        robots.SendMessage("CreateRandomRobotUser", null);
+        host.Run(1f);
+        Assert.Contains("\"fullname\":\"Ada\"", File.ReadAllText(Data("Robots.json")));
+        Assert.Equal(0, Debug.errorCount);
+    }
+
+    [Fact]
     public void SmartLevelEasesALevelAStarterEndedTenTimesAndPaidToContinueAndKeepsThatAcrossARestart()
     {
         GameHost host = Play.NewGame(("OpenLevel", 3), ("Lives", 10), ("Coins", 200));
