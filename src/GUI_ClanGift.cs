@@ -46,7 +46,7 @@ public class GUI_ClanGift : MonoBehaviour
     {
         if (gift_id.Equals(gift.id))
         {
-            number = gift.help_users.Length;
+            number = gift.help_users.Length + gift.used_helps.Length;
             txt_Number.text = number + "/" + MaxReceiveGift;
             img_slider.fillAmount = number / (float)MaxReceiveGift;
 

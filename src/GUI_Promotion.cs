@@ -7,6 +7,7 @@ public class GUI_Promotion : Popup {
 	public Image img_Banner;
 
 	public bool isShowing;
+	WWW www;
 
 	string Url_App = "market://details?id=com.example.promogame&referrer=utm_source%3Dpromoshare%26utm_medium%3Dpromomap";
 	string Url_Banner = "http://promo.example/images/promo_feature.jpg";
@@ -40,7 +41,7 @@ public class GUI_Promotion : Popup {
 		// The banner stays hidden until the image has loaded. Any exception while building the
 		// sprite is swallowed and leaves it hidden.
 		img_Banner.gameObject.SetActive(false);
-		var www = new WWW(url);
+		www = new WWW(url);
 		yield return www;
 
 		try {
@@ -61,5 +62,6 @@ public class GUI_Promotion : Popup {
 
 	void Disable() {
 		StopAllCoroutines();
+		if (www != null) www.Dispose();
 	}
 }

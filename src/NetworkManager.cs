@@ -53,6 +53,7 @@ public class NetworkManager : TSingleton<NetworkManager> {
 				responseHandle(request.downloadHandler.text);
 			}
 		}
+		request.Dispose();
 	}
 
 	void LogResult(string result){
