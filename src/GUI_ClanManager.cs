@@ -872,8 +872,8 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
         ShowLoading(false);
     }
     /// <summary>
-    /// ShowTeams runs even after a failure, so profile.team_info must already be non-null from an
-    /// earlier SetProfileClan, or ShowTeams throws outside this try.
+    /// ShowTeams runs even after a failure. profile.team_info is never null there: LazyLoad's new
+    /// profile starts with an empty team, and SetProfileClan always sets one.
     /// </summary>
     void Response_GetUser(string result)
     {
