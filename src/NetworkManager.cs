@@ -21,7 +21,7 @@ public class RequestRobotTeam : JsonBody{
 }
 
 public class NetworkManager : TSingleton<NetworkManager> {
-	public string serverUrl = "http://profiles.example";
+	public string serverUrl = "https://profiles.example";
 	
 	void Start () {
 		
@@ -53,6 +53,7 @@ public class NetworkManager : TSingleton<NetworkManager> {
 				responseHandle(request.downloadHandler.text);
 			}
 		}
+		request.Dispose();
 	}
 
 	void LogResult(string result){
