@@ -250,7 +250,7 @@ public class FacebookManager : TSingleton<FacebookManager>
             {
                 // DateTime.Now.ToString() uses the current culture's format, so whatever reads
                 // Key_Invite back must parse it with the same culture.
-                if(!result.Cancelled)
+                if(!result.Cancelled && string.IsNullOrEmpty(result.Error))
                 {
                     PlayerPrefs.SetString(Key_Invite, DateTime.Now.ToString());
                     if(OnInviteCallback != null) OnInviteCallback();
@@ -268,7 +268,7 @@ public class FacebookManager : TSingleton<FacebookManager>
             title: "Friend Smash Challenge!",
             callback: (result) =>
             {
-                if(!result.Cancelled)
+                if(!result.Cancelled && string.IsNullOrEmpty(result.Error))
                 {
                     PlayerPrefs.SetString(Key_Invite, DateTime.Now.ToString());
                     if(OnInviteCallback != null) OnInviteCallback();

@@ -700,7 +700,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     }
     /// <summary>
     /// On success the loader is left on for the chained ConnectFacebook call. Every other outcome,
-    /// including a parse error, falls through to hide it without a message.
+    /// including a parse error, shows why and hides it.
     /// </summary>
     void Responne_UserFBCreated(string result)
     {
@@ -710,6 +710,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
 
             if (obj == null)
             {
+                ShowFail("Connect", "Sorry, Network Failed!");
             }
             else if (obj.status == 200)
             {
@@ -718,9 +719,14 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
                 ConnectFacebook(FacebookManager.accessToken);
                 return;
             }
+            else
+            {
+                ShowFail("Connect", obj.message);
+            }
         }
         catch (System.Exception)
         {
+            ShowFail("Connect", "Sorry, Network Failed!");
         }
         ShowLoading(false);
     }

@@ -238,9 +238,9 @@ public class GUI_ClanUser : MonoBehaviour, IPointerClickHandler
         catch (System.Exception)
         {
         }
-
+        www.Dispose();
     }
-    void Disable()
+    void OnDisable()
     {
         StopAllCoroutines();
     }

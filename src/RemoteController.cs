@@ -48,11 +48,19 @@ public class RemoteController : MonoBehaviour
         www = null;
     }
 
+    private void OnEnable()
+    {
+        if (null != TSingleton<RemoteTuningVariables>.Instance)
+        {
+            TSingleton<RemoteTuningVariables>.Instance.RegEvent(this.LoadEvent);
+        }
+    }
+
     private void OnDisable()
     {
         if (null != TSingleton<RemoteTuningVariables>.Instance)
         {
-            // Clears the callback so updates stop reaching this disabled object.
+            // Clears the callback so updates stop reaching this disabled object; OnEnable sets it again.
             TSingleton<RemoteTuningVariables>.Instance.RegEvent(null);
         }
     }
