@@ -307,9 +307,10 @@ public class Container : TSingleton<Container>
 
         if (level.itemRares != null && level.itemRares.Length > 0)
         {
+            itemRares = new int[Mathf.Max(6, level.colorLimit)];
             itemRares[0] = level.itemRares[0];
-            // Reads colorLimit entries from level.itemRares; itemRares here holds only six.
-            for (int i = 1; i < level.colorLimit; i++)
+            // Totals only the weights given; a colour past the last weight keeps a total of 0.
+            for (int i = 1; i < level.colorLimit && i < level.itemRares.Length; i++)
             {
                 itemRares[i] = level.itemRares[i] + itemRares[i - 1];
             }

@@ -58,6 +58,18 @@ public class PlayTests
     }
 
     [Fact]
+    public void BallsStillDropWhenALevelGivesFewerColourWeightsThanColours()
+    {
+        GameHost host = Start(1);
+        int count = Box.listBalls.Count;
+        Box.level.itemRares = new[] { 10, 20 };
+        Play.Tap(host, -1.1f, -3.3f);
+        Assert.Equal(count, Box.listBalls.Count);
+        Assert.All(Box.listBalls, b => Assert.InRange(b.color, 0, 2));
+        Assert.Equal(0, Debug.errorCount);
+    }
+
+    [Fact]
     public void GroupsOfFiveAndEightLeaveARowAndAPackageThatCombineWhenTapped()
     {
         GameHost host = Start(3);
