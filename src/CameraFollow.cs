@@ -151,6 +151,7 @@ public class CameraFollow : MonoBehaviour
     void MoveCamera(Vector2 prevPosition, Vector2 curPosition) {
         if (GUIManager.IsTouchUI())
         {
+            deltaV = Vector2.zero;
             return;
         }
         // Drags under 5 pixels per frame are ignored to filter jitter.
