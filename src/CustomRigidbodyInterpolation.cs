@@ -28,7 +28,7 @@ public class CustomRigidbodyInterpolation : MonoBehaviour
         rigidbody.interpolation = RigidbodyInterpolation2D.None;
         // Puts the transform back on the body before the step, so the drawn, lagging position is
         // not synced into the physics.
-        transform.position = rigidbody.position;
+        transform.position = new Vector3(rigidbody.position.x, rigidbody.position.y, transform.position.z);
         // A coroutine is started every fixed step so the position is read only after that step's
         // physics has run.
         StartCoroutine(UpdatePosition());
@@ -41,7 +41,7 @@ public class CustomRigidbodyInterpolation : MonoBehaviour
         
         //update our position and last position
         lastPosition = position;
-        position = rigidbody.position;
+        position = new Vector3(rigidbody.position.x, rigidbody.position.y, position.z);
     }
      
     void Update ()
