@@ -30,6 +30,7 @@ public class AnimationRotateLoop : MonoBehaviour
     public void Play()
     {
         Reset();
+        countTime = 0;
         isRun = true;
     }
 

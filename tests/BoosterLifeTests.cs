@@ -153,12 +153,28 @@ public class BoosterLifeTests
     [Fact]
     public void BuyingBoostersSpendsCoinsAndTooFewCoinsOpensTheCoinOffer()
     {
-        PlayLevel3(coins: 100, bomb: 0, row: 0);
+        GameHost host = PlayLevel3(coins: 100, bomb: 0, row: 0);
         GUI_BuyBooster popup = GUIManager.Instance.playScene.buyBooster;
         int coins = GameManager.Instance.player.coins;
         Bar.Btn_ClickBooster(Slot(BoosterType.Bomb));
         Assert.True(popup.gameObject.activeSelf);
         Assert.Equal("Hammer", popup.txt_Name.text);
+
+        // A pack's sale tag, as an offer shows it, swings once on each Play, from the start again.
+        popup.item3.saleTag.SetActive(true);
+        AnimationRotateLoop swing = popup.item3.saleTag.AddComponent<AnimationRotateLoop>();
+        swing.curve = new AnimationCurve();
+        swing.curve.AddKey(0f, 0f);
+        swing.curve.AddKey(1f, 1f);
+        swing.time = 0.5f;
+        swing.range = 10f;
+        for (int i = 0; i < 2; i++)
+        {
+            swing.Play();
+            host.Run(i == 0 ? 0.6f : 0.1f);
+        }
+        // A fifth of the way from -10 to 10 degrees: -6.
+        Assert.Equal(354f, swing.transform.localEulerAngles.z, 1);
         popup.item3.Btn_Buy();
         Assert.Equal(coins - 100, PlayerPrefs.GetInt("Coins"));
         Assert.Equal(3, Count(BoosterType.Bomb));
