@@ -17,7 +17,7 @@ public class AnimationFade : MonoBehaviour {
 			 ChangeAlpha(sprites[i],countTime);
 		}
 		if (countTime >= 1.0f || countTime <= 0.0f) {
-			dir=-dir;
+			dir=countTime >= 1.0f ? -1 : 1;
 		}
 	}
 	private void ChangeAlpha(SpriteRenderer img,float value){

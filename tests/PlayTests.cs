@@ -158,7 +158,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void TheBombScalesEveryDelayedPartAndTheComboEffectReplaysFromTheCurvesStart()
+    public void TheBombScalesEveryDelayedPartTheComboEffectReplaysFromTheCurvesStartAndAFadeTurnsBackAfterALongFrame()
     {
         GameHost host = Start(1);
         AnimationCurve Rise() { var c = new AnimationCurve(); c.AddKey(0f, 0f); c.AddKey(1f, 1f); return c; }
@@ -186,6 +186,16 @@ public class PlayTests
             connect.Reset();
         }
         Assert.True(connect.obj1.localPosition.x < 0.1f);
+
+        // A fade pushed past full by a long frame turns back and fades out.
+        AnimationFade fade = Box.gameObject.AddComponent<AnimationFade>();
+        Ball ball = Box.listBalls[0];
+        fade.sprites = new[] { ball.img };
+        fade.time = 0.5f;
+        host.Run(0.4f);
+        Engine.Step(0.2f);
+        host.Run(0.5f);
+        Assert.True(ball.img.color.a < 0.5f, ball.img.color.a.ToString());
         Assert.Equal(0, Debug.errorCount);
     }
 
