@@ -11,7 +11,7 @@ public class BezierPath : MonoBehaviour {
 	void Start () {
 		if(!lineRenderer)
 			lineRenderer = GetComponent<LineRenderer>();
-		lineRenderer.sortingLayerID = layerOrder;
+		lineRenderer.sortingOrder = layerOrder;
 		// Each curve uses four points and shares its end point with the next curve, so 7 points
 		// give 2 curves (0-3 and 3-6).
 		curveCount = controlPoints.Length / 3;
