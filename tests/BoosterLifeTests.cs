@@ -163,9 +163,7 @@ public class BoosterLifeTests
         // A pack's sale tag, as an offer shows it, swings once on each Play, from the start again.
         popup.item3.saleTag.SetActive(true);
         AnimationRotateLoop swing = popup.item3.saleTag.AddComponent<AnimationRotateLoop>();
-        swing.curve = new AnimationCurve();
-        swing.curve.AddKey(0f, 0f);
-        swing.curve.AddKey(1f, 1f);
+        swing.curve = Play.Rise();
         swing.time = 0.5f;
         swing.range = 10f;
         for (int i = 0; i < 2; i++)

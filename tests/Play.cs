@@ -47,6 +47,15 @@ public static class Play
         Assert.Equal(GameState.Play, GameManager.Instance.gameState);
     }
 
+    /// <summary>A curve rising straight from 0 to 1, for an animation the scene gives none.</summary>
+    public static AnimationCurve Rise()
+    {
+        var curve = new AnimationCurve();
+        curve.AddKey(0f, 0f);
+        curve.AddKey(1f, 1f);
+        return curve;
+    }
+
     /// <summary>A tap on the board, then the game runs while the balls fall.</summary>
     public static void Tap(GameHost host, float x, float y, float wait = 2f)
     {

@@ -173,10 +173,9 @@ public class PlayTests
     public void TheBombScalesEveryDelayedPartTheComboEffectReplaysFromTheCurvesStartAndAFadeTurnsBackAfterALongFrame()
     {
         GameHost host = Start(1);
-        AnimationCurve Rise() { var c = new AnimationCurve(); c.AddKey(0f, 0f); c.AddKey(1f, 1f); return c; }
         // The bomb's parts pop in one after the other, the second once the first has grown.
         BombEffect bomb = Box.bombEffect;
-        bomb.scale.curve = Rise();
+        bomb.scale.curve = Play.Rise();
         bomb.scale.listObject = new[]
         {
             new AnimationObject { objTrasform = bomb.bomb.transform, delay = 0.1f, time = 0.2f },
@@ -188,8 +187,8 @@ public class PlayTests
 
         // The merge effect as a combo plays it, twice: the second run starts at the curves' start.
         EffectConnect connect = Box.effectConnect;
-        connect.curveX = Rise();
-        connect.curveY = Rise();
+        connect.curveX = Play.Rise();
+        connect.curveY = Play.Rise();
         connect.acceleration = 0.05f;
         for (int i = 0; i < 2; i++)
         {
