@@ -79,12 +79,12 @@ public class UIGradient : BaseMeshEffect
 
 		// For example, with y from -50 to 50, a vertex at 0 gets the color halfway between bottom
 		// and top.
-		float yPos = topY - bottomY;
+		float height = topY - bottomY;
 
 		for (int i = 0; i < count; i++)
 		{
 			UIVertex vertex = vertexList[i];
-			vertex.color = Color32.Lerp(bottomColor, topColor, (vertexList[i].position.y - bottomY) / yPos);
+			vertex.color = Color32.Lerp(bottomColor, topColor, (vertexList[i].position.y - bottomY) / height);
 			vertexList[i] = vertex;
 		}
 	}
