@@ -60,21 +60,21 @@ public class SoundEvent : MonoBehaviour {
 		TSingleton<SoundManager>.Instance.SetSoundVolume(check_music <= 0 ? 1 : 0, TypeAudio.BGM);
 	}
 	
-	private void ToggleClick(string prefab, ToggleButton toggle, TypeAudio type) {
+	private void ToggleClick(string key, ToggleButton toggle, TypeAudio type) {
 		TSingleton<SoundManager>.Instance.PlaySFX_EF(SoundType.UI_Click);
 
 		// Flips between 0 (on) and 1 (off). Any non-zero stored value becomes 0.
-		int check_sound = PlayerPrefs.GetInt(prefab);
-		if (check_sound == 0) {
-			check_sound = 1;
+		int value = PlayerPrefs.GetInt(key);
+		if (value == 0) {
+			value = 1;
 		}
 		else {
-			check_sound = 0;
+			value = 0;
 		}
 		
-		toggle.IsOn(check_sound <= 0);
-		PlayerPrefs.SetInt(prefab + "", check_sound);
-		TSingleton<SoundManager>.Instance.SetSoundVolume(check_sound <= 0 ? 1 : 0, type);
+		toggle.IsOn(value <= 0);
+		PlayerPrefs.SetInt(key + "", value);
+		TSingleton<SoundManager>.Instance.SetSoundVolume(value <= 0 ? 1 : 0, type);
 	}
 	
 	public void SetMusic() {
