@@ -92,10 +92,10 @@ public class PoolManager : TSingleton<PoolManager>
 
             for (int j = 0; j < pool.amount; j++)
             {
-                GameObject obj = this.InitGameObject(pool.type.ToString() + "_" + j, pool.prefab, group.transform);
-                groupPool.pools.Add(obj);
-                obj.AddComponent<PoolProperties>().Init(pool.type, index);
-                obj.SetActive(false);
+                GameObject item = this.InitGameObject(pool.type.ToString() + "_" + j, pool.prefab, group.transform);
+                groupPool.pools.Add(item);
+                item.AddComponent<PoolProperties>().Init(pool.type, index);
+                item.SetActive(false);
             }
         }
     }
@@ -138,21 +138,21 @@ public class PoolManager : TSingleton<PoolManager>
     /// Returns an object to its group, deactivated and reparented; a second return of the same
     /// object is ignored by the Contains check.
     /// </summary>
-    public void Respawn(PoolProperties obj)
+    public void Respawn(PoolProperties pooled)
     {
-        if (obj == null)
+        if (pooled == null)
         {
             ToolDebug.Log("Fail");
             return;
         }
 
-        int index = obj.indexGroup;
-        if (!this.groupPools[index].pools.Contains(obj.gameObject))
+        int index = pooled.indexGroup;
+        if (!this.groupPools[index].pools.Contains(pooled.gameObject))
         {
-            this.groupPools[index].pools.Add(obj.gameObject);
-            obj.gameObject.SetActive(false);
-            obj.cacheTransform.SetParent(this.groupPools[index].parent);
-            obj.cacheTransform.localPosition = Vector3.zero;
+            this.groupPools[index].pools.Add(pooled.gameObject);
+            pooled.gameObject.SetActive(false);
+            pooled.cacheTransform.SetParent(this.groupPools[index].parent);
+            pooled.cacheTransform.localPosition = Vector3.zero;
         }
     }
 }
