@@ -46,12 +46,12 @@ public class TextOutline : MonoBehaviour
         listOutlines = new TextMesh[amountOutline];
         for (int i = 0; i < amountOutline; i++)
         {
-            GameObject gcChild = (GameObject)Instantiate(outlinePrefab, transform);
-            gcChild.transform.localScale = new Vector3(1, 1, 1);
-            MeshRenderer meshRend = gcChild.GetComponent<MeshRenderer>();
+            GameObject outline = (GameObject)Instantiate(outlinePrefab, transform);
+            outline.transform.localScale = new Vector3(1, 1, 1);
+            MeshRenderer meshRend = outline.GetComponent<MeshRenderer>();
             meshRend.sortingOrder = sorting;
             meshRend.sortingLayerName = layer;
-            listOutlines[i] = gcChild.GetComponent<TextMesh>();
+            listOutlines[i] = outline.GetComponent<TextMesh>();
             SetOuline(listOutlines[i], i);
         }
     }
