@@ -60,7 +60,7 @@ public class Lighting : MonoBehaviour {
         for (int i = 1; i < noSegments - 1; i++) {
             // Interior points sit at i/(noSegments - 1). With 12, they run from 1/11 to 10/11, evenly
             // up to the last point on the target. Each frame they jitter by up to posRange in x and y.
-            Vector3 newVector = Vector3.Lerp(posStart, posEnd, (float)i / (float)(noSegments - 1));           
+            Vector3 newVector = Vector3.Lerp(posStart, posEnd, (float)i / (noSegments - 1));           
             newVector.x += Random.Range(-posRange, posRange);
             newVector.y += Random.Range(-posRange, posRange);
             lineRenderer.SetPosition(i, newVector);

@@ -46,7 +46,7 @@ public class TextOutline : MonoBehaviour
         listOutlines = new TextMesh[amountOutline];
         for (int i = 0; i < amountOutline; i++)
         {
-            GameObject outline = (GameObject)Instantiate(outlinePrefab, transform);
+            GameObject outline = Instantiate(outlinePrefab, transform);
             outline.transform.localScale = new Vector3(1, 1, 1);
             MeshRenderer meshRend = outline.GetComponent<MeshRenderer>();
             meshRend.sortingOrder = sorting;
