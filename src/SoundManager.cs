@@ -156,8 +156,7 @@ public class SoundManager : TSingleton<SoundManager>
 
     public void PlaySFX_BGM(SoundType type, bool isloop = true)
     {
-        AudioClip clip = GetSoundByType(type, sounds);
-        Background.clip = clip;
+        Background.clip = GetSoundByType(type, sounds);
         Background.Play();
         Background.loop = isloop;
         isStopBGM = false;
@@ -179,11 +178,9 @@ public class SoundManager : TSingleton<SoundManager>
         var musicOn = PlayerPrefs.GetInt("Music");
         // A stored 0 (also the default when the key is missing) means on, giving volume 1; any
         // positive value means off.
-        int valueBackround = musicOn <= 0 ? 1 : 0;
-        SetSoundVolume(valueBackround, TypeAudio.BGM);
+        SetSoundVolume(musicOn <= 0 ? 1 : 0, TypeAudio.BGM);
 
-        int valueEffect = soundOn <= 0 ? 1 : 0;
-        SetSoundVolume(valueEffect, TypeAudio.Effect);
+        SetSoundVolume(soundOn <= 0 ? 1 : 0, TypeAudio.Effect);
     }
 
     public void SetSoundVolume(float value, TypeAudio type)

@@ -73,8 +73,7 @@ public class TextOutline : MonoBehaviour
         bool doublePixel = resolutionDependant && (Screen.width > doubleResolution || Screen.height > doubleResolution);
         // With pixelSize 1 and doubling on, each copy sits 2 px from the text in its direction.
         Vector3 screenOffset = GetOffset(i) * (doublePixel ? 2f * pixelSize : pixelSize);
-        Vector3 pos = Camera.main.ScreenToWorldPoint(screenPoint + screenOffset);
-        text.transform.position = pos;
+        text.transform.position = Camera.main.ScreenToWorldPoint(screenPoint + screenOffset);
     }
     /// <summary>
     /// Copies the text every frame so changes to the main TextMesh show in the outline.
