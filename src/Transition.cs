@@ -17,7 +17,7 @@ public class Transition : TSingleton<Transition> {
 	private bool isHide;
 
 	private Action OnLoadFade;
-	private Action OnCompletedFace;
+	private Action OnCompletedFade;
 
 	/// <summary>
 	/// The screen fades in over half the duration, runs OnLoadFade while fully opaque, then fades
@@ -28,7 +28,7 @@ public class Transition : TSingleton<Transition> {
 		groupCanvas.gameObject.SetActive(true);
 		nameScene = scene;
 		OnLoadFade = ChangeScene;
-		OnCompletedFace = null;
+		OnCompletedFade = null;
 		RunFade(1f);
 	}
 
@@ -40,7 +40,7 @@ public class Transition : TSingleton<Transition> {
 		LoadTip();
 		groupCanvas.gameObject.SetActive(true);
 		OnLoadFade = OnLoad;
-		OnCompletedFace = OnCompleted;
+		OnCompletedFade = OnCompleted;
 		RunFade(1.5f);
 	}
 
@@ -99,10 +99,10 @@ public class Transition : TSingleton<Transition> {
 		if (time >= halfDuration) {
 			isHide = false;
 			groupCanvas.alpha = 0;
-			// The canvas is disabled before OnCompletedFace runs.
+			// The canvas is disabled before OnCompletedFade runs.
 			groupCanvas.gameObject.SetActive(false);
-			if (null != OnCompletedFace) {
-				OnCompletedFace();
+			if (null != OnCompletedFade) {
+				OnCompletedFade();
 			}
 			time = 0;
 		}
