@@ -46,12 +46,12 @@ public class TextOutline : MonoBehaviour
         listOutlines = new TextMesh[amountOutline];
         for (int i = 0; i < amountOutline; i++)
         {
-            GameObject gcChild = (GameObject)Instantiate(outlinePrefab, transform);
-            gcChild.transform.localScale = new Vector3(1, 1, 1);
-            MeshRenderer meshRend = gcChild.GetComponent<MeshRenderer>();
+            GameObject outline = Instantiate(outlinePrefab, transform);
+            outline.transform.localScale = new Vector3(1, 1, 1);
+            MeshRenderer meshRend = outline.GetComponent<MeshRenderer>();
             meshRend.sortingOrder = sorting;
             meshRend.sortingLayerName = layer;
-            listOutlines[i] = gcChild.GetComponent<TextMesh>();
+            listOutlines[i] = outline.GetComponent<TextMesh>();
             SetOuline(listOutlines[i], i);
         }
     }
@@ -73,8 +73,7 @@ public class TextOutline : MonoBehaviour
         bool doublePixel = resolutionDependant && (Screen.width > doubleResolution || Screen.height > doubleResolution);
         // With pixelSize 1 and doubling on, each copy sits 2 px from the text in its direction.
         Vector3 screenOffset = GetOffset(i) * (doublePixel ? 2f * pixelSize : pixelSize);
-        Vector3 pos = Camera.main.ScreenToWorldPoint(screenPoint + screenOffset);
-        text.transform.position = pos;
+        text.transform.position = Camera.main.ScreenToWorldPoint(screenPoint + screenOffset);
     }
     /// <summary>
     /// Copies the text every frame so changes to the main TextMesh show in the outline.
