@@ -41,7 +41,7 @@ public class FindObjectInLevel : MonoBehaviour
     void FindObject()
     {
         this.levelResults.Clear();
-        bool isContinue = false;
+        bool isFound = false;
         // Level numbers start at 1 and run up to MaxLevel inclusive; missing files are skipped
         // rather than ending the scan.
         for (int i = 1; i <= TSingleton<GameManager>.Instance.MaxLevel; i++)
@@ -51,15 +51,15 @@ public class FindObjectInLevel : MonoBehaviour
             {
                 if (this.isFindTarget)
                 {
-                    isContinue = false;
+                    isFound = false;
                     for (int ii = 0; ii < this.level.targets.Length; ii++)
                     {
                         if (this.target == level.targets[ii].type)
                         {
-                            isContinue = true;
+                            isFound = true;
                         }
                     }
-                    if (!isContinue)
+                    if (!isFound)
                     {
                         continue;
                     }
@@ -67,15 +67,15 @@ public class FindObjectInLevel : MonoBehaviour
                 
                 if (this.isFindBlock)
                 {
-                    isContinue = false;
+                    isFound = false;
                     for (int ii = 0; ii < this.level.blocks.Count; ii++)
                     {
                         if (this.block == level.blocks[ii].type)
                         {
-                            isContinue = true;
+                            isFound = true;
                         }
                     }
-                    if (!isContinue)
+                    if (!isFound)
                     {
                         continue;
                     }
@@ -83,15 +83,15 @@ public class FindObjectInLevel : MonoBehaviour
 
                 if (this.isFindBall)
                 {
-                    isContinue = false;
+                    isFound = false;
                     for (int ii = 0; ii < this.level.balls.Count; ii++)
                     {
                         if (this.ball == level.balls[ii].type)
                         {
-                            isContinue = true;
+                            isFound = true;
                         }
                     }
-                    if (!isContinue)
+                    if (!isFound)
                     {
                         continue;
                     }
