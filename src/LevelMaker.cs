@@ -344,34 +344,34 @@ public class LevelMaker : MonoBehaviour
 
     public void CreateBallMaker()
     {
-        GameObject obj = this.CreateBall(typeBallSelected, colorBall, strongBall, Vector3.zero);
+        GameObject ballObj = this.CreateBall(typeBallSelected, colorBall, strongBall, Vector3.zero);
         BallMaker ballMaker = new BallMaker();
         ballMaker.type = this.typeBallSelected;
         ballMaker.color = this.colorBall;
         ballMaker.strong = strongBall;
-        ballMaker.obj = obj;
+        ballMaker.obj = ballObj;
         this.data.balls.Add(ballMaker);
     }
 
     public GameObject CreateBall(BallType type, int color, int strong, Vector3 position)
     {
-        GameObject ballMakerObj = Instantiate(prefabBall, container.parentBalls);
-        ballMakerObj.name = "Ball_" + type.ToString();
-        ballMakerObj.transform.localPosition = position;
-        Ball ballMaker = ballMakerObj.GetComponent<Ball>();
-        ballMaker.SetScaleBall(this.data.scaleBall);
-        ballMaker.type = type;
-        ballMaker.img.sprite = GetSpriteBall(BallType.Normal, color);
-        ballMaker.color = color;
-        if (ballMaker.IsSpecialBall())
+        GameObject ballObj = Instantiate(prefabBall, container.parentBalls);
+        ballObj.name = "Ball_" + type.ToString();
+        ballObj.transform.localPosition = position;
+        Ball ball = ballObj.GetComponent<Ball>();
+        ball.SetScaleBall(this.data.scaleBall);
+        ball.type = type;
+        ball.img.sprite = GetSpriteBall(BallType.Normal, color);
+        ball.color = color;
+        if (ball.IsSpecialBall())
         {
-            ballMaker.SpecialBall(type, GetSpriteBall(type, color));
+            ball.SpecialBall(type, GetSpriteBall(type, color));
         }
         else
         {
-            ballMaker.SetTypeBall(type, strong, GetSpriteBall(type, color, strong));
+            ball.SetTypeBall(type, strong, GetSpriteBall(type, color, strong));
         }
-        return ballMakerObj;
+        return ballObj;
     }
 
     Sprite GetSpriteBall(BallType type, int color = 0, int strong = 0)
