@@ -419,7 +419,7 @@ public class LevelMaker : MonoBehaviour
                 prefabBlock = GetBlockByType(blockMaker.type);
                 if (null != prefabBlock)
                 {
-                    blockMaker.obj = Instantiate(prefabBlock, this.container.parentBlocks) as GameObject;
+                    blockMaker.obj = Instantiate(prefabBlock, this.container.parentBlocks);
                     blockMaker.obj.transform.localPosition = new Vector3(blockMaker.posx, blockMaker.posy, 0);
                     blockMaker.obj.transform.localScale = new Vector3(blockMaker.sclx, blockMaker.scly, 1);
                     blockMaker.obj.transform.localEulerAngles = new Vector3(0, 0, blockMaker.rot);
