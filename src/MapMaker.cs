@@ -47,13 +47,11 @@ public class MapMaker : TSingleton<MapMaker> {
         // Chapter files chap001 to chapNNN (NNN = maxChapter) must all exist. File i goes to index
         // i - 1, so levelChapters is zero-based while chapter numbers start at 1.
         levelChapters = new ChapterProperty[maxChapter];
-        ChapterProperty result;
         TextAsset asset;
         for(int i = 1; i <= maxChapter; i++)
         {
             asset = Resources.Load("Chapters/chap" + i.ToString("D3")) as TextAsset;
-            result = JsonUtility.FromJson<ChapterProperty>(asset.text);
-            levelChapters[i - 1] = result;
+            levelChapters[i - 1] = JsonUtility.FromJson<ChapterProperty>(asset.text);
         }
         LoadCurrentPlayer();
     }
@@ -91,9 +89,8 @@ public class MapMaker : TSingleton<MapMaker> {
         chapterMap.idBGs = new int[2];
         chapterMap.idBGs[0] = GetIdBG(spr_Bgs[0].sprite);
         chapterMap.idBGs[1] = GetIdBG(spr_Bgs[1].sprite);
-        string result = JsonUtility.ToJson(chapterMap);
 
-        SaveFile(number, result);
+        SaveFile(number, JsonUtility.ToJson(chapterMap));
     }
     /// <summary>
     /// Stores a position as hundredths, rounded to the nearest: 1.257 becomes 126 and -0.507 becomes
