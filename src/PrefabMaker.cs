@@ -68,12 +68,10 @@ public class PrefabMaker : MonoBehaviour {
 		{
 			case PrefabType.Int:
 				// Parse throws on text that is not a number, and nothing is written.
-				int iValue = int.Parse(value);
-				PlayerPrefs.SetInt(key, iValue);
+				PlayerPrefs.SetInt(key, int.Parse(value));
 			break;
 			case PrefabType.Float:
-				float fValue = float.Parse(value);
-				PlayerPrefs.SetFloat(key, fValue);
+				PlayerPrefs.SetFloat(key, float.Parse(value));
 			break;
 			case PrefabType.String:
 				PlayerPrefs.SetString(key, value);
