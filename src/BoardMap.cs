@@ -148,21 +148,21 @@ public class BoardMap : MonoBehaviour
             if (collider.GetType() == typeof(CircleCollider2D))
             {
                 data.type = ColliderType.Circle;
-                CircleCollider2D collider1 = (CircleCollider2D)collider;
-                data.sizeX = LevelMaker.Round3DP(collider1.radius);
+                CircleCollider2D circle = (CircleCollider2D)collider;
+                data.sizeX = LevelMaker.Round3DP(circle.radius);
             }
             else if (collider.GetType() == typeof(BoxCollider2D))
             {
                 data.type = ColliderType.Box;
-                BoxCollider2D collider1 = (BoxCollider2D)collider;
-                data.sizeX = LevelMaker.Round3DP(collider1.size.x);
-                data.sizeY = LevelMaker.Round3DP(collider1.size.y);
+                BoxCollider2D box = (BoxCollider2D)collider;
+                data.sizeX = LevelMaker.Round3DP(box.size.x);
+                data.sizeY = LevelMaker.Round3DP(box.size.y);
                 data.rot = LevelMaker.Round3DP(collider.transform.localEulerAngles.z);
             }
             else if (collider.GetType() == typeof(CapsuleCollider2D))
             {
-                CapsuleCollider2D collider1 = (CapsuleCollider2D)collider;
-                if (collider1.direction == CapsuleDirection2D.Horizontal)
+                CapsuleCollider2D capsule = (CapsuleCollider2D)collider;
+                if (capsule.direction == CapsuleDirection2D.Horizontal)
                 {
                     data.type = ColliderType.CapsuleH;
                 }
@@ -170,8 +170,8 @@ public class BoardMap : MonoBehaviour
                 {
                     data.type = ColliderType.CapsuleV;
                 }
-                data.sizeX = LevelMaker.Round3DP(collider1.size.x);
-                data.sizeY = LevelMaker.Round3DP(collider1.size.y);
+                data.sizeX = LevelMaker.Round3DP(capsule.size.x);
+                data.sizeY = LevelMaker.Round3DP(capsule.size.y);
                 data.rot = LevelMaker.Round3DP(collider.transform.localEulerAngles.z);
             }
 
@@ -234,8 +234,8 @@ public class BoardMap : MonoBehaviour
         }
         else if (collider.GetType() == typeof(CapsuleCollider2D))
         {
-            CapsuleCollider2D collider1 = (CapsuleCollider2D)collider;
-            if (collider1.direction == CapsuleDirection2D.Horizontal)
+            CapsuleCollider2D capsule = (CapsuleCollider2D)collider;
+            if (capsule.direction == CapsuleDirection2D.Horizontal)
             {
                 return ColliderType.CapsuleH;
             }
