@@ -45,17 +45,17 @@ public class BottleBlock : Block
 		{
 			// An uncolored hit removes one random remaining bottle.
 			int count = 0;
-			int[] array = new int[bottles.Length];
+			int[] shownIndexes = new int[bottles.Length];
 			for (int i = 0; i < bottles.Length; i++)
 			{
 				if (bottles[i].activeInHierarchy)
 				{
-					array[count++] = i;
+					shownIndexes[count++] = i;
 				}
 			}
 			if (count > 0)
 			{
-				bottles[array[Random.Range(0, count)]].SetActive(false);
+				bottles[shownIndexes[Random.Range(0, count)]].SetActive(false);
 				strong--;
 				TSingleton<Container>.Instance.CheckCollectTarget(TSingleton<DataManager>.Instance.GetTargetBlock(type), cacheTransform.position);
 			}
