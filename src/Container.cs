@@ -1828,25 +1828,25 @@ public class Container : TSingleton<Container>
 
     Ball GetRandomFlowerBall()
     {
-        Ball[] array = new Ball[listBalls.Count];
+        Ball[] candidates = new Ball[listBalls.Count];
         int index = 0;
         for (int i = 0; i < listBalls.Count; i++)
         {
             if (listBalls[i].type == BallType.Flower)
             {
-                array[index++] = listBalls[i];
+                candidates[index++] = listBalls[i];
             }
         }
         if (index > 0)
         {
-            return array[Random.Range(0, index)];
+            return candidates[Random.Range(0, index)];
         }
         return null;
     }
 
     Ball GetRandomSpecialBall()
     {
-        Ball[] array = new Ball[listBalls.Count];
+        Ball[] candidates = new Ball[listBalls.Count];
         int index = 0;
         Ball ball;
         for (int i = 0; i < listBalls.Count; i++)
@@ -1854,37 +1854,37 @@ public class Container : TSingleton<Container>
             ball = listBalls[i];
             if (ball.IsSpecialBall())
             {
-                array[index++] = listBalls[i];
+                candidates[index++] = listBalls[i];
             }
         }
         if (index > 0)
         {
-            return array[Random.Range(0, index)];
+            return candidates[Random.Range(0, index)];
         }
         return null;
     }
 
     Ball GetRandomColorBall(int color)
     {
-        Ball[] array = new Ball[listBalls.Count];
+        Ball[] candidates = new Ball[listBalls.Count];
         int index = 0;
         for (int i = 0; i < listBalls.Count; i++)
         {
             if (listBalls[i].IsSameColorBall(color))
             {
-                array[index++] = listBalls[i];
+                candidates[index++] = listBalls[i];
             }
         }
         if (index > 0)
         {
-            return array[Random.Range(0, index)];
+            return candidates[Random.Range(0, index)];
         }
         return null;
     }
 
     Ball GetRandomBubbleBall()
     {
-        Ball[] array = new Ball[listBalls.Count];
+        Ball[] candidates = new Ball[listBalls.Count];
         int index = 0;
         Ball ball;
         for (int i = 0; i < listBalls.Count; i++)
@@ -1892,12 +1892,12 @@ public class Container : TSingleton<Container>
             ball = listBalls[i];
             if (ball.CanBubbleBall())
             {
-                array[index++] = listBalls[i];
+                candidates[index++] = listBalls[i];
             }
         }
         if (index > 0)
         {
-            return array[Random.Range(0, index)];
+            return candidates[Random.Range(0, index)];
         }
         return null;
     }
