@@ -861,14 +861,14 @@ public class Container : TSingleton<Container>
     /// </summary>
     private BallType MaxType(BallType[] arrayTypes, BallType ignore)
     {
-        BallType tmp;
+        BallType type;
         BallType result = BallType.Normal;
         for (int i = 0; i < arrayTypes.Length; i++)
         {
-            tmp = arrayTypes[i];
-            if (ignore != tmp && tmp > result)
+            type = arrayTypes[i];
+            if (ignore != type && type > result)
             {
-                result = tmp;
+                result = type;
             }
         }
         return result;
@@ -1186,7 +1186,7 @@ public class Container : TSingleton<Container>
         SortCircleBalls(position);
         // Works on a copy, since BoomBall removes balls from listBalls while this loop is running.
         Ball[] arrayBall = listBalls.ToArray();
-        Ball tmpBall;
+        Ball ball;
         float radius = 1f;
         bigBangEffect.position = position;
         bigBangEffect.gameObject.SetActive(true);
@@ -1195,10 +1195,10 @@ public class Container : TSingleton<Container>
         BoomAllBlock();
         for (int i = 0; i < arrayBall.Length; i++)
         {
-            tmpBall = arrayBall[i];            
-            if (GetDistance(position, tmpBall.cacheTransform.position) <= radius)
+            ball = arrayBall[i];            
+            if (GetDistance(position, ball.cacheTransform.position) <= radius)
             {                
-                BoomBall(tmpBall, 0, false);
+                BoomBall(ball, 0, false);
             }
             else
             {
@@ -2325,13 +2325,13 @@ public class Container : TSingleton<Container>
         {
             return true;
         }
-        TargetMaker tmp;
+        TargetMaker target;
         int endAmount = 0;
         // Empty target slots count as done; all four done means the level is won.
         for (int i = 0; i < 4; i++)
         {
-            tmp = level.targets[i];
-            if (tmp.type == TargetType.None)
+            target = level.targets[i];
+            if (target.type == TargetType.None)
             {
                 endAmount++;
             }
@@ -2339,15 +2339,15 @@ public class Container : TSingleton<Container>
             {
                 // A colour below zero matches any target colour; a target already at zero is never
                 // lowered below it.
-                if (type == tmp.type && (color == tmp.color || color < 0) && tmp.amount > 0)
+                if (type == target.type && (color == target.color || color < 0) && target.amount > 0)
                 {
-                    tmp.amount--;
-                    level.targets[i] = tmp;
-                    SetFlyingTarget(targetPos, i, tmp.amount);
+                    target.amount--;
+                    level.targets[i] = target;
+                    SetFlyingTarget(targetPos, i, target.amount);
                 }
-                if (tmp.amount <= 0)
+                if (target.amount <= 0)
                 {
-                    tmp.amount = 0;
+                    target.amount = 0;
                     endAmount++;
                 }
             }
@@ -2393,13 +2393,13 @@ public class Container : TSingleton<Container>
             yield return waitDeltaTime;
         }
         yield return new WaitForSeconds(0.5f);
-        Ball tmpBall;
+        Ball ball;
         for (int i = 0; i < listBalls.Count; i++)
         {
-            tmpBall = listBalls[i];
-            if (tmpBall.IsSpecialBall())
+            ball = listBalls[i];
+            if (ball.IsSpecialBall())
             {
-                AddBoomSpecial(tmpBall);
+                AddBoomSpecial(ball);
             }
         }
         SpecialBoomAgain();
@@ -2436,14 +2436,14 @@ public class Container : TSingleton<Container>
             {
                 break;
             }
-            tmpBall = listBalls[indexBalls[index++]];
+            ball = listBalls[indexBalls[index++]];
 
             TSingleton<SoundManager>.Instance.PlaySFX_EF(SoundType.EF_BonusItem);
 
             bonusLimit.gameObject.SetActive(true);
             bonusLimit.position = startPosition;
 
-            Vector3 endPosition = tmpBall.transform.position;
+            Vector3 endPosition = ball.transform.position;
             float timeStamp = Time.time;
             while (Time.time < timeStamp + timeToTravel)
             {
@@ -2461,14 +2461,14 @@ public class Container : TSingleton<Container>
             bonusLimit.gameObject.SetActive(false);            
             if (Random.value < 0.5f)
             {
-                tmpBall.SpecialBall(BallType.Row, GetSpriteBall(BallType.Row));
+                ball.SpecialBall(BallType.Row, GetSpriteBall(BallType.Row));
             }
             else
             {
-                tmpBall.SpecialBall(BallType.Column, GetSpriteBall(BallType.Column));
+                ball.SpecialBall(BallType.Column, GetSpriteBall(BallType.Column));
             }
-            bonusSpecial.Add(tmpBall);
-            SetScore(tmpBall.cacheTransform.position, 10);
+            bonusSpecial.Add(ball);
+            SetScore(ball.cacheTransform.position, 10);
             yield return waitSpecialBoom;
         }
 
@@ -2479,12 +2479,12 @@ public class Container : TSingleton<Container>
         {
             for (int i = 0; i < bonusSpecial.Count; i++)
             {
-                tmpBall = bonusSpecial[i];
+                ball = bonusSpecial[i];
                 // Skips balls that an earlier blast in this loop already set off, because
                 // BoomSpecial turns a ball back to Normal once it has used it.
-                if (null != tmpBall && tmpBall.type != BallType.Normal)
+                if (null != ball && ball.type != BallType.Normal)
                 {
-                    CheckBoomSpecial(tmpBall);
+                    CheckBoomSpecial(ball);
                     yield return new WaitForSeconds(DELTA_OBSTACLE);
                 }
             }
