@@ -2239,8 +2239,8 @@ public class Container : TSingleton<Container>
                 BoomBall(hitBalls[i], 0, false);
             }
         }
-        Vector2 foundation = isRow ? new Vector2(0, thickCrossBoom) : new Vector2(thickCrossBoom, 0);
-        BoomSpecialBlock(new Vector2(position.x, position.y), foundation);
+        Vector2 thick = isRow ? new Vector2(0, thickCrossBoom) : new Vector2(thickCrossBoom, 0);
+        BoomSpecialBlock(new Vector2(position.x, position.y), thick);
         RespawnBall();
         SpecialBoomAgain();
     }
