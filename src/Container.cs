@@ -1055,7 +1055,7 @@ public class Container : TSingleton<Container>
         }
     }
 
-    public List<Ball> GetBallColor(int rdColor, BallType typeChange)
+    public List<Ball> GetBallColor(int color, BallType typeChange)
     {
         List<Ball> target = new List<Ball>();
         Ball ball;
@@ -1066,7 +1066,7 @@ public class Container : TSingleton<Container>
             // Bomb and Block balls of the colour are hit as well.
             if (typeChange != BallType.Normal)
             {
-                if (ball.type == BallType.Normal && ball.color == rdColor)
+                if (ball.type == BallType.Normal && ball.color == color)
                 {
                     target.Add(ball);
                 }
@@ -1076,7 +1076,7 @@ public class Container : TSingleton<Container>
                 if (ball.type == BallType.Normal || ball.type == BallType.Ice || ball.type == BallType.Bomb ||
                     ball.type == BallType.Block)
                 {
-                    if (ball.color == rdColor)
+                    if (ball.color == color)
                     {
                         target.Add(ball);
                     }
