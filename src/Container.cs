@@ -2308,8 +2308,7 @@ public class Container : TSingleton<Container>
         countFlyingTarget++;
         GameObject go = TSingleton<PoolManager>.Instance.SpawnByType(PoolType.CollectItem);
         go.transform.position = targetPos;
-        CollectItemAnimation script = go.GetComponent<CollectItemAnimation>();
-        script.Run(countFlyingTarget, i, gui.GetSpriteTarget(i), amount);
+        go.GetComponent<CollectItemAnimation>().Run(countFlyingTarget, i, gui.GetSpriteTarget(i), amount);
     }
 
     /// <summary>
