@@ -2484,7 +2484,7 @@ public class Container : TSingleton<Container>
                 if (null != ball && ball.type != BallType.Normal)
                 {
                     CheckBoomSpecial(ball);
-                    yield return new WaitForSeconds(DELTA_OBSTACLE);
+                    yield return new WaitForSeconds(0.3f);
                 }
             }
             yield return new WaitForSeconds(2);
