@@ -5,15 +5,15 @@ public static class Rigidbody2DExtension
     public static void AddExplosionForce(this Rigidbody2D body, float explosionForce, Vector3 explosionPosition, float explosionRadius)
     {
         // Points from the explosion centre to the body; bodies beyond the radius get no force.
-        Vector3 vector2 = body.transform.position - explosionPosition;
-        if (vector2.magnitude > explosionRadius)
+        Vector3 offset = body.transform.position - explosionPosition;
+        if (offset.magnitude > explosionRadius)
         {
             return;
         }
         
         // Falls off with distance over radius, from 1 at the centre to 0 at the radius.
-        float wearoff = 1f - vector2.magnitude / explosionRadius;
-        body.AddForce(vector2.normalized * explosionForce * wearoff);
+        float wearoff = 1f - offset.magnitude / explosionRadius;
+        body.AddForce(offset.normalized * explosionForce * wearoff);
     }
 
     /// <summary>
