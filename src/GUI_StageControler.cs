@@ -149,7 +149,7 @@ public class GUI_StageControler : MonoBehaviour
 
     private void LoadStage(MapProperty prop)
     {
-        GameObject stage = Instantiate(prefab, gridPrarent) as GameObject;
+        GameObject stage = Instantiate(prefab, gridPrarent);
         GUI_Stage script = stage.GetComponent<GUI_Stage>();
 
         if (script != null)
