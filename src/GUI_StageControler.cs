@@ -47,22 +47,22 @@ public class GUI_StageControler : MonoBehaviour
         stageNumber = TSingleton<GameManager>.Instance.GetPlayerBuilding().chapter;
         int maxStars = TSingleton<GameManager>.Instance.MaxLevel * 3;
         
-        int playerStars = 0;
-        int numBuilding = 0;
+        int totalStars = 0;
+        int mapIndex = 0;
 
-        while (playerStars < maxStars)
+        while (totalStars < maxStars)
         {
-            if (numBuilding >= builderData.mapBuilding.Count)
-                numBuilding = 0;
+            if (mapIndex >= builderData.mapBuilding.Count)
+                mapIndex = 0;
             // Copy so the edits below never touch the shared map data.
-            MapProperty temp = CopyStage(builderData.mapBuilding[numBuilding]);
+            MapProperty stage = CopyStage(builderData.mapBuilding[mapIndex]);
 
             // The stage number this copy will get, since LoadStage appends it next.
-            HandleDuplicateStage(temp, cacheStages.Count + 1);
-            LoadStage(temp);
+            HandleDuplicateStage(stage, cacheStages.Count + 1);
+            LoadStage(stage);
 
-            playerStars += temp.stars;
-            numBuilding++;
+            totalStars += stage.stars;
+            mapIndex++;
         }
         
         isLoaded = true;
@@ -73,42 +73,42 @@ public class GUI_StageControler : MonoBehaviour
     /// </summary>
     private MapProperty CopyStage(MapProperty map)
     {
-        MapProperty temp = new MapProperty();
+        MapProperty copy = new MapProperty();
         if (map != null)
         {
-            temp.number = map.number;
-            temp.icon = map.icon;
-            temp.img1 = map.img1;
-            temp.img2 = map.img2;
-            temp.stars = map.stars;
-            temp.path = new Vector2[map.path.Length];
+            copy.number = map.number;
+            copy.icon = map.icon;
+            copy.img1 = map.img1;
+            copy.img2 = map.img2;
+            copy.stars = map.stars;
+            copy.path = new Vector2[map.path.Length];
 
-            for (int i = 0; i < temp.path.Length; i++)
+            for (int i = 0; i < copy.path.Length; i++)
             {
-                temp.path[i] = map.path[i];
+                copy.path[i] = map.path[i];
             }
 
-            temp.buildings = new BuildingObject[map.buildings.Length];
-            for (int i = 0; i < temp.buildings.Length; i++)
+            copy.buildings = new BuildingObject[map.buildings.Length];
+            for (int i = 0; i < copy.buildings.Length; i++)
             {
-                BuildingObject bo = new BuildingObject();
-                bo.id = map.buildings[i].id;
-                bo.name = map.buildings[i].name;
-                bo.position = map.buildings[i].position;
-                bo.levelBuild = new LevelBuilding[map.buildings[i].levelBuild.Length];
+                BuildingObject building = new BuildingObject();
+                building.id = map.buildings[i].id;
+                building.name = map.buildings[i].name;
+                building.position = map.buildings[i].position;
+                building.levelBuild = new LevelBuilding[map.buildings[i].levelBuild.Length];
 
-                for (int j = 0; j < bo.levelBuild.Length; j++)
+                for (int j = 0; j < building.levelBuild.Length; j++)
                 {
-                    bo.levelBuild[j] = new LevelBuilding();
-                    bo.levelBuild[j].img = map.buildings[i].levelBuild[j].img;
-                    bo.levelBuild[j].price = map.buildings[i].levelBuild[j].price;
+                    building.levelBuild[j] = new LevelBuilding();
+                    building.levelBuild[j].img = map.buildings[i].levelBuild[j].img;
+                    building.levelBuild[j].price = map.buildings[i].levelBuild[j].price;
                 }
 
-                temp.buildings[i] = bo;    
+                copy.buildings[i] = building;    
             }
         }
 
-        return temp;
+        return copy;
     }
 
     /// <summary>
@@ -150,19 +150,19 @@ public class GUI_StageControler : MonoBehaviour
     private void LoadStage(MapProperty prop)
     {
         GameObject stage = Instantiate(prefab, gridPrarent);
-        GUI_Stage script = stage.GetComponent<GUI_Stage>();
+        GUI_Stage guiStage = stage.GetComponent<GUI_Stage>();
 
-        if (script != null)
+        if (guiStage != null)
         {
-            cacheStages.Add(script);
+            cacheStages.Add(guiStage);
             // 1-based after the Add.
             int idx = cacheStages.Count;
-            script.Load(idx, this);
+            guiStage.Load(idx, this);
 
             // Stages beyond the current chapter are locked.
-            script.SetStage(prop, GetStarsBuilding(idx, prop.stars),  stageNumber < idx);
+            guiStage.SetStage(prop, GetStarsBuilding(idx, prop.stars),  stageNumber < idx);
             // Moved to first sibling, so later stages come before earlier ones in the grid.
-            script.SetFirst();
+            guiStage.SetFirst();
             stage.name = "stage_" + idx;
         }        
     }
