@@ -23,17 +23,17 @@ public class GiftManager : MonoBehaviour{
 
     public void GetGift(int start,int end)
     {
-        int total = GameManager.Instance.player.openLevel;
+        int openLevel = GameManager.Instance.player.openLevel;
         int count = 0;
         for (int i = 0; i < arrayGift.Length; i++)
         {
-            int _level = arrayGift[i].level;
+            int level = arrayGift[i].level;
             // Only gifts on the shown map page at or above the open level get icons, up to the
             // number of icons.
-            if (_level >= start && _level <= end && _level >= total)
+            if (level >= start && level <= end && level >= openLevel)
             {
                 // Map markers are indexed relative to start, so level start uses levels[0].
-                iconGift[count].transform.position = mapLevel.levels[_level - start].transform.position + delta;
+                iconGift[count].transform.position = mapLevel.levels[level - start].transform.position + delta;
                 iconGift[count].SetActive(true);
                 count++;
                 if (count >= iconGift.Length)
@@ -55,15 +55,15 @@ public class GiftManager : MonoBehaviour{
     /// </summary>
     public bool BonusGift()
     {
-        int total = GameManager.Instance.player.openLevel;
+        int openLevel = GameManager.Instance.player.openLevel;
         for (int i = 0; i < arrayGift.Length; i++)
         {
-            int _level = arrayGift[i].level;
-            if (levelOpenGift < _level && _level < total)
+            int level = arrayGift[i].level;
+            if (levelOpenGift < level && level < openLevel)
             {
                 GameManager.Instance.AddProduct(arrayGift[i].products);
-                PlayerPrefs.SetInt("LastGiftOpen", _level);
-                levelOpenGift = _level;
+                PlayerPrefs.SetInt("LastGiftOpen", level);
+                levelOpenGift = level;
                 successful.ShowSuccessful(arrayGift[i].products);
                 return true;
             }
