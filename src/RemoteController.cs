@@ -24,11 +24,11 @@ public class RemoteController : MonoBehaviour
 
     public void LoadEvent()
     {
-        string url = TSingleton<RemoteTuningVariables>.Instance.eventPackage;
+        string json = TSingleton<RemoteTuningVariables>.Instance.eventPackage;
         // An empty package string means no event, so nothing is loaded.
-        if (!string.Empty.Equals(url))
+        if (!string.Empty.Equals(json))
         {
-            this.eventScale.SetPackage(url);
+            this.eventScale.SetPackage(json);
             StartCoroutine(LoadImageUrl(this.eventScale.package.urlBanner));
         }
     }
