@@ -8,20 +8,20 @@ public class GUI_Countdown : MonoBehaviour
     private float countTimer;
     private bool isRun;
     private Action<int, float> OnCompleted;
-    private string keyPrefab;
+    private string prefsKey;
 
     private void Start()
     {
 
     }
 
-    public void InitTimer(Action<int, float> OnCompleted, string keyPrefab, float time)
+    public void InitTimer(Action<int, float> OnCompleted, string prefsKey, float time)
     {
         this.OnCompleted = OnCompleted;
-        this.keyPrefab = keyPrefab;
+        this.prefsKey = prefsKey;
         // A missing key falls back to now, so the first run reports zero periods. Saving and
         // parsing both use the current culture's date format.
-        string timeKey = PlayerPrefs.GetString(keyPrefab, DateTime.Now.ToString());
+        string timeKey = PlayerPrefs.GetString(prefsKey, DateTime.Now.ToString());
 
         DateTime start = DateTime.Parse(timeKey);
         var totalSecondStart = (float)(DateTime.Now.Subtract(start)).TotalSeconds;
@@ -64,7 +64,7 @@ public class GUI_Countdown : MonoBehaviour
     {
         // addTime backdates the saved moment so already elapsed seconds still count toward the
         // next period.
-        PlayerPrefs.SetString(keyPrefab, DateTime.Now.AddSeconds(-addTime).ToString());
+        PlayerPrefs.SetString(prefsKey, DateTime.Now.AddSeconds(-addTime).ToString());
     }
 
     private void CountTime()
