@@ -90,7 +90,7 @@ public class GameManager : TSingleton<GameManager>
         {
             PlayerPrefs.SetInt("Coins", 10000);
             PlayerPrefs.SetInt("player_stars", 1000);
-            PlayerPrefs.SetInt("Lives", 5);
+            PlayerPrefs.SetInt("Lives", Configuare.Max_Lives);
             PlayerPrefs.SetInt("OpenLevel", level);
             for (int i = 1; i <= level; i++)
             {
@@ -107,14 +107,14 @@ public class GameManager : TSingleton<GameManager>
     void LoadPlayer()
     {
         player.coins = PlayerPrefs.GetInt("Coins", 0);
-        player.life = PlayerPrefs.GetInt("Lives", 5);
+        player.life = PlayerPrefs.GetInt("Lives", Configuare.Max_Lives);
         player.openLevel = PlayerPrefs.GetInt("OpenLevel", 1);
         player.stars = PlayerPrefs.GetInt("player_stars", 0);
 
-        player.boosterBomb = PlayerPrefs.GetInt("BoosterBomb", 3);
-        player.boosterColor = PlayerPrefs.GetInt("BoosterColor", 3);
-        player.boosterColumn = PlayerPrefs.GetInt("BoosterColumn", 3);
-        player.boosterRow = PlayerPrefs.GetInt("BoosterRow", 3);
+        player.boosterBomb = PlayerPrefs.GetInt("BoosterBomb", Configuare.FirstBonusBooster);
+        player.boosterColor = PlayerPrefs.GetInt("BoosterColor", Configuare.FirstBonusBooster);
+        player.boosterColumn = PlayerPrefs.GetInt("BoosterColumn", Configuare.FirstBonusBooster);
+        player.boosterRow = PlayerPrefs.GetInt("BoosterRow", Configuare.FirstBonusBooster);
 
         //Check Current Level is Won, Set OpenLevel = Current + 1
         if (PlayerPrefs.GetInt("PlayerScore" + player.openLevel, 0) > 0 && player.openLevel < MaxLevel)
@@ -220,7 +220,7 @@ public class GameManager : TSingleton<GameManager>
     public bool IsOfferLucky(int level)
     {
         // Offered only after at least seven plays of the level the player is currently stuck on.
-        return GetCountPlay(level) >= 7 && player.openLevel == level;
+        return GetCountPlay(level) >= Configuare.PlayTimesLucky && player.openLevel == level;
     }
 
     public void CountPlayLevel(int level)
