@@ -195,8 +195,7 @@ public class GOWController : TSingleton<GOWController>
 
     public SpecialOffer GetOffer(string id)
     {
-        SpecialOffer offer = GameOfWhales.Instance.GetSpecialOffer(id);
-        return offer;
+        return GameOfWhales.Instance.GetSpecialOffer(id);
     }
 
     public static string LogOffer(SpecialOffer offer)

@@ -38,8 +38,7 @@ public class GameManager : TSingleton<GameManager>
 
     public static ProductIAPType RandomBooster()
     {
-        int index = Random.Range(0, boosterIAPs.Length);
-        return boosterIAPs[index];
+        return boosterIAPs[Random.Range(0, boosterIAPs.Length)];
     }
 
     public static bool IsBooster(ProductIAPType type)
