@@ -137,9 +137,9 @@ public class GameManager : TSingleton<GameManager>
         lucklyLevel = PlayerPrefs.GetInt("LuckyLevel", 0);
         amountLucky = PlayerPrefs.GetInt("offer_type_lucky", 0);
 
-        string ut = PlayerPrefs.GetString("user_iap_history", string.Empty);
+        string historyJson = PlayerPrefs.GetString("user_iap_history", string.Empty);
         // No saved history starts a fresh record with zero counts.
-        if (string.Empty.Equals(ut))
+        if (string.Empty.Equals(historyJson))
         {
             userIAP = new UserIAPHistory();
             userIAP.count = 0;
@@ -151,7 +151,7 @@ public class GameManager : TSingleton<GameManager>
         }
         else
         {
-            userIAP = JsonUtility.FromJson<UserIAPHistory>(ut);
+            userIAP = JsonUtility.FromJson<UserIAPHistory>(historyJson);
         }
     }
     public void SetState(GameState state)
@@ -505,17 +505,17 @@ public class GameManager : TSingleton<GameManager>
     public void LoadLocalData(TeamUserObject user)
     {
 
-        string lc = PlayerPrefs.GetString("LocalData", string.Empty);
-        LevelScoreObject[] obList;
-        if (string.Empty.Equals(lc))
+        string localData = PlayerPrefs.GetString("LocalData", string.Empty);
+        LevelScoreObject[] scores;
+        if (string.Empty.Equals(localData))
         {
-            obList = new LevelScoreObject[0];
+            scores = new LevelScoreObject[0];
         }
         else
         {
-            obList = JsonHelper.FromJson<LevelScoreObject>(lc);
+            scores = JsonHelper.FromJson<LevelScoreObject>(localData);
         }
-        SyncData(obList, user);
+        SyncData(scores, user);
     }
 
     #region Player Task Event
@@ -565,13 +565,13 @@ public class GameManager : TSingleton<GameManager>
 
     public string[] GetAnalyticPlayerData()
     {
-        string[] dts = new string[5];
-        dts[0] = player.coins + "";
-        dts[1] = player.boosterBomb + "";
-        dts[2] = player.boosterColumn + "";
-        dts[3] = player.boosterRow + "";
-        dts[4] = player.boosterColor + "";
-        return dts;
+        string[] data = new string[5];
+        data[0] = player.coins + "";
+        data[1] = player.boosterBomb + "";
+        data[2] = player.boosterColumn + "";
+        data[3] = player.boosterRow + "";
+        data[4] = player.boosterColor + "";
+        return data;
     }
 
     /// <summary>
@@ -608,8 +608,8 @@ public class GameManager : TSingleton<GameManager>
 
     void LoadBuilder()
     {
-        string pj = PlayerPrefs.GetString(Key_PlayerBuilder, string.Empty);
-        if (string.Empty.Equals(pj))
+        string json = PlayerPrefs.GetString(Key_PlayerBuilder, string.Empty);
+        if (string.Empty.Equals(json))
         {
             playerBuildings = new PlayerBuilding();
             playerBuildings.chapter = 1;
@@ -617,7 +617,7 @@ public class GameManager : TSingleton<GameManager>
         }
         else
         {
-            playerBuildings = JsonUtility.FromJson<PlayerBuilding>(pj);
+            playerBuildings = JsonUtility.FromJson<PlayerBuilding>(json);
         }
     }
 
