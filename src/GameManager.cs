@@ -38,8 +38,7 @@ public class GameManager : TSingleton<GameManager>
 
     public static ProductIAPType RandomBooster()
     {
-        int index = Random.Range(0, boosterIAPs.Length);
-        return boosterIAPs[index];
+        return boosterIAPs[Random.Range(0, boosterIAPs.Length)];
     }
 
     public static bool IsBooster(ProductIAPType type)
@@ -90,7 +89,7 @@ public class GameManager : TSingleton<GameManager>
         {
             PlayerPrefs.SetInt("Coins", 10000);
             PlayerPrefs.SetInt("player_stars", 1000);
-            PlayerPrefs.SetInt("Lives", 5);
+            PlayerPrefs.SetInt("Lives", Configuare.Max_Lives);
             PlayerPrefs.SetInt("OpenLevel", level);
             for (int i = 1; i <= level; i++)
             {
@@ -107,14 +106,14 @@ public class GameManager : TSingleton<GameManager>
     void LoadPlayer()
     {
         player.coins = PlayerPrefs.GetInt("Coins", 0);
-        player.life = PlayerPrefs.GetInt("Lives", 5);
+        player.life = PlayerPrefs.GetInt("Lives", Configuare.Max_Lives);
         player.openLevel = PlayerPrefs.GetInt("OpenLevel", 1);
         player.stars = PlayerPrefs.GetInt("player_stars", 0);
 
-        player.boosterBomb = PlayerPrefs.GetInt("BoosterBomb", 3);
-        player.boosterColor = PlayerPrefs.GetInt("BoosterColor", 3);
-        player.boosterColumn = PlayerPrefs.GetInt("BoosterColumn", 3);
-        player.boosterRow = PlayerPrefs.GetInt("BoosterRow", 3);
+        player.boosterBomb = PlayerPrefs.GetInt("BoosterBomb", Configuare.FirstBonusBooster);
+        player.boosterColor = PlayerPrefs.GetInt("BoosterColor", Configuare.FirstBonusBooster);
+        player.boosterColumn = PlayerPrefs.GetInt("BoosterColumn", Configuare.FirstBonusBooster);
+        player.boosterRow = PlayerPrefs.GetInt("BoosterRow", Configuare.FirstBonusBooster);
 
         //Check Current Level is Won, Set OpenLevel = Current + 1
         if (PlayerPrefs.GetInt("PlayerScore" + player.openLevel, 0) > 0 && player.openLevel < MaxLevel)
@@ -138,9 +137,9 @@ public class GameManager : TSingleton<GameManager>
         lucklyLevel = PlayerPrefs.GetInt("LuckyLevel", 0);
         amountLucky = PlayerPrefs.GetInt("offer_type_lucky", 0);
 
-        string ut = PlayerPrefs.GetString("user_iap_history", string.Empty);
+        string historyJson = PlayerPrefs.GetString("user_iap_history", string.Empty);
         // No saved history starts a fresh record with zero counts.
-        if (string.Empty.Equals(ut))
+        if (string.Empty.Equals(historyJson))
         {
             userIAP = new UserIAPHistory();
             userIAP.count = 0;
@@ -152,7 +151,7 @@ public class GameManager : TSingleton<GameManager>
         }
         else
         {
-            userIAP = JsonUtility.FromJson<UserIAPHistory>(ut);
+            userIAP = JsonUtility.FromJson<UserIAPHistory>(historyJson);
         }
     }
     public void SetState(GameState state)
@@ -220,7 +219,7 @@ public class GameManager : TSingleton<GameManager>
     public bool IsOfferLucky(int level)
     {
         // Offered only after at least seven plays of the level the player is currently stuck on.
-        return GetCountPlay(level) >= 7 && player.openLevel == level;
+        return GetCountPlay(level) >= Configuare.PlayTimesLucky && player.openLevel == level;
     }
 
     public void CountPlayLevel(int level)
@@ -506,17 +505,17 @@ public class GameManager : TSingleton<GameManager>
     public void LoadLocalData(TeamUserObject user)
     {
 
-        string lc = PlayerPrefs.GetString("LocalData", string.Empty);
-        LevelScoreObject[] obList;
-        if (string.Empty.Equals(lc))
+        string localData = PlayerPrefs.GetString("LocalData", string.Empty);
+        LevelScoreObject[] scores;
+        if (string.Empty.Equals(localData))
         {
-            obList = new LevelScoreObject[0];
+            scores = new LevelScoreObject[0];
         }
         else
         {
-            obList = JsonHelper.FromJson<LevelScoreObject>(lc);
+            scores = JsonHelper.FromJson<LevelScoreObject>(localData);
         }
-        SyncData(obList, user);
+        SyncData(scores, user);
     }
 
     #region Player Task Event
@@ -566,13 +565,13 @@ public class GameManager : TSingleton<GameManager>
 
     public string[] GetAnalyticPlayerData()
     {
-        string[] dts = new string[5];
-        dts[0] = player.coins + "";
-        dts[1] = player.boosterBomb + "";
-        dts[2] = player.boosterColumn + "";
-        dts[3] = player.boosterRow + "";
-        dts[4] = player.boosterColor + "";
-        return dts;
+        string[] data = new string[5];
+        data[0] = player.coins + "";
+        data[1] = player.boosterBomb + "";
+        data[2] = player.boosterColumn + "";
+        data[3] = player.boosterRow + "";
+        data[4] = player.boosterColor + "";
+        return data;
     }
 
     /// <summary>
@@ -609,8 +608,8 @@ public class GameManager : TSingleton<GameManager>
 
     void LoadBuilder()
     {
-        string pj = PlayerPrefs.GetString(Key_PlayerBuilder, string.Empty);
-        if (string.Empty.Equals(pj))
+        string json = PlayerPrefs.GetString(Key_PlayerBuilder, string.Empty);
+        if (string.Empty.Equals(json))
         {
             playerBuildings = new PlayerBuilding();
             playerBuildings.chapter = 1;
@@ -618,7 +617,7 @@ public class GameManager : TSingleton<GameManager>
         }
         else
         {
-            playerBuildings = JsonUtility.FromJson<PlayerBuilding>(pj);
+            playerBuildings = JsonUtility.FromJson<PlayerBuilding>(json);
         }
     }
 
