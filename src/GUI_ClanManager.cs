@@ -141,9 +141,9 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     void ChangeScreenClan(ScreenClanType type)
     {
         typeScreen = type;
-        bool stt = typeScreen != ScreenClanType.Leaderboard;
-        tit_Team.SetActive(stt);
-        tit_Rank.SetActive(!stt);
+        bool isTeamScreen = typeScreen != ScreenClanType.Leaderboard;
+        tit_Team.SetActive(isTeamScreen);
+        tit_Rank.SetActive(!isTeamScreen);
     }
     /// <summary>
     /// A missing team, or one with a null id, is replaced by a TeamObject with empty id and name.
@@ -169,17 +169,17 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
         TSingleton<GameManager>.Instance.SetUserId(user.id);
     }
     /// <summary>
-    /// Fills the first LIST.Length tab buttons and hides the rest. guiTabs must have at least as
+    /// Fills the first tabs.Length tab buttons and hides the rest. guiTabs must have at least as
     /// many entries as the longest tab list. The first tab always becomes currentTab, so every
     /// screen change resets to tab 0.
     /// </summary>
     void LoadHeader(bool isEnable = false)
     {
-        TabInfo[] LIST = GetListTabs(typeScreen);
+        TabInfo[] tabs = GetListTabs(typeScreen);
         int i = 0;
-        for(; i < LIST.Length; i++)
+        for(; i < tabs.Length; i++)
         {
-            guiTabs[i].SetTab(LIST[i].type, LIST[i].name, this);
+            guiTabs[i].SetTab(tabs[i].type, tabs[i].name, this);
             guiTabs[i].HideTab(spr_CloseTab, isEnable);
             guiTabs[i].gameObject.SetActive(true);
         }
@@ -312,10 +312,10 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     /// While loading, the scroll list is hidden, but hiding the loader does not reshow the list;
     /// ShowScrollItems does that.
     /// </summary>
-    void ShowLoading(bool stt)
+    void ShowLoading(bool show)
     {
-        loading.SetActive(stt);
-        if (stt)
+        loading.SetActive(show);
+        if (show)
         {
             scrollItems.gameObject.SetActive(false);
         }
@@ -431,9 +431,9 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     /// </summary>
     TeamUserLBObject ConvertUserObject(TeamUserObject user, string gift_id)
     {
-        TeamUserLBObject obj = ConvertUserObject(user);
-        obj.country = gift_id;
-        return obj;
+        TeamUserLBObject player = ConvertUserObject(user);
+        player.country = gift_id;
+        return player;
     }
     void GetLBFriends(FriendScoreObject[] friends)
     {
@@ -461,13 +461,13 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     /// </summary>
     void AddGiftInScroll(GiftObject gift)
     {
-        GiftObject[] LIST = new GiftObject[listGifts.Length + 1];
+        GiftObject[] gifts = new GiftObject[listGifts.Length + 1];
         for(int i = 0; i < listGifts.Length; i++)
         {
-            LIST[i + 1] = listGifts[i];
+            gifts[i + 1] = listGifts[i];
         }
-        LIST[0] = gift;
-        listGifts = LIST;
+        gifts[0] = gift;
+        listGifts = gifts;
         ShowScrollItems(listGifts.Length, 1);        
     }
     /// <summary>
@@ -706,22 +706,22 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeTeamUser obj = JsonUtility.FromJson<ResponeTeamUser>(result);
+            ResponeTeamUser response = JsonUtility.FromJson<ResponeTeamUser>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Connect", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                ToolDebug.Log("Create User " + obj.teamuser.id);
-                SetProfileClan(obj.teamuser, obj.team_info);
+                ToolDebug.Log("Create User " + response.teamuser.id);
+                SetProfileClan(response.teamuser, response.team_info);
                 ConnectFacebook(FacebookManager.accessToken);
                 return;
             }
             else
             {
-                ShowFail("Connect", obj.message);
+                ShowFail("Connect", response.message);
             }
         }
         catch (System.Exception)
@@ -844,16 +844,16 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeTeamUser obj = JsonUtility.FromJson<ResponeTeamUser>(result);
+            ResponeTeamUser response = JsonUtility.FromJson<ResponeTeamUser>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Create User", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                ToolDebug.Log("Create User " + obj.teamuser.id);
-                SetProfileClan(obj.teamuser, obj.team_info);               
+                ToolDebug.Log("Create User " + response.teamuser.id);
+                SetProfileClan(response.teamuser, response.team_info);               
 
                 //bonus Coin
                 TSingleton<GameManager>.Instance.BonusCoin(50);
@@ -868,7 +868,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             }
             else
             {
-                gui_CreateUser.SetError(obj.message);
+                gui_CreateUser.SetError(response.message);
             }
         }
         catch(System.Exception)
@@ -885,22 +885,22 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeTeamUser obj = JsonUtility.FromJson<ResponeTeamUser>(result);
+            ResponeTeamUser response = JsonUtility.FromJson<ResponeTeamUser>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Get User", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                // This log dereferences obj.team_info before SetProfileClan's null check, so a
+                // This log dereferences response.team_info before SetProfileClan's null check, so a
                 // missing team_info throws here and is reported as a network failure.
-                ToolDebug.Log("Get User " + obj.teamuser.id + " in team: " + obj.team_info.id);
-                SetProfileClan(obj.teamuser, obj.team_info);
+                ToolDebug.Log("Get User " + response.teamuser.id + " in team: " + response.team_info.id);
+                SetProfileClan(response.teamuser, response.team_info);
             }
             else
             {
-                gui_CreateUser.SetError(obj.message);
+                gui_CreateUser.SetError(response.message);
             }
         }
         catch (System.Exception)
@@ -914,26 +914,26 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeListTeam obj = JsonUtility.FromJson<ResponeListTeam>(result);
+            ResponeListTeam response = JsonUtility.FromJson<ResponeListTeam>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Show Teams", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
                 // An empty or missing team list leaves the previous listTeams in place and the
                 // scroll list hidden.
-                if (obj.teams != null && obj.teams.Length > 0)
+                if (response.teams != null && response.teams.Length > 0)
                 {
-                    ToolDebug.Log("Show Team " + obj.teams.Length);
-                    listTeams = obj.teams;
+                    ToolDebug.Log("Show Team " + response.teams.Length);
+                    listTeams = response.teams;
                     ShowScrollItems(listTeams.Length);
                 }
             }
             else
             {
-                ShowFail("Show Teams", obj.message);
+                ShowFail("Show Teams", response.message);
             }
         }
         catch(System.Exception)
@@ -946,18 +946,18 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeTeam obj = JsonUtility.FromJson<ResponeTeam>(result);
+            ResponeTeam response = JsonUtility.FromJson<ResponeTeam>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Join Team", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                ToolDebug.Log("Join Team " + obj.team_info.id);
+                ToolDebug.Log("Join Team " + response.team_info.id);
                 // Only the id is copied into the profile. The rest of team_info stays as it was
                 // until a members request refreshes it.
-                profile.team_info.id = obj.team_info.id;
+                profile.team_info.id = response.team_info.id;
                 typeScreen = ScreenClanType.Player;
                 LoadHeader();
                 LoadTabData(currentTab.type);
@@ -965,7 +965,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             }
             else
             {
-                ShowFail("Join Team", obj.message);
+                ShowFail("Join Team", response.message);
             }
         }
         catch(System.Exception)
@@ -978,16 +978,16 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeTeam obj = JsonUtility.FromJson<ResponeTeam>(result);
+            ResponeTeam response = JsonUtility.FromJson<ResponeTeam>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Create Team", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                ToolDebug.Log("Create Team " + obj.team_info.id);
-                profile.team_info.id = obj.team_info.id;
+                ToolDebug.Log("Create Team " + response.team_info.id);
+                profile.team_info.id = response.team_info.id;
                 typeScreen = ScreenClanType.Player;
                 LoadHeader();
                 gui_CreateTeam.Show(false);
@@ -995,7 +995,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             }
             else
             {
-                gui_CreateTeam.SetError(obj.message);                
+                gui_CreateTeam.SetError(response.message);                
             }
         }
         catch(System.Exception)
@@ -1012,20 +1012,20 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeListTeam obj = JsonUtility.FromJson<ResponeListTeam>(result);
+            ResponeListTeam response = JsonUtility.FromJson<ResponeListTeam>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Show Members", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                for (int i = 0; i < obj.teams.Length; i++)
+                for (int i = 0; i < response.teams.Length; i++)
                 {
-                    if(profile.team_info.id.Equals(obj.teams[i].id))
+                    if(profile.team_info.id.Equals(response.teams[i].id))
                     {
-                        ToolDebug.Log("Show Player InTeam " + obj.teams[i].id);
-                        GetPlayersInTeam(obj.teams[i]);
+                        ToolDebug.Log("Show Player InTeam " + response.teams[i].id);
+                        GetPlayersInTeam(response.teams[i]);
                         ShowLoading(false);
                         return;
                     }
@@ -1034,7 +1034,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             }
             else
             {
-                ShowFail("Show Members", obj.message);
+                ShowFail("Show Members", response.message);
             }
         }
         catch (System.Exception)
@@ -1046,13 +1046,13 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponseJson obj = JsonUtility.FromJson<ResponseJson>(result);
+            ResponseJson response = JsonUtility.FromJson<ResponseJson>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Leave Team", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
                 ToolDebug.Log("Leave Team " + profile.team_info.id);
                 profile.team_info.id = string.Empty;
@@ -1062,7 +1062,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             }
             else
             {
-                ShowFail("Leave Team", obj.message);
+                ShowFail("Leave Team", response.message);
             }
         }
         catch (System.Exception)
@@ -1075,24 +1075,24 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeConnectFacebook obj = JsonUtility.FromJson<ResponeConnectFacebook>(result);
+            ResponeConnectFacebook response = JsonUtility.FromJson<ResponeConnectFacebook>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Connect", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                ToolDebug.Log("Sync Facebook " + obj.teamuser.id);
+                ToolDebug.Log("Sync Facebook " + response.teamuser.id);
                 // Local scores are saved before the server scores are merged in by SyncData.
                 TSingleton<GameManager>.Instance.SaveLocalScores();
-                TSingleton<GameManager>.Instance.SyncData(obj.my_scores, obj.teamuser);
-                profile.id = obj.teamuser.id;
+                TSingleton<GameManager>.Instance.SyncData(response.my_scores, response.teamuser);
+                profile.id = response.teamuser.id;
                 if (IsShowing()) LoadTabData(currentTab.type);
             }
             else
             {
-                ShowFail("Connect", obj.message);
+                ShowFail("Connect", response.message);
             }
         }
         catch (System.Exception)
@@ -1106,24 +1106,24 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeLBPlayers obj = JsonUtility.FromJson<ResponeLBPlayers>(result);
+            ResponeLBPlayers response = JsonUtility.FromJson<ResponeLBPlayers>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Rank Player", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                if (obj.user_leaderboard != null && obj.user_leaderboard.Length > 0)
+                if (response.user_leaderboard != null && response.user_leaderboard.Length > 0)
                 {
-                    ToolDebug.Log("Leaderboard Players " + obj.user_leaderboard.Length);
-                    listPlayers = obj.user_leaderboard;
-                    ShowScrollItems(obj.user_leaderboard.Length);
+                    ToolDebug.Log("Leaderboard Players " + response.user_leaderboard.Length);
+                    listPlayers = response.user_leaderboard;
+                    ShowScrollItems(response.user_leaderboard.Length);
                 }
             }
             else
             {
-                ShowFail("Rank Player", obj.message);
+                ShowFail("Rank Player", response.message);
             }
         }
         catch (System.Exception)
@@ -1136,24 +1136,24 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeListTeam obj = JsonUtility.FromJson<ResponeListTeam>(result);
+            ResponeListTeam response = JsonUtility.FromJson<ResponeListTeam>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Rank Team", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                if (obj.teams != null && obj.teams.Length > 0)
+                if (response.teams != null && response.teams.Length > 0)
                 {
-                    ToolDebug.Log("Leaderboard Teams " + obj.teams.Length);
-                    listTeams = obj.teams;
-                    ShowScrollItems(obj.teams.Length);
+                    ToolDebug.Log("Leaderboard Teams " + response.teams.Length);
+                    listTeams = response.teams;
+                    ShowScrollItems(response.teams.Length);
                 }
             }
             else
             {
-                ShowFail("Rank Team", obj.message);
+                ShowFail("Rank Team", response.message);
             }
         }
         catch (System.Exception)
@@ -1166,24 +1166,24 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeLBPlayers obj = JsonUtility.FromJson<ResponeLBPlayers>(result);
+            ResponeLBPlayers response = JsonUtility.FromJson<ResponeLBPlayers>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Rank Friend", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                if (obj.user_leaderboard != null && obj.user_leaderboard.Length > 0)
+                if (response.user_leaderboard != null && response.user_leaderboard.Length > 0)
                 {
-                    ToolDebug.Log("Leaderboard Friends " + obj.user_leaderboard.Length);
-                    listPlayers = obj.user_leaderboard;
-                    ShowScrollItems(obj.user_leaderboard.Length);
+                    ToolDebug.Log("Leaderboard Friends " + response.user_leaderboard.Length);
+                    listPlayers = response.user_leaderboard;
+                    ShowScrollItems(response.user_leaderboard.Length);
                 }
             }
             else
             {
-                ShowFail("Rank Friend", obj.message);
+                ShowFail("Rank Friend", response.message);
             }
         }
         catch (System.Exception)
@@ -1197,31 +1197,31 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeAskGifts obj = JsonUtility.FromJson<ResponeAskGifts>(result);
+            ResponeAskGifts response = JsonUtility.FromJson<ResponeAskGifts>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Show Ask", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                if (obj.gift_requests != null && obj.gift_requests.Length > 0)
+                if (response.gift_requests != null && response.gift_requests.Length > 0)
                 {
-                    ToolDebug.Log("Team Gift " + obj.gift_requests.Length);
-                    listGifts = new GiftObject[obj.gift_requests.Length];
+                    ToolDebug.Log("Team Gift " + response.gift_requests.Length);
+                    listGifts = new GiftObject[response.gift_requests.Length];
                     for (int i = 0; i < listGifts.Length; i++)
                     {
                         // Reverses the server order, so the last gift request returned becomes row
                         // 0. AddGiftInScroll also inserts new requests at index 0, so both paths
                         // keep the newest entry at the top.
-                        listGifts[i] = obj.gift_requests[listGifts.Length - i - 1];
+                        listGifts[i] = response.gift_requests[listGifts.Length - i - 1];
                     }
-                    ShowScrollItems(obj.gift_requests.Length, 1);
+                    ShowScrollItems(response.gift_requests.Length, 1);
                 }
             }
             else
             {
-                ShowFail("Show Ask",obj.message);
+                ShowFail("Show Ask",response.message);
             }
         }
         catch (System.Exception)
@@ -1234,21 +1234,21 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeAsk obj = JsonUtility.FromJson<ResponeAsk>(result);
+            ResponeAsk response = JsonUtility.FromJson<ResponeAsk>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Ask Life", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                ToolDebug.Log("Ask Life " + obj.gift_request.id);
-                AddGiftInScroll(obj.gift_request);
+                ToolDebug.Log("Ask Life " + response.gift_request.id);
+                AddGiftInScroll(response.gift_request);
                 gui_Chat.SetCountDown();
             }
             else
             {
-                ShowFail("Ask Life", obj.message);
+                ShowFail("Ask Life", response.message);
             }
         }
         catch (System.Exception)
@@ -1261,20 +1261,20 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeAsk obj = JsonUtility.FromJson<ResponeAsk>(result);
+            ResponeAsk response = JsonUtility.FromJson<ResponeAsk>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Help Life", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                ToolDebug.Log("Help Life " + obj.gift_request.id);
-                SetHelpGift(obj.gift_request);
+                ToolDebug.Log("Help Life " + response.gift_request.id);
+                SetHelpGift(response.gift_request);
             }
             else
             {
-                ShowFail("Help Life", obj.message);
+                ShowFail("Help Life", response.message);
             }
         }
         catch (System.Exception)
@@ -1287,42 +1287,42 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeAskGifts obj = JsonUtility.FromJson<ResponeAskGifts>(result);
+            ResponeAskGifts response = JsonUtility.FromJson<ResponeAskGifts>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Your Gifts", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                if (obj.gift_requests != null && obj.gift_requests.Length > 0)
+                if (response.gift_requests != null && response.gift_requests.Length > 0)
                 {
                     // Two passes: the first counts helpers across all requests to size the array
                     // exactly, the second fills it. Requests whose help_users is null add nothing
                     // and are skipped in both passes.
                     int countUser = 0;
-                    TeamUserObject[] TEMP;
-                    for(int i = 0; i < obj.gift_requests.Length; i++)
+                    TeamUserObject[] helpers;
+                    for(int i = 0; i < response.gift_requests.Length; i++)
                     {
-                        TEMP = obj.gift_requests[i].help_users;
-                        if(TEMP != null)
+                        helpers = response.gift_requests[i].help_users;
+                        if(helpers != null)
                         {
-                            countUser += TEMP.Length;
+                            countUser += helpers.Length;
                         } 
                     }
                     ToolDebug.Log("Your Gifts " + countUser);
                     listPlayers = new TeamUserLBObject[countUser];
                     countUser = 0;
-                    for (int i = 0; i < obj.gift_requests.Length; i++)
+                    for (int i = 0; i < response.gift_requests.Length; i++)
                     {
-                        TEMP = obj.gift_requests[i].help_users;
-                        if (TEMP == null) continue;
-                        for (int j = 0; j < TEMP.Length; j++)
+                        helpers = response.gift_requests[i].help_users;
+                        if (helpers == null) continue;
+                        for (int j = 0; j < helpers.Length; j++)
                         {
                             // Each helper becomes one row tagged with the gift request it
                             // answered, so a request with three helpers yields three rows, all
                             // carrying the same gift id.
-                            listPlayers[countUser++] = ConvertUserObject(TEMP[j], obj.gift_requests[i].id);
+                            listPlayers[countUser++] = ConvertUserObject(helpers[j], response.gift_requests[i].id);
                         }
                     }
                     ShowScrollItems(listPlayers.Length,1);
@@ -1330,7 +1330,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             }
             else
             {
-                ShowFail("Your Gifts", obj.message);
+                ShowFail("Your Gifts", response.message);
             }
         }
         catch (System.Exception)
@@ -1343,20 +1343,20 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeAsk obj = JsonUtility.FromJson<ResponeAsk>(result);
+            ResponeAsk response = JsonUtility.FromJson<ResponeAsk>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Receive Life", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                ToolDebug.Log("Received Gift " + obj.gift_request.id);
+                ToolDebug.Log("Received Gift " + response.gift_request.id);
                 AddLife();
             }
             else
             {
-                ShowFail("Receive Life", obj.message);
+                ShowFail("Receive Life", response.message);
             }
         }
         catch (System.Exception)
@@ -1374,23 +1374,23 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeTeamUser obj = JsonUtility.FromJson<ResponeTeamUser>(result);
+            ResponeTeamUser response = JsonUtility.FromJson<ResponeTeamUser>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Disconnect", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                ToolDebug.Log("New User ID: " + obj.teamuser.id);
-                SetProfileClan(obj.teamuser, obj.team_info);
-                TSingleton<GameManager>.Instance.LoadLocalData(obj.teamuser);
+                ToolDebug.Log("New User ID: " + response.teamuser.id);
+                SetProfileClan(response.teamuser, response.team_info);
+                TSingleton<GameManager>.Instance.LoadLocalData(response.teamuser);
                 ShowFail("Disconnect", "Successful");
                 Hide();
             }
             else
             {
-                ShowFail("Disconnect", obj.message);
+                ShowFail("Disconnect", response.message);
             }
         }
         catch (System.Exception)
@@ -1408,15 +1408,15 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeConnectFacebook obj = JsonUtility.FromJson<ResponeConnectFacebook>(result);
+            ResponeConnectFacebook response = JsonUtility.FromJson<ResponeConnectFacebook>(result);
 
-            if (obj == null)
+            if (response == null)
             {
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                ToolDebug.Log("Sync Data " + obj.teamuser.id);
-                TSingleton<GameManager>.Instance.SyncData(obj.my_scores, obj.teamuser);
+                ToolDebug.Log("Sync Data " + response.teamuser.id);
+                TSingleton<GameManager>.Instance.SyncData(response.my_scores, response.teamuser);
                 if (IsShowing())
                 {
                     if (typeScreen == ScreenClanType.Player || typeScreen == ScreenClanType.Teams)
@@ -1439,20 +1439,20 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeTeam obj = JsonUtility.FromJson<ResponeTeam>(result);
+            ResponeTeam response = JsonUtility.FromJson<ResponeTeam>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Show Members", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                ToolDebug.Log("Show Members InTeam " + obj.team_info.id);
-                GetPlayersInTeam(obj.team_info);
+                ToolDebug.Log("Show Members InTeam " + response.team_info.id);
+                GetPlayersInTeam(response.team_info);
             }
             else
             {
-                ShowFail("Show Members", obj.message);
+                ShowFail("Show Members", response.message);
             }
         }
         catch (System.Exception)
@@ -1466,23 +1466,23 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeFriendFacebook obj = JsonUtility.FromJson<ResponeFriendFacebook>(result);
+            ResponeFriendFacebook response = JsonUtility.FromJson<ResponeFriendFacebook>(result);
 
-            if (obj == null)
+            if (response == null)
             {
                 ShowFail("Friends FB", "Sorry, Network Failed!");
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                if (obj.friends != null)
+                if (response.friends != null)
                 {                    
-                    ToolDebug.Log("Friends FB " + obj.friends.Length);
-                    TSingleton<GUIManager>.Instance.inviteFriends.Show(obj.friends);
+                    ToolDebug.Log("Friends FB " + response.friends.Length);
+                    TSingleton<GUIManager>.Instance.inviteFriends.Show(response.friends);
                 }
             }
             else
             {
-                ShowFail("Friends FB", obj.message);
+                ShowFail("Friends FB", response.message);
             }
         }
         catch (System.Exception)
@@ -1500,17 +1500,17 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
     {
         try
         {
-            ResponeFriendLevel obj = JsonUtility.FromJson<ResponeFriendLevel>(result);
+            ResponeFriendLevel response = JsonUtility.FromJson<ResponeFriendLevel>(result);
 
-            if (obj == null)
+            if (response == null)
             {
             }
-            else if (obj.status == 200)
+            else if (response.status == 200)
             {
-                if (obj.level_friends != null)
+                if (response.level_friends != null)
                 {
-                    ToolDebug.Log("Friends FB " + obj.level_friends.Length);
-                    pop_Win.ShowFriends(obj.level_friends);
+                    ToolDebug.Log("Friends FB " + response.level_friends.Length);
+                    pop_Win.ShowFriends(response.level_friends);
                 }
             }
         }
