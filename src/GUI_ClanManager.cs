@@ -712,7 +712,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Connect", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 ToolDebug.Log("Create User " + response.teamuser.id);
                 SetProfileClan(response.teamuser, response.team_info);
@@ -850,7 +850,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Create User", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 ToolDebug.Log("Create User " + response.teamuser.id);
                 SetProfileClan(response.teamuser, response.team_info);               
@@ -891,7 +891,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Get User", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 // This log dereferences response.team_info before SetProfileClan's null check, so a
                 // missing team_info throws here and is reported as a network failure.
@@ -920,7 +920,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Show Teams", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 // An empty or missing team list leaves the previous listTeams in place and the
                 // scroll list hidden.
@@ -952,7 +952,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Join Team", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 ToolDebug.Log("Join Team " + response.team_info.id);
                 // Only the id is copied into the profile. The rest of team_info stays as it was
@@ -984,7 +984,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Create Team", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 ToolDebug.Log("Create Team " + response.team_info.id);
                 profile.team_info.id = response.team_info.id;
@@ -1018,7 +1018,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Show Members", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 for (int i = 0; i < response.teams.Length; i++)
                 {
@@ -1052,7 +1052,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Leave Team", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 ToolDebug.Log("Leave Team " + profile.team_info.id);
                 profile.team_info.id = string.Empty;
@@ -1081,7 +1081,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Connect", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 ToolDebug.Log("Sync Facebook " + response.teamuser.id);
                 // Local scores are saved before the server scores are merged in by SyncData.
@@ -1112,7 +1112,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Rank Player", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 if (response.user_leaderboard != null && response.user_leaderboard.Length > 0)
                 {
@@ -1142,7 +1142,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Rank Team", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 if (response.teams != null && response.teams.Length > 0)
                 {
@@ -1172,7 +1172,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Rank Friend", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 if (response.user_leaderboard != null && response.user_leaderboard.Length > 0)
                 {
@@ -1203,7 +1203,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Show Ask", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 if (response.gift_requests != null && response.gift_requests.Length > 0)
                 {
@@ -1240,7 +1240,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Ask Life", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 ToolDebug.Log("Ask Life " + response.gift_request.id);
                 AddGiftInScroll(response.gift_request);
@@ -1267,7 +1267,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Help Life", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 ToolDebug.Log("Help Life " + response.gift_request.id);
                 SetHelpGift(response.gift_request);
@@ -1293,7 +1293,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Your Gifts", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 if (response.gift_requests != null && response.gift_requests.Length > 0)
                 {
@@ -1349,7 +1349,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Receive Life", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 ToolDebug.Log("Received Gift " + response.gift_request.id);
                 AddLife();
@@ -1380,7 +1380,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Disconnect", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 ToolDebug.Log("New User ID: " + response.teamuser.id);
                 SetProfileClan(response.teamuser, response.team_info);
@@ -1413,7 +1413,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             if (response == null)
             {
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 ToolDebug.Log("Sync Data " + response.teamuser.id);
                 TSingleton<GameManager>.Instance.SyncData(response.my_scores, response.teamuser);
@@ -1445,7 +1445,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Show Members", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 ToolDebug.Log("Show Members InTeam " + response.team_info.id);
                 GetPlayersInTeam(response.team_info);
@@ -1472,7 +1472,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             {
                 ShowFail("Friends FB", "Sorry, Network Failed!");
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 if (response.friends != null)
                 {                    
@@ -1505,7 +1505,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             if (response == null)
             {
             }
-            else if (response.status == 200)
+            else if (response.status == ClanConfiguare.Status_Success)
             {
                 if (response.level_friends != null)
                 {

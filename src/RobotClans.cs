@@ -86,7 +86,7 @@ public class RobotClans : MonoBehaviour {
 	private void ResponeRobotUser(string result) {	
 		ResponeTeamUser respone = JsonUtility.FromJson<ResponeTeamUser> (result);
 		countUser--;
-		if(respone.status==200){
+		if(respone.status==ClanConfiguare.Status_Success){
 			robotData.team_users.Add (respone.teamuser);
 			Debug.Log (countUser);
 		}else{
@@ -99,7 +99,7 @@ public class RobotClans : MonoBehaviour {
 	private void ResponeUpdateRobotUser(string result) {	
 		ResponseJson respone = JsonUtility.FromJson<ResponseJson> (result);
 		countUser--;
-		if(respone.status==200){
+		if(respone.status==ClanConfiguare.Status_Success){
 			Debug.Log (countUser);
 		}else{
 			Debug.Log ("FAIL Robot Update User");	
@@ -112,7 +112,7 @@ public class RobotClans : MonoBehaviour {
 		countUser--;
 		Debug.Log (countUser);
 		ResponeTeam respone = JsonUtility.FromJson<ResponeTeam> (result);
-		if(respone.status==200){
+		if(respone.status==ClanConfiguare.Status_Success){
 			UpdateTeamInfo(respone.team_info);
 		}else{
 			Debug.Log ("FAIL Robot Create Team");	
