@@ -368,7 +368,7 @@ public class GUI_ClanManager : TSingleton<GUI_ClanManager>
             result.text = "You must reach level " + team.required_level;
             return false;
         }
-        if (team.total_members >= 50)
+        if (team.total_members >= ClanConfiguare.MaxMemberInTeam)
         {
             result.text = "Team is full!";
             return false;

@@ -177,7 +177,7 @@ public class GUI_ClanUser : MonoBehaviour, IPointerClickHandler
         SetTeam(teamObject);
         lbl_Info.text = "Members";
         // Member count is shown against a fixed cap of 50, for example "12/50".
-        txt_Helps.text = teamObject.total_members + "/" + 50;
+        txt_Helps.text = teamObject.total_members + "/" + ClanConfiguare.MaxMemberInTeam;
 
         btn_Join.gameObject.SetActive(true);
         txt_Score.gameObject.SetActive(false);

@@ -28,7 +28,7 @@ public class GUI_TeamInfo : Popup
     public void SetTeam(TeamObject team)
     {
         txt_TeamName.text = team.name;
-        txt_Members.text = team.total_members + "/" + 50;
+        txt_Members.text = team.total_members + "/" + ClanConfiguare.MaxMemberInTeam;
         txt_Score.text = team.team_score.ToString();
         // weekly_helps is a string and may be null; null shows as "0".
         txt_Helps.text = (null == team.weekly_helps) ? "0" : team.weekly_helps;

@@ -69,7 +69,7 @@ public class GUI_TeamTittle : MonoBehaviour
     {
         img_Badge.sprite = manager.gui_Badges.GetBadge(team.icon, AvatarType.Team);
         txt_Name.text = team.name;
-        txt_Members.text = team.total_members + "/" + 50;
+        txt_Members.text = team.total_members + "/" + ClanConfiguare.MaxMemberInTeam;
         ShowTittle(teamInfo);
     }
 
