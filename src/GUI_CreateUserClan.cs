@@ -20,8 +20,8 @@ public class GUI_CreateUserClan : MonoBehaviour
         gameObject.SetActive(state);
         if (state)
         {
-            txt_Level.text = "Pass Level " + 10;
-            bool isOpen = TSingleton<GameManager>.Instance.player.openLevel > 10;
+            txt_Level.text = "Pass Level " + ClanConfiguare.LevelUnlockTeam;
+            bool isOpen = TSingleton<GameManager>.Instance.player.openLevel > ClanConfiguare.LevelUnlockTeam;
             infoForm.SetActive(!isOpen);
             createForm.SetActive(isOpen);
             if (isOpen)
