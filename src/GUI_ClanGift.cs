@@ -124,7 +124,7 @@ public class GUI_ClanGift : MonoBehaviour
     {
         txt_Name.text = user.fullname;
 
-        if (TSingleton<GameManager>.Instance.player.life >= 5)
+        if (TSingleton<GameManager>.Instance.player.life >= Configuare.Max_Lives)
         {
             txt_HelpInfo.text = "Full";
             btn_Help.interactable = false;
