@@ -38,7 +38,7 @@ public class NetworkManager : TSingleton<NetworkManager> {
 		bool isError=false;
 		while (!request.isDone){
 			elapsedTime+=Time.deltaTime;
-			if (elapsedTime>=8.0f) {
+			if (elapsedTime>=ClanConfiguare.TimeOut) {
 				isError=true;
 				request.Abort();
 				request.Dispose();
