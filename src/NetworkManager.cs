@@ -30,8 +30,8 @@ public class NetworkManager : TSingleton<NetworkManager> {
 	IEnumerator PostRequest(string url,string bodyJsonString,System.Action<string> responseHandle,bool isNotify = true){
 		UnityWebRequest request = new UnityWebRequest (url,"POST");
 		byte[] bodyRaw = new System.Text.UTF8Encoding ().GetBytes (bodyJsonString);
-		request.uploadHandler = (UploadHandler)new UploadHandlerRaw (bodyRaw);
-		request.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer ();
+		request.uploadHandler = new UploadHandlerRaw (bodyRaw);
+		request.downloadHandler = new DownloadHandlerBuffer ();
 		request.SetRequestHeader ("Content-Type", "application/json");
 		request.Send ();
 		float elapsedTime = 0.0f;

@@ -147,7 +147,7 @@ public class RobotClans : MonoBehaviour {
 		return countryData.countries[1];
 	}
 	private void LoadAsset(){
-		TextAsset json=(TextAsset)Resources.Load("Robots") as TextAsset ;
+		TextAsset json=(TextAsset)Resources.Load("Robots");
 		if (null == json || string.Empty.Equals(json.text)) {
 			robotData=new RobotJson();
 		} else {
