@@ -68,12 +68,11 @@ public class GUI_SelectBadge : Popup
         }
     }
 
-    Button InitButton(int j)
+    Button InitButton(int index)
     {
-        GameObject obj = Instantiate(btn_Flag.gameObject, gridParent);
-        Button btn = obj.GetComponent<Button>();
-        // j is a parameter, so each lambda keeps its own index rather than a shared loop variable.
-        btn.onClick.AddListener(() => { BtnEvent_SelectFlag(j); });
+        Button btn = Instantiate(btn_Flag.gameObject, gridParent).GetComponent<Button>();
+        // index is a parameter, so each lambda keeps its own index rather than a shared loop variable.
+        btn.onClick.AddListener(() => { BtnEvent_SelectFlag(index); });
         listButtons.Add(btn);
         return btn;
     }
