@@ -44,10 +44,10 @@ namespace UnityEngine.UI
             // Vertical lists run against Unity's upward y axis, hence the negative sign.
             directionSign = -1;
 
-            GridLayoutGroup layout2 = content.GetComponent<GridLayoutGroup>();
+            GridLayoutGroup layout = content.GetComponent<GridLayoutGroup>();
             // Only a fixed column count is supported for a grid; other constraints are logged, not
             // rejected.
-            if (layout2 != null && layout2.constraint != GridLayoutGroup.Constraint.FixedColumnCount)
+            if (layout != null && layout.constraint != GridLayoutGroup.Constraint.FixedColumnCount)
             {
                 Debug.LogError("[LoopHorizontalScrollRect] unsupported GridLayoutGroup constraint");
             }
