@@ -145,35 +145,35 @@ public class NetworkManager : TSingleton<NetworkManager> {
 	}
 
 	public void ListTeamGift(string user_id,System.Action<string> responseHandle){
-		RequestFromUserID getFriends= new RequestFromUserID();
-		getFriends.teamuser_id=user_id;
-		StartCoroutine(PostRequest (serverUrl+"/clans/activity/my_team_gift_list/", JsonUtility.ToJson (getFriends), responseHandle));	
+		RequestFromUserID request= new RequestFromUserID();
+		request.teamuser_id=user_id;
+		StartCoroutine(PostRequest (serverUrl+"/clans/activity/my_team_gift_list/", JsonUtility.ToJson (request), responseHandle));	
 	}
 	public void HelpGift(string user_id,string gift_id,System.Action<string> responseHandle){
-		RequestHelp getFriends= new RequestHelp();
-		getFriends.teamuser_id=user_id;
-		getFriends.gift_request_id=gift_id;
-		StartCoroutine(PostRequest (serverUrl+"/clans/activity/help_gift/", JsonUtility.ToJson (getFriends), responseHandle));	
+		RequestHelp request= new RequestHelp();
+		request.teamuser_id=user_id;
+		request.gift_request_id=gift_id;
+		StartCoroutine(PostRequest (serverUrl+"/clans/activity/help_gift/", JsonUtility.ToJson (request), responseHandle));	
 	}
 	public void ListYourGifts(string user_id,System.Action<string> responseHandle){
-		RequestFromUserID getFriends= new RequestFromUserID();
-		getFriends.teamuser_id=user_id;
-		StartCoroutine(PostRequest (serverUrl+"/clans/activity/my_help_gift_list/", JsonUtility.ToJson (getFriends), responseHandle));	
+		RequestFromUserID request= new RequestFromUserID();
+		request.teamuser_id=user_id;
+		StartCoroutine(PostRequest (serverUrl+"/clans/activity/my_help_gift_list/", JsonUtility.ToJson (request), responseHandle));	
 	}
 	public void ReceiveGift(string user_id,string gift_id,string helper_id,System.Action<string> responseHandle){
-		RequestReceive getFriends= new RequestReceive();
-		getFriends.teamuser_id=user_id;
-		getFriends.gift_request_id=gift_id;
-		getFriends.help_user_id=helper_id;
-		StartCoroutine(PostRequest (serverUrl+"/clans/activity/mark_received_gift/", JsonUtility.ToJson (getFriends), responseHandle));	
+		RequestReceive request= new RequestReceive();
+		request.teamuser_id=user_id;
+		request.gift_request_id=gift_id;
+		request.help_user_id=helper_id;
+		StartCoroutine(PostRequest (serverUrl+"/clans/activity/mark_received_gift/", JsonUtility.ToJson (request), responseHandle));	
 	}
 	public void LogOutFacebook(string user_id,System.Action<string> responseHandle){
-		RequestLogOut getFriends= new RequestLogOut();
-		getFriends.teamuser_id=user_id;
-		getFriends.device_id=SystemInfo.deviceUniqueIdentifier;
-		getFriends.device_os="android";
-		getFriends.onesignal_user_id=OneSignalController.onesignal_id;
-		StartCoroutine(PostRequest (serverUrl+"/clans/facebook/logout/", JsonUtility.ToJson (getFriends),responseHandle));
+		RequestLogOut request= new RequestLogOut();
+		request.teamuser_id=user_id;
+		request.device_id=SystemInfo.deviceUniqueIdentifier;
+		request.device_os="android";
+		request.onesignal_user_id=OneSignalController.onesignal_id;
+		StartCoroutine(PostRequest (serverUrl+"/clans/facebook/logout/", JsonUtility.ToJson (request),responseHandle));
 	}
 	public void SyncData(string user_id,string fb_token, LevelScoreObject[] level_scores,System.Action<string> responseHandle){
 		RequestFacebook sync= new RequestFacebook();
@@ -202,11 +202,11 @@ public class NetworkManager : TSingleton<NetworkManager> {
 		StartCoroutine(PostRequest (serverUrl+"/clans/highscore/level_friends/", JsonUtility.ToJson (getFriends), responseHandle));	
 	}
 	public void SendFeedback(string email,string content){
-		RequestFeedback getFriends= new RequestFeedback();
-		getFriends.device_id=SystemInfo.deviceUniqueIdentifier;
-		getFriends.email=email;
-		getFriends.content=content+GetVersion();
-		StartCoroutine(PostRequest (serverUrl+"/users/feedback/", JsonUtility.ToJson (getFriends),LogResult));	
+		RequestFeedback request= new RequestFeedback();
+		request.device_id=SystemInfo.deviceUniqueIdentifier;
+		request.email=email;
+		request.content=content+GetVersion();
+		StartCoroutine(PostRequest (serverUrl+"/users/feedback/", JsonUtility.ToJson (request),LogResult));	
 	}
 	#endregion
 
