@@ -229,7 +229,7 @@ public class FacebookManager : TSingleton<FacebookManager>
                     for(int i = 0; i < friends.Count; i++){
                         var friend = (Dictionary<string, object>)(friends[i]);
                         userIdFaceBook = string.Empty + friend["id"];
-                        var url = (Dictionary<string, object>)friend["picture"];
+                        var picture = (Dictionary<string, object>)friend["picture"];
                     }
 
                 }
