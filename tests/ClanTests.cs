@@ -1,4 +1,4 @@
-// Issue 9: clans, leaderboards, Facebook and analytics, played through the host's scene against the
+// Clans, leaderboards, Facebook and analytics, played through the host's scene against the
 // clan server stand-in started in-process on a free loopback port.
 using System;
 using System.Linq;

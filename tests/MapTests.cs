@@ -1,4 +1,4 @@
-// Issue 8, the map: chapters, buildings, daily reward, spin wheel, gifts, settings and feedback.
+// The map: chapters, buildings, daily reward, spin wheel, gifts, settings and feedback.
 using System;
 using System.Linq;
 using UnityEngine;
